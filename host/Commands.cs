@@ -1,0 +1,149 @@
+// The host's commands (one a line, '#' starts a comment): wait, click, tap, key, drag, screen,
+// state, find, quit. They press what a player would press and print what the player would see.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class Commands
+{
+    readonly TextWriter output;
+
+    public Commands(TextWriter output)
+    {
+        this.output = output;
+    }
+
+    static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    public void Run(string line)
+    {
+        int hash = line.IndexOf('#');
+        string[] words = (hash >= 0 ? line.Substring(0, hash) : line).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        try
+        {
+            switch (words[0])
+            {
+                case "wait": EngineHost.RunFor(Number(words[1])); break;
+                case "click": Click(words[1]); break;
+                case "tap": Tap(Number(words[1]), Number(words[2])); break;
+                case "key": Key(words[1], Number(words[2])); break;
+                case "drag": Drag(words[1], words[2]); break;
+                case "screen": Screen(); break;
+                case "find": Find(words[1]); break;
+                case "quit": Application.Quit(); break;
+                default: output.WriteLine("unknown command: " + words[0]); break;
+            }
+        }
+        catch (IndexOutOfRangeException)
+        {
+            output.WriteLine("missing argument: " + line);
+        }
+    }
+
+    GameObject Target(string path)
+    {
+        GameObject target = GameObject.Find(path);
+        if (target == null) output.WriteLine("not found: " + path);
+        return target;
+    }
+
+    static PointerEventData Pointer(GameObject over) => new PointerEventData(EventSystem.current)
+    {
+        button = PointerEventData.InputButton.Left, pointerEnter = over, position = over != null ? (Vector2)over.transform.position : Vector2.zero
+    };
+
+    /// <summary>Sends an event to the first object, from the target up, that handles it.</summary>
+    static void Send<T>(GameObject target, Action<T> call)
+    {
+        for (Transform t = target.transform; t != null; t = t.parent)
+        {
+            T[] handlers = t.GetComponents<T>();
+            if (handlers.Length == 0) continue;
+            foreach (T h in handlers) call(h);
+            return;
+        }
+    }
+
+    void Click(string path)
+    {
+        GameObject target = Target(path);
+        if (target == null) return;
+        PointerEventData data = Pointer(target);
+        EventSystem.pointerOverUI = true;
+        Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+        Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+        Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+        Button button = target.GetComponent<Button>();
+        if (button != null && button.isActiveAndEnabled && button.interactable) button.onClick.Invoke();
+        EngineHost.Frame();
+        EventSystem.pointerOverUI = false;
+    }
+
+    void Drag(string from, string to)
+    {
+        GameObject source = Target(from), goal = Target(to);
+        if (source == null || goal == null) return;
+        EventSystem.pointerOverUI = true;
+        PointerEventData data = Pointer(source);
+        Send<IPointerDownHandler>(source, h => h.OnPointerDown(data));
+        Send<IBeginDragHandler>(source, h => h.OnBeginDrag(data));
+        Input.mousePosition = goal.transform.position;
+        data.pointerEnter = goal;
+        data.position = goal.transform.position;
+        Send<IDragHandler>(source, h => h.OnDrag(data));
+        Send<IEndDragHandler>(source, h => h.OnEndDrag(data));
+        EngineHost.Frame();
+        EventSystem.pointerOverUI = false;
+    }
+
+    /// <summary>A mouse click on the ground at (x, 0, z), seen through the main camera.</summary>
+    void Tap(float x, float z)
+    {
+        Camera camera = Camera.main;
+        if (camera == null)
+        {
+            output.WriteLine("no main camera");
+            return;
+        }
+        Input.mousePosition = camera.WorldToScreenPoint(new Vector3(x, 0, z));
+        Input.SetHeld("mouse0", true);
+        EngineHost.Frame();
+        Input.SetHeld("mouse0", false);
+        EngineHost.Frame();
+    }
+
+    void Key(string name, float seconds)
+    {
+        Input.SetHeld(name, true);
+        EngineHost.RunFor(seconds);
+        Input.SetHeld(name, false);
+        EngineHost.Frame();
+    }
+
+    static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
+    void Screen()
+    {
+        foreach (GameObject root in EngineHost.Roots.ToList())
+            foreach (Component c in root.GetComponentsInChildren<Component>())
+            {
+                if (c is Text text && text.enabled && text.text.Length > 0)
+                    output.WriteLine("text " + PathOf(c.transform) + ": " + text.text.Replace("\n", " / "));
+                else if (c is Button button && button.enabled && button.interactable)
+                    output.WriteLine("button " + PathOf(c.transform));
+            }
+    }
+
+    void Find(string path)
+    {
+        GameObject target = Target(path);
+        if (target == null) return;
+        output.WriteLine(PathOf(target.transform) + " active=" + target.activeInHierarchy + " position=" + target.transform.position
+            + " components=" + string.Join(",", target.GetComponents<Component>().Select(c => c.GetType().Name)));
+    }
+}

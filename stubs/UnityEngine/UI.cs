@@ -1,0 +1,232 @@
+// Stand-in for Unity's UI (UnityEngine.UI), UnityEvent and the EventSystem: texts, images,
+// buttons, sliders, scroll views and canvas groups hold their state; a Button's onClick runs its
+// listeners; the EventSystem and the pointer and drag handlers are called by the host's click and
+// drag commands.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        internal abstract UnityEventBase CopyRemapped(Func<object, object> remap);
+
+        /// <summary>Listeners added while the scene is built are the ones a scene file holds: Instantiate copies them.</summary>
+        internal static List<(Delegate d, bool persistent)> Copy(List<(Delegate d, bool persistent)> listeners, Func<object, object> remap) =>
+            listeners.Where(l => l.persistent).Select(l =>
+            {
+                object target = remap(l.d.Target);
+                return (target == l.d.Target ? l.d : Delegate.CreateDelegate(l.d.GetType(), target, l.d.Method), true);
+            }).ToList();
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        List<(Delegate d, bool persistent)> listeners = new List<(Delegate, bool)>();
+        public void AddListener(UnityAction call) => listeners.Add((call, EngineHost.Loading));
+        public void RemoveAllListeners() => listeners.RemoveAll(l => !l.persistent);
+        public void Invoke()
+        {
+            foreach (var l in listeners.ToList()) ((UnityAction)l.d)();
+        }
+        internal override UnityEventBase CopyRemapped(Func<object, object> remap) => new UnityEvent { listeners = Copy(listeners, remap) };
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        List<(Delegate d, bool persistent)> listeners = new List<(Delegate, bool)>();
+        public void AddListener(UnityAction<T0> call) => listeners.Add((call, EngineHost.Loading));
+        public void Invoke(T0 arg)
+        {
+            foreach (var l in listeners.ToList()) ((UnityAction<T0>)l.d)(arg);
+        }
+        internal override UnityEventBase CopyRemapped(Func<object, object> remap) =>
+            (UnityEventBase)Activator.CreateInstance(GetType(), true) is UnityEvent<T0> e ? e.With(Copy(listeners, remap)) : null;
+        UnityEvent<T0> With(List<(Delegate d, bool persistent)> l) { listeners = l; return this; }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; private set; }
+        /// <summary>True while the host's pointer is on a UI object.</summary>
+        public static bool pointerOverUI;
+        void OnEnable() => current = this;
+        public bool IsPointerOverGameObject() => pointerOverUI;
+    }
+
+    public class BaseEventData { }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left, Right, Middle }
+        public PointerEventData(EventSystem eventSystem) { }
+        public InputButton button;
+        public Vector2 position;
+        public GameObject pointerEnter;
+        public Camera pressEventCamera => null;
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public Material material;
+        public bool raycastTarget = true;
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public TextAnchor alignment;
+        public int fontSize = 14;
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1;
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        public Texture texture;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+        public Graphic targetGraphic;
+        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
+        public bool IsInteractable() => interactable;
+    }
+
+    public class Button : Selectable
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    public class Slider : Selectable
+    {
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        float m_Value;
+        public float minValue, maxValue = 1;
+        public SliderEvent onValueChanged = new SliderEvent();
+        public float value
+        {
+            get => m_Value;
+            set
+            {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                if (v == m_Value) return;
+                m_Value = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn;
+    }
+
+    public class Scrollbar : Selectable
+    {
+        public float value, size = 0.2f;
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        public RectTransform content;
+        public Vector2 velocity;
+        public float verticalNormalizedPosition = 1, horizontalNormalizedPosition;
+    }
+
+    public class CanvasScaler : UIBehaviour { }
+    public class Mask : UIBehaviour { }
+
+    public class LayoutGroup : UIBehaviour
+    {
+        public RectOffset padding = new RectOffset();
+        public TextAnchor childAlignment;
+    }
+    public class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    {
+        public float spacing;
+    }
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public Vector2 cellSize = new Vector2(100, 100), spacing;
+        public int constraintCount = 2;
+    }
+    public class ContentSizeFitter : UIBehaviour { }
+    public class LayoutElement : UIBehaviour
+    {
+        public float minWidth = -1, minHeight = -1;
+    }
+
+    public static class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
+    }
+}
+
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, MiddleLeft, MiddleCenter, MiddleRight }
+
+    public class CanvasGroup : Component
+    {
+        public float alpha = 1;
+        public bool interactable = true, blocksRaycasts = true;
+    }
+
+    public class Canvas : Behaviour { }
+
+    public static class RectTransformUtility
+    {
+        /// <summary>The screen point in the rectangle's own space (the UI draws 1:1 on the screen here).</summary>
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = rect.InverseTransformPoint(screenPoint);
+            return true;
+        }
+    }
+
+    [Serializable]
+    public class RectOffset
+    {
+        public int left, right, top, bottom;
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One run of the game as the host starts it: a fresh data folder, the scene loaded anew, and the
+/// host's commands; everything the game logs is kept.
+/// </summary>
+public sealed class GameSession : IDisposable
+{
+    readonly StringWriter log = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    readonly Commands commands;
+    public readonly string DataDir;
+
+    public GameSession(string dataDir = null)
+    {
+        DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Application.SetPersistentDataPath(DataDir);
+        Console.SetOut(log);
+        EngineHost.LoadScene(Scene.Build);
+        commands = new Commands(log);
+    }
+
+    /// <summary>Runs the commands and returns what was printed meanwhile.</summary>
+    public string Run(params string[] lines)
+    {
+        int start = log.GetStringBuilder().Length;
+        foreach (string line in lines) commands.Run(line);
+        return log.ToString().Substring(start);
+    }
+
+    public string Log => log.ToString();
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+    }
+}
