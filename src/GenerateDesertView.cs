@@ -394,7 +394,7 @@ public class GenerateDesertView : MonoBehaviour {
     /// </summary>
     private Quest ChooseQuest(GenerateDesertModel.QuestType questType, int desertNumber, uint hash) {
         List<int> usableLists;
-        if (questType == GenerateDesertModel.QuestType.STORY) {
+        if (questType == GenerateDesertModel.QuestType.Story) {
             if (questDatabase.UnusedStoryLists[desertNumber - 1].Count <= 0) {
                 Debug.Log("No Stories for desert '" + desertNumber + "' left, reshuffeling.");
                 questDatabase.ResetUnusedExtern(Quest.QuestType.PointOfInterest, true);

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 using Pathfinding;
+using Edelweiss.CloudSystem;
 
 /// <summary>
 /// Builds the glider level: instantiates a random map for the desert type, the player and the nav
@@ -167,7 +168,7 @@ public class GliderGameManagerView : MonoBehaviour
 		}
 
 		// The same graph file is loaded whatever map was chosen.
-		GraphLoader.LoadGraph(Path.Combine(Application.streamingAssetsPath, "AStarPaths/Glider_1_Graph.bytes"));
+		GraphLoader.LoadGraph(System.IO.Path.Combine(Application.streamingAssetsPath, "AStarPaths/Glider_1_Graph.bytes"));
 
 		//load drones
 		if(!myIsTutorial)

@@ -88,7 +88,7 @@ public class Interface : GameStatusListenerMono
     /// Replaces, not adds to, any pending void actions; the array entries are chained in order.
     /// Ignored while a switch is locked.
     /// </summary>
-    public void SetVoidDelegate(FadeDelegateVoid[] voidDelegates)
+    public void SetVoidDelegate(params FadeDelegateVoid[] voidDelegates)
     {
         // While a switch is in progress, new delegates are dropped so the running fade keeps its
         // own actions.
@@ -122,7 +122,7 @@ public class Interface : GameStatusListenerMono
     #endregion
 
     #region UI FADE
-    public void FadeAndChangeState(bool fadeBack)
+    public void FadeAndChangeState(bool fadeBack = false)
     {
         FadeAndChangeState(fadeBack,true,0,true);
     }
@@ -141,7 +141,7 @@ public class Interface : GameStatusListenerMono
     /// fadeBack true keeps this screen and fades back in afterwards; false registers a real state
     /// change first. Nothing happens if switching is locked.
     /// </summary>
-    public void FadeAndChangeState(bool fadeBack, bool fadeBool, int fadeInt, bool ifFade)
+    public void FadeAndChangeState(bool fadeBack, bool fadeBool, int fadeInt, bool ifFade = true)
     {
         if (gameMasterModel.CanSwitchState)
         {

@@ -179,6 +179,10 @@ public class Inventory : MonoBehaviour
                 DestroyImmediate(itemObject.gameObject);
             }
         }
+        if (ItemsInInventory.Count == 0)
+        {
+            return;
+        }
         List<Item> removed = new List<Item>(ItemsInInventory);
         ItemsInInventory.Clear();
         foreach (Item item in removed)

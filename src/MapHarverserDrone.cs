@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Edelweiss.CloudSystem;
 
 /// <summary>
 /// Map-mode harvester that claims a free cloud, drains it, then teleports the cloud away and
@@ -53,7 +54,7 @@ public class MapHarverserDrone : ScoutDrone {
         }
     }
 
-    public override void StartPath(Vector3 startPos, Vector3 endPos, Pathfinding.OnPathDelegate callback)
+    public override void StartPath(Vector3 startPos, Vector3 endPos, OnPathDelegate callback)
     {
         if (seeker == null)
         {

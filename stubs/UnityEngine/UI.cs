@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
@@ -19,11 +20,20 @@ namespace UnityEngine.Events
 
         /// <summary>Listeners added while the scene is built are the ones a scene file holds: Instantiate copies them.</summary>
         internal static List<(Delegate d, bool persistent)> Copy(List<(Delegate d, bool persistent)> listeners, Func<object, object> remap) =>
-            listeners.Where(l => l.persistent).Select(l =>
+            listeners.Where(l => l.persistent).Select(l => (Rebind(l.d, remap), true)).ToList();
+
+        /// <summary>Points a copied call at the copies; a call with an argument (a closure) gets its captured objects remapped.</summary>
+        static Delegate Rebind(Delegate d, Func<object, object> remap)
+        {
+            object target = d.Target, copy = remap(target);
+            if (copy == target && target != null && !(target is Object))
             {
-                object target = remap(l.d.Target);
-                return (target == l.d.Target ? l.d : Delegate.CreateDelegate(l.d.GetType(), target, l.d.Method), true);
-            }).ToList();
+                copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
+                foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    f.SetValue(copy, remap(f.GetValue(target)));
+            }
+            return copy == target ? d : Delegate.CreateDelegate(d.GetType(), copy, d.Method);
+        }
     }
 
     [Serializable]
@@ -36,7 +46,12 @@ namespace UnityEngine.Events
         {
             foreach (var l in listeners.ToList()) ((UnityAction)l.d)();
         }
-        internal override UnityEventBase CopyRemapped(Func<object, object> remap) => new UnityEvent { listeners = Copy(listeners, remap) };
+        internal override UnityEventBase CopyRemapped(Func<object, object> remap)
+        {
+            var copy = (UnityEvent)Activator.CreateInstance(GetType(), true);
+            copy.listeners = Copy(listeners, remap);
+            return copy;
+        }
     }
 
     [Serializable]
@@ -48,9 +63,12 @@ namespace UnityEngine.Events
         {
             foreach (var l in listeners.ToList()) ((UnityAction<T0>)l.d)(arg);
         }
-        internal override UnityEventBase CopyRemapped(Func<object, object> remap) =>
-            (UnityEventBase)Activator.CreateInstance(GetType(), true) is UnityEvent<T0> e ? e.With(Copy(listeners, remap)) : null;
-        UnityEvent<T0> With(List<(Delegate d, bool persistent)> l) { listeners = l; return this; }
+        internal override UnityEventBase CopyRemapped(Func<object, object> remap)
+        {
+            var copy = (UnityEvent<T0>)Activator.CreateInstance(GetType(), true);
+            copy.listeners = Copy(listeners, remap);
+            return copy;
+        }
     }
 }
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// The namespace of the game's JSON files, which Load imports.
+/// </summary>
+namespace JsonFile
+{
+}
