@@ -34,6 +34,7 @@ public class Commands
                 case "key": Key(words[1], Number(words[2])); break;
                 case "drag": Drag(words[1], words[2]); break;
                 case "screen": Screen(); break;
+                case "state": State(); break;
                 case "find": Find(words[1]); break;
                 case "quit": Application.Quit(); break;
                 default: output.WriteLine("unknown command: " + words[0]); break;
@@ -137,6 +138,28 @@ public class Commands
                 else if (c is Button button && button.enabled && button.interactable)
                     output.WriteLine("button " + PathOf(c.transform));
             }
+    }
+
+    /// <summary>The game state, water, healths, inventories, desert and player position.</summary>
+    void State()
+    {
+        var model = (GameMasterModel)GetScripts.GetGameMasterView().Model;
+        output.WriteLine("state: " + model.GameState);
+        StatsManager stats = model.StatsManager;
+        if (stats.WaterManager != null)
+        {
+            output.WriteLine("water: " + stats.WaterManager.CurrentWater.ToString("0.0", CultureInfo.InvariantCulture) + "/" + stats.WaterManager.MaxWater);
+            output.WriteLine(string.Join(" ", new[] { ("Amelia", stats.HealthAmelia), ("Francisco", stats.HealthFrancisco), ("Glider", stats.HealthGlider) }
+                .Select(h => h.Item1 + " " + h.Item2.CurrentHealth.ToString("0.0", CultureInfo.InvariantCulture) + "/" + h.Item2.MaxHealth)).Insert(0, "health: "));
+        }
+        InventoryManager inventories = stats.InventoryManager;
+        if (inventories != null)
+            foreach (Inventory inventory in new[] { inventories.MainInventory, inventories.AmeliaInventory, inventories.FranicscoInventory,
+                inventories.GliderBodyInventory, inventories.GliderNetInventory, inventories.GliderWingInventory })
+                output.WriteLine("inventory " + inventory.inventoryType + ": " + string.Join(" ", inventory.ItemsInInventory.Select(i => i.itemID)));
+        output.WriteLine("desert: " + model.GeneratManager.CurrentDesertNumber + " " + model.GeneratManager.CurrentDesertType);
+        GameObject player = GameObject.FindWithTag("Player");
+        if (player != null) output.WriteLine("player: " + player.transform.position);
     }
 
     void Find(string path)

@@ -1,34 +1,87 @@
 // What Unity's scene files and prefabs held, in code: the GameObjects and components of the
 // game's scene, with the fields that the code reads wired. Sprites, clips and materials are blank
-// placeholders.
+// placeholders. Buttons whose onClick calls a screen's method are named after that method, with
+// its argument where it has one.
+using System;
+using System.Linq;
+using Cinemachine;
+using Edelweiss.CloudSystem;
+using Pathfinding;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public static class Scene
+public static partial class Scene
 {
+    const int ItemCount = 61;
+    static Sprite blank;
+
     public static void Build()
     {
+        blank = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+
+        // "Scripts" comes first: the game's model is built in GameMasterView.Awake, and every
+        // other object finds it there.
         var scripts = new GameObject("Scripts");
+        var view = scripts.AddComponent<GameMasterView>();
+        scripts.AddComponent<ItemSpriteList>().itemSprites = Enumerable.Repeat(blank, ItemCount).ToArray();
         scripts.AddComponent<CoroutineRunner>();
+        scripts.AddComponent<AudioManagerModel>();
+        var music = scripts.AddComponent<AudioSource>();
+        music.clip = Clip("Music", 120);
+        music.loop = true;
+        scripts.AddComponent<PrototypeSound>().music = music;
+        scripts.AddComponent<InputManager>();
         scripts.AddComponent<fpsLimiter>();
 
         new GameObject("EventSystem").AddComponent<EventSystem>();
+        var steam = new GameObject("SteamManager");
+        steam.AddComponent<SteamManager>();
+        steam.AddComponent<SteamScript>();
+        new GameObject("AchievementManager").AddComponent<AchievementManager>();
+        var astar = new GameObject("AStar").AddComponent<AstarPath>();
+        astar.astarData.graphs = new NavGraph[] { new GridGraph { mask = (1 << 10) | (1 << 11) } };
 
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        camera.AddComponent<Camera>();
+        var cam = camera.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = 75;
+        camera.AddComponent<AudioListener>();
         camera.transform.position = new Vector3(0, 100, 75);
         camera.transform.rotation = Quaternion.Euler(90, 0, 0);
+        new GameObject("SunEffect").AddComponent<Light>();
 
-        var ui = new GameObject("UIs");
-        var tablet = UI("UITabletDesktop", ui.transform);
-        var credits = UI("CreditsPanel", tablet.transform);
-        var scroll = credits.AddComponent<ScrollRect>();
-        scroll.content = UI("Content", credits.transform).GetComponent<RectTransform>();
-        var panel = credits.AddComponent<CreditsPanel>();
-        panel.scrollRect = scroll;
-        panel.scrollAmount = 0.01f;
+        var uis = new GameObject("UIs");
+        var tablet = UI("UITabletDesktop", uis.transform);
+        var mapPanel = UI("04_MapUIPanel", tablet.transform);
+        var elements = tablet.AddComponent<UIElementsManager>();
+        elements.myEventsButtonsPanel = UI("EventsButtonsPanel", mapPanel.transform);
+        elements.myCloudsButtonsPanel = UI("CloudsButtonsPanel", mapPanel.transform);
+
+        view.mainCamera = camera;
+        view.tabletUI = tablet;
+        view.phoneUI = UI("UIPhone", uis.transform);
+
+        SplashScreen(tablet.transform);
+        MainMenu(tablet.transform);
+        IntroScreen(tablet.transform);
+        var inventoryScreen = InventoryScreen(tablet.transform);
+        DesertUI(tablet.transform);
+        EventScreen(tablet.transform, inventoryScreen);
+        CityView(tablet.transform, inventoryScreen);
+        OtherScreens(tablet.transform);
+
+        UI("DraggingItem", tablet.transform).tag = "DraggingItem";
+        Tooltip(tablet.transform);
+        var fader = UI("ScreenCrossfader", tablet.transform);
+        fader.AddComponent<CanvasGroup>().alpha = 0;
+        fader.AddComponent<ScreenCrossfader>();
+
+        view.desertPrefab = DesertPrefab();
     }
+
+    #region Helpers
 
     static GameObject UI(string name, Transform parent)
     {
@@ -36,4 +89,452 @@ public static class Scene
         go.transform.SetParent(parent, false);
         return go;
     }
+
+    static GameObject Node(string name, Transform parent)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    static GameObject[] UIs(string name, Transform parent, int count) =>
+        Enumerable.Range(0, count).Select(i => UI(name + i, parent)).ToArray();
+
+    /// <summary>A text that shows the localized string of the key.</summary>
+    static Text Label(string name, Transform parent, string key = null)
+    {
+        var text = UI(name, parent).AddComponent<Text>();
+        if (key != null) text.gameObject.AddComponent<LocalizeMe>().key = key;
+        return text;
+    }
+
+    static Button Btn(string name, Transform parent, UnityAction onClick, string key = null)
+    {
+        var go = UI(name, parent);
+        go.AddComponent<Image>().sprite = blank;
+        var button = go.AddComponent<Button>();
+        button.targetGraphic = go.GetComponent<Image>();
+        if (onClick != null) button.onClick.AddListener(onClick);
+        if (key != null) Label("Text", go.transform, key);
+        return button;
+    }
+
+    static Image Img(string name, Transform parent)
+    {
+        var image = UI(name, parent).AddComponent<Image>();
+        image.sprite = blank;
+        return image;
+    }
+
+    static HealthSlider HealthBar(string name, Transform parent)
+    {
+        var go = UI(name, parent);
+        go.AddComponent<Slider>();
+        var bar = go.AddComponent<HealthSlider>();
+        bar.percentText = Label("Value", go.transform);
+        return bar;
+    }
+
+    static WaterSlider WaterBar(string name, Transform parent)
+    {
+        var go = UI(name, parent);
+        go.AddComponent<Slider>();
+        var bar = go.AddComponent<WaterSlider>();
+        bar.myText = Label("Value", go.transform);
+        return bar;
+    }
+
+    static Inventory InventoryPanel(string name, Transform parent, Inventory.InventoryType type, int height, int width)
+    {
+        var inventory = UI(name, parent).AddComponent<Inventory>();
+        inventory.inventoryType = type;
+        inventory.height = height;
+        inventory.width = width;
+        return inventory;
+    }
+
+    static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+
+    static GameObject Prefab(GameObject go) => EngineHost.MakePrefab(go);
+
+    #endregion
+
+    #region Screens
+
+    static void SplashScreen(Transform canvas)
+    {
+        var go = UI("SplashScreen", canvas);
+        var splash = go.AddComponent<SplashScreen>();
+        splash.splashScreenTime = 2;
+        Label("Title", go.transform, "SPLASH_CONTINUE").GetComponent<LocalizeMe>().differentStandalone = true;
+        Btn("GoToNext", go.transform, splash.GoToNext);
+    }
+
+    static void MainMenu(Transform canvas)
+    {
+        var go = UI("MainMenu", canvas);
+        var menu = go.AddComponent<MainMenu>();
+
+        var background = new GameObject("MenuBackground");
+        background.AddComponent<MainMenuClouds>();
+        menu.backgroundPrefab = Prefab(background);
+
+        var main = UI("MainPanel", go.transform);
+        menu.mainPanel = main;
+        menu.startButton = Btn("ButtonRequestStart", main.transform, menu.ButtonRequestStart, "MENU_START");
+        menu.continueButton = Btn("ButtonContinue", main.transform, menu.ButtonContinue, "MENU_CONTINUE");
+        menu.tutorialButton = Btn("ButtonStartTutorial", main.transform, menu.ButtonStartTutorial, "MENU_TUTORIAL");
+        Btn("ButtonCredits", main.transform, menu.ButtonCredits, "MENU_CREDITS");
+        Btn("ButtonSettings", main.transform, menu.ButtonSettings, "MENU_SETTINGS");
+        Btn("ButtonCollection", main.transform, menu.ButtonCollection, "MENU_COLLECTION");
+        Btn("ButtonQuit", main.transform, menu.ButtonQuit, "MENU_QUIT");
+
+        var confirm = UI("ConfirmNewGame", main.transform);
+        menu.confirmNewGame = confirm;
+        Label("Question", confirm.transform, "MENU_CONFIRM_NEW_GAME");
+        Btn("ButtonStart", confirm.transform, menu.ButtonStart, "MENU_YES");
+        Btn("ButtonCancelStart", confirm.transform, menu.ButtonCancelStart, "MENU_NO");
+
+        var credits = UI("CreditsPanel", go.transform);
+        menu.creditsPanel = credits;
+        Label("Title", credits.transform, "CREDITS_TITLE");
+        var scroll = credits.AddComponent<ScrollRect>();
+        scroll.content = UI("Content", credits.transform).GetComponent<RectTransform>();
+        Label("Text", scroll.content, "CREDITS_TEXT");
+        var creditsScroll = credits.AddComponent<CreditsPanel>();
+        creditsScroll.scrollRect = scroll;
+        creditsScroll.scrollAmount = 0.002f;
+        Btn("ButtonBack", credits.transform, () => menu.ButtonBack(), "MENU_BACK");
+
+        var settings = UI("SettingsPanel", go.transform);
+        menu.settingsPanel = settings;
+        Btn("ButtonBack(true)", settings.transform, () => menu.ButtonBack(true), "MENU_BACK");
+
+        var collection = UI("CollectionPanel", go.transform);
+        menu.collectionPanel = collection;
+        Label("Title", collection.transform, "COLLECTION_TITLE");
+        var collectionPanel = collection.AddComponent<CollectionPanel>();
+        collectionPanel.relictDescription = Label("Description", collection.transform);
+        for (int i = 0; i < 20; i++)
+        {
+            var relict = Img("Relict" + i, collection.transform).gameObject.AddComponent<RelictIconController>();
+            relict.icon = Img("Icon", relict.transform).gameObject;
+        }
+        Btn("ButtonBack", collection.transform, () => menu.ButtonBack(), "MENU_BACK");
+    }
+
+    static void IntroScreen(Transform canvas)
+    {
+        var go = UI("IntroScreen", canvas);
+        var intro = go.AddComponent<IntroScreen>();
+        intro.skyBox = Node("SkyBox", go.transform);
+        intro.dioramas = UIs("Diorama", go.transform, 3);
+        intro.UIs = UIs("Page", go.transform, 3);
+        for (int i = 0; i < 3; i++)
+        {
+            Label("Text", intro.UIs[i].transform, "INTRO_" + (i + 1));
+            Btn("NextButton", intro.UIs[i].transform, intro.NextButton, "INTRO_NEXT");
+        }
+    }
+
+    static InventoryScreen InventoryScreen(Transform canvas)
+    {
+        var go = UI("InventoryScreen", canvas);
+        var screen = go.AddComponent<InventoryScreen>();
+        screen.inventoryRight = UI("InventoryRight", go.transform).GetComponent<RectTransform>();
+        screen.inventoryBottom = UI("InventoryBottom", go.transform).GetComponent<RectTransform>();
+        // The player's inventories come before any other of their type: the first one registers.
+        screen.myInventory = InventoryPanel("MainInventory", screen.inventoryRight, Inventory.InventoryType.MAIN, 2, 4)
+            .GetComponent<RectTransform>();
+
+        var health = UI("HealthInventory", go.transform);
+        screen.healthInventory = health.GetComponent<RectTransform>();
+        screen.sliderFrancisco = HealthBar("FranciscoHealth", health.transform);
+        screen.sliderAmelia = HealthBar("AmeliaHealth", health.transform);
+        screen.sliderGlider = HealthBar("GliderHealth", health.transform);
+        screen.waterSlider = WaterBar("Water", health.transform);
+        InventoryPanel("FranciscoInventory", health.transform, Inventory.InventoryType.FRANCISCO, 1, 2);
+        InventoryPanel("AmeliaInventory", health.transform, Inventory.InventoryType.AMELIA, 1, 2);
+        InventoryPanel("GliderBodyInventory", health.transform, Inventory.InventoryType.GLIDER_BODY, 1, 1);
+        InventoryPanel("GliderNetInventory", health.transform, Inventory.InventoryType.GLIDER_NET, 1, 1);
+        InventoryPanel("GliderWingInventory", health.transform, Inventory.InventoryType.GLIDER_WING, 1, 1);
+        foreach (var owner in (ConsumableSlot.ConsumabelSlotOwner[])Enum.GetValues(typeof(ConsumableSlot.ConsumabelSlotOwner)))
+        {
+            var slot = Img(owner + "Slot", health.transform).gameObject;
+            slot.tag = "ConsumableSlot";
+            var consumable = slot.AddComponent<ConsumableSlot>();
+            consumable._slotOwner = owner;
+            consumable.WhiteBorder = UI("WhiteBorder", slot.transform);
+        }
+        screen.fractureImages = new[] { Img("FractureFrancisco", health.transform), Img("FractureAmelia", health.transform) };
+        screen.sickImages = new[] { Img("SickFrancisco", health.transform), Img("SickAmelia", health.transform) };
+        screen.notInjuredColor = Color.white;
+        screen.injuredColor = Color.red;
+        screen.immuneColor = Color.green;
+        screen.allOtherPanels = new[] { UI("Header", go.transform) };
+        Btn("HideInventory", go.transform, screen.HideInventory);
+        Btn("Pause", go.transform, screen.Pause);
+        return screen;
+    }
+
+    static void DesertUI(Transform canvas)
+    {
+        var go = UI("DesertUI", canvas);
+        var hud = go.AddComponent<DesertUI>();
+        hud.waterSlider = WaterBar("Water", go.transform);
+        hud.franciscoSlider = HealthBar("FranciscoHealth", go.transform);
+        hud.ameliaSlider = HealthBar("AmeliaHealth", go.transform);
+        hud.gliderSlider = HealthBar("GliderHealth", go.transform);
+        hud.fractureFrancis = Img("FractureFrancisco", go.transform).gameObject;
+        hud.sickFrancis = Img("SickFrancisco", go.transform).gameObject;
+        hud.fractureAmelia = Img("FractureAmelia", go.transform).gameObject;
+        hud.sickAmelia = Img("SickAmelia", go.transform).gameObject;
+        hud.collectionNewItemImage = Img("NewCollectionItem", go.transform);
+        hud.collectionNewItemIndicator = UI("NewCollectionItemIndicator", go.transform);
+        hud.scoutButton = Btn("ButtonBird", go.transform, hud.ButtonBird, "DESERT_SCOUT");
+        Btn("Inventory", go.transform, hud.Inventory, "DESERT_INVENTORY");
+        Btn("Pause", go.transform, hud.Pause);
+    }
+
+    static void EventScreen(Transform canvas, InventoryScreen inventoryScreen)
+    {
+        var go = UI("EventScreen", canvas);
+        var screen = go.AddComponent<EventScreen>();
+        screen.inventoryScreen = inventoryScreen;
+        screen.myHiddenItemDeco = UI("HiddenItemDeco", go.transform);
+        screen.myPlantDeco = UI("PlantDeco", go.transform);
+        screen.myRegularEventContainer = EventContainer("RegularEvent", go.transform, screen);
+        screen.mySpecialEventContainer = EventContainer("SpecialEvent", go.transform, screen);
+    }
+
+    static RegularEventContainer EventContainer(string name, Transform parent, EventScreen screen)
+    {
+        var go = UI(name, parent);
+        var c = go.AddComponent<RegularEventContainer>();
+        c.parentRectTransform = go.GetComponent<RectTransform>();
+        var scroll = UI("Scroll", go.transform);
+        c.scrollRect = scroll.AddComponent<ScrollRect>();
+        scroll.AddComponent<LayoutElement>();
+        c.scrollVerticalLayout = scroll.AddComponent<VerticalLayoutGroup>();
+        var container = UI("Container", scroll.transform);
+        c.containerRectTransform = container.GetComponent<RectTransform>();
+        c.containerSizeFitter = container.AddComponent<ContentSizeFitter>();
+        c.scrollRect.content = c.containerRectTransform;
+        c.textField = Label("Text", container.transform);
+        c.eventPicture = Img("Picture", go.transform);
+        c.scrollBar = UI("Scrollbar", go.transform).AddComponent<Scrollbar>();
+        c.scrollButton = Btn("ScrollButton", go.transform, screen.ScrollButton).gameObject;
+
+        var buttons = UI("Buttons", go.transform);
+        c.buttonOption = DecisionButton("Option", buttons.transform, screen);
+        c.buttonSpecial = DecisionButton("Special", buttons.transform, screen);
+        c.buttonSpecialInactive = DecisionButton("SpecialInactive", buttons.transform, null);
+        c.buttonSpecialInactive.GetComponent<Button>().interactable = false;
+        c.buttonEnd = Btn("HideEvent", buttons.transform, screen.HideEvent).gameObject;
+        Label("OptionText", c.buttonEnd.transform);
+        c.buttonTakeItems = Btn("ButtonTakeItems", buttons.transform, screen.ButtonTakeItems).gameObject;
+        Label("OptionText", c.buttonTakeItems.transform);
+
+        c.eventInventory = InventoryPanel("EventInventory", go.transform, Inventory.InventoryType.MAIN, 1, 4);
+        return c;
+    }
+
+    /// <summary>A decision button: its onClick hands its own PlayerDecisionButton to PlayerAnswer.</summary>
+    static GameObject DecisionButton(string name, Transform parent, EventScreen screen)
+    {
+        var button = Btn(name, parent, null);
+        var decision = button.gameObject.AddComponent<PlayerDecisionButton>();
+        if (screen != null) button.onClick.AddListener(() => screen.PlayerAnswer(decision));
+        Label("OptionText", button.transform);
+        Label("TipText", button.transform);
+        return button.gameObject;
+    }
+
+    static void CityView(Transform canvas, InventoryScreen inventoryScreen)
+    {
+        var go = UI("CityView", canvas);
+        var city = go.AddComponent<CityView>();
+        city.inventoryScreen = inventoryScreen;
+        city.mainPanel = UI("MainPanel", go.transform);
+        Btn("ButtonShowShop", city.mainPanel.transform, city.ButtonShowShop, "CITY_TRADER");
+        Btn("ButtonShowHealer", city.mainPanel.transform, city.ButtonShowHealer, "CITY_HEALER");
+        Btn("ButtonCityExits", city.mainPanel.transform, city.ButtonCityExits, "CITY_LEAVE");
+        city.repairButton = Btn("ButtonRepairGlider", city.mainPanel.transform, city.ButtonRepairGlider, "CITY_REPAIR");
+        city.repairGliderText = Label("RepairText", city.mainPanel.transform);
+        city.repairGliderHealth = HealthBar("GliderHealth", city.mainPanel.transform);
+
+        city.shopPanel = UI("ShopPanel", go.transform);
+        var shop = city.shopPanel.transform;
+        city.shopInventory = InventoryPanel("ShopInventory", shop, Inventory.InventoryType.SHOP, 2, 4);
+        city.shopExchangeInventory = InventoryPanel("ShopExchangeInventory", shop, Inventory.InventoryType.SHOP, 1, 4);
+        city.playerExchangeInventory = InventoryPanel("PlayerExchangeInventory", shop, Inventory.InventoryType.MAIN, 1, 4);
+        city.acceptTradeButton = Btn("ButtonExchangeGoods", shop, city.ButtonExchangeGoods, "CITY_TRADE");
+        city.declineTradeButton = Btn("ButtonDeclineShop", shop, city.ButtonDeclineShop, "CITY_CANCEL");
+        Btn("ButtonHideShop", shop, city.ButtonHideShop, "MENU_BACK");
+        city.tradeMinusRect = UI("TradeMinus", shop).GetComponent<RectTransform>();
+        city.tradePlusRect = UI("TradePlus", shop).GetComponent<RectTransform>();
+        city.tradeMinusGameObject = city.tradeMinusRect.gameObject;
+        city.tradePlusGameObject = city.tradePlusRect.gameObject;
+        city.tradeActualImage = Img("TradeActual", shop);
+        city.tradeWaterSlider = WaterBar("Water", shop);
+
+        city.healerPanel = UI("HealerPanel", go.transform);
+        var healer = city.healerPanel.transform;
+        city.AntibioticaButtons = HealerButtons("ButtonAntibiotica", healer, city.ButtonAntibiotica);
+        city.SurgeryButtons = HealerButtons("ButtonSurgery", healer, city.ButtonSurgery);
+        city.SalveButtons = HealerButtons("ButtonSalve", healer, city.ButtonSalve);
+        city.TransfusionButtons = HealerButtons("ButtonTransfusion", healer, city.ButtonTransfusion);
+        city.AntibioticaText = Label("AntibioticaText", healer, "HEALER_ANTIBIOTICS");
+        city.SurgeryText = Label("SurgeryText", healer, "HEALER_SURGERY");
+        city.SalveText = Label("SalveText", healer, "HEALER_SALVE");
+        city.TransfusionText = Label("TransfusionText", healer, "HEALER_TRANSFUSION");
+        city.healerWaterSlider = WaterBar("Water", healer);
+        Btn("ButtonHideHealer", healer, city.ButtonHideHealer, "MENU_BACK");
+
+        city.desertPanel = UI("DesertPanel", go.transform);
+        city.desertObjects = new GameObject[2];
+        city.desertImages = new Image[2];
+        for (int i = 0; i < 2; i++)
+        {
+            int exit = i;
+            city.desertObjects[i] = Btn("ButtonDesert(" + i + ")", city.desertPanel.transform, () => city.ButtonDesert(exit)).gameObject;
+            city.desertImages[i] = city.desertObjects[i].GetComponent<Image>();
+        }
+        city.desertSprites = new[] { blank, blank, blank };
+        city.desertRings = UIs("DesertRing", go.transform, 5).Select(r => r.GetComponent<RectTransform>()).ToArray();
+        city.desertPoint = UI("DesertPoint", go.transform).GetComponent<RectTransform>();
+        city.positiveWater = Clip("PositiveWater", 1);
+        city.negativeWater = Clip("NegativeWater", 1);
+        city.randomSounds = new[] { Clip("CitySound", 3) };
+    }
+
+    static Button[] HealerButtons(string name, Transform parent, Action<int> onClick) =>
+        Enumerable.Range(0, 2).Select(target => Btn(name + "(" + target + ")", parent, () => onClick(target))).ToArray();
+
+    static void OtherScreens(Transform canvas)
+    {
+        var glider = UI("GliderUIScreen", canvas).AddComponent<GliderUIScreen>();
+        glider.sliderGlider = HealthBar("GliderHealth", glider.transform);
+        glider.sliderAmelia = HealthBar("AmeliaHealth", glider.transform);
+        glider.sliderWater = WaterBar("Water", glider.transform);
+        glider.borderWarning = UI("BorderWarning", glider.transform);
+        Btn("ButtonHide", glider.transform, glider.ButtonHide);
+        Btn("Pause", glider.transform, glider.Pause);
+
+        var preGlider = UI("PreGliderScreen", canvas).AddComponent<PreGliderScreen>();
+        preGlider.skyBox = Node("SkyBox", preGlider.transform);
+        preGlider.characters = Node("Characters", preGlider.transform);
+        preGlider.ameliaAnimator = Node("Amelia", preGlider.characters.transform).AddComponent<Animator>();
+        preGlider.franciscoAnimator = Node("Francisco", preGlider.characters.transform).AddComponent<Animator>();
+        preGlider.pregliderScreens = UIs("PreGlider", preGlider.transform, 3);
+        preGlider.buttons = UI("Buttons", preGlider.transform);
+        Btn("StartGliderButton", preGlider.buttons.transform, preGlider.StartGliderButton, "GLIDER_TAKE_OFF");
+        preGlider.gliderCancelButton = Btn("CancelGliderButton", preGlider.buttons.transform, preGlider.CancelGliderButton, "GLIDER_CANCEL").gameObject;
+
+        var pause = UI("PauseMenu", canvas).AddComponent<PauseMenu>();
+        pause.desertRings = UIs("DesertRing", pause.transform, 5).Select(r => r.GetComponent<RectTransform>()).ToArray();
+        pause.lines = Enumerable.Range(0, 4).Select(i => Img("Line" + i, pause.transform)).ToArray();
+        pause.dottedSprite = blank;
+        pause.solidSprite = blank;
+        pause.desertPoint = UI("DesertPoint", pause.transform).GetComponent<RectTransform>();
+        Label("Title", pause.transform, "PAUSE_TITLE");
+        Btn("HidePause", pause.transform, pause.HidePause, "PAUSE_RESUME");
+        Btn("GoToMainMenu", pause.transform, pause.GoToMainMenu, "PAUSE_MAIN_MENU");
+
+        var gameOver = UI("GameOverScreen", canvas).AddComponent<GameOverScreen>();
+        gameOver.skyBox = Node("SkyBox", gameOver.transform);
+        gameOver.backgrounds = UIs("Background", gameOver.transform, 3);
+        gameOver.TextPanel = UI("TextPanel", gameOver.transform);
+        gameOver.textField = Label("Text", gameOver.TextPanel.transform);
+        gameOver.HideButton = Btn("ButtonGoToMainMenu", gameOver.transform, gameOver.ButtonGoToMainMenu, "GAMEOVER_MAIN_MENU").gameObject;
+        gameOver.myAudio = Clip("GameOver", 3);
+
+        var deportation = UI("DeportationScreen", canvas).AddComponent<DeportationScreen>();
+        deportation.skyBox = Node("SkyBox", deportation.transform);
+        deportation.borderControl = Node("BorderControl", deportation.transform);
+        deportation.backgrounds = UIs("Background", deportation.transform, 3);
+        Label("Text", deportation.transform, "DEPORTATION_TEXT");
+        Btn("ButtonDeportation", deportation.transform, deportation.ButtonDeportation, "DEPORTATION_BUTTON");
+
+        var collectionItem = UI("NewCollectionItem", canvas).AddComponent<NewCollectionItem>();
+        Btn("HideNewCollectionItem", collectionItem.transform, collectionItem.HideNewCollectionItem, "MENU_BACK");
+
+        var well = UI("WellInterface", canvas).AddComponent<WellInterface>();
+        well.MakeDonationPopUp = UI("MakeDonationPopUp", well.transform);
+        var donation = Label("Text", well.MakeDonationPopUp.transform);
+        donation.gameObject.AddComponent<LocalizeMinimumDonation>().myText = donation;
+        Btn("HideDonation", well.MakeDonationPopUp.transform, well.HideDonation, "WELL_CLOSE");
+        well.ActiveWellPopUp = UI("ActiveWellPopUp", well.transform);
+        Label("Text", well.ActiveWellPopUp.transform, "WELL_ACTIVE");
+        Btn("GetWater(20)", well.ActiveWellPopUp.transform, () => well.GetWater(20), "WELL_TAKE_WATER");
+        Btn("HideDonation", well.ActiveWellPopUp.transform, well.HideDonation, "WELL_CLOSE");
+        well.NoInternetConnectionPopUp = UI("NoInternetConnectionPopUp", well.transform);
+        Label("Text", well.NoInternetConnectionPopUp.transform, "WELL_NO_INTERNET");
+        Btn("HideDonation", well.NoInternetConnectionPopUp.transform, well.HideDonation, "WELL_CLOSE");
+        well.DonationProcessPopUp = UI("DonationProcessPopUp", well.transform);
+
+        var tutorial = UI("TutorialScreen", canvas).AddComponent<TutorialScreen>();
+        tutorial.tutorialScreens = Enumerable.Range(1, 11).Select(i =>
+        {
+            var panel = UI("TutorialPanel" + i, tutorial.transform);
+            Label("Text", panel.transform, "TUT_" + i);
+            return panel;
+        }).ToArray();
+        tutorial.gatherWaterSlider = UI("GatherWater", tutorial.transform).AddComponent<Slider>();
+        tutorial.gatherWaterText = Label("GatherWaterText", tutorial.transform);
+
+        var endGame = UI("EndGameView", canvas).AddComponent<EndGameView>();
+        endGame.skyBox = Node("SkyBox", endGame.transform);
+        endGame.dioramas = UIs("Diorama", endGame.transform, 12);
+        endGame.UIs = UIs("Panel", endGame.transform, 12);
+        for (int i = 0; i < 12; i++)
+        {
+            var scroll = UI("Scroll", endGame.UIs[i].transform).AddComponent<ScrollRect>();
+            Label("Text", scroll.transform, "END_" + i);
+            Btn("ButtonNextPanel", endGame.UIs[i].transform, endGame.ButtonNextPanel, "END_NEXT");
+        }
+        endGame.scrollRect = endGame.UIs[0].GetComponentInChildren<ScrollRect>(true);
+        endGame.influenceIcons = UIs("Influence", endGame.transform, 9);
+        endGame.scrollAmount = 0.1f;
+
+        var end = UI("EndScreen", canvas).AddComponent<EndScreen>();
+        var endScroll = UI("Scroll", end.transform);
+        endScroll.AddComponent<ScrollRect>();
+        endScroll.AddComponent<LayoutElement>();
+        end.scrollVerticalLayout = endScroll.AddComponent<VerticalLayoutGroup>();
+        var endContainer = UI("Container", endScroll.transform);
+        end.containerRectTransform = endContainer.GetComponent<RectTransform>();
+        end.containerSizeFitter = endContainer.AddComponent<ContentSizeFitter>();
+        end.uiText = Label("Story", endContainer.transform);
+        end.scrollBar = UI("Scrollbar", end.transform).AddComponent<Scrollbar>();
+        end.scrollButton = Btn("ScrollButton", end.transform, end.ScrollButton).gameObject;
+        Btn("ButtonEndTheEnd", end.transform, end.ButtonEndTheEnd, "MENU_BACK");
+
+        var endTest = UI("EndScreenTest", canvas).AddComponent<EndScreenTest>();
+        endTest.eventList = Enumerable.Range(1, 5).Select(i => Img("Event" + i, endTest.transform)).ToArray();
+        endTest.jerry = Img("Jerry", endTest.transform);
+        endTest.flashlight = Img("Flashlight", endTest.transform);
+        endTest.plankFire = Img("PlankFire", endTest.transform);
+        endTest.gunFight = Img("GunFight", endTest.transform);
+        endTest.achievementScreen = UI("AchievementScreen", endTest.transform);
+        endTest.endText = UI("EndText", endTest.transform);
+
+        UI("IdleDetector", canvas).AddComponent<IdleDetector>().idleThreshold = 300;
+    }
+
+    static void Tooltip(Transform canvas)
+    {
+        var go = UI("Tooltip", canvas);
+        go.AddComponent<Image>();
+        var tooltip = go.AddComponent<Tooltip>();
+        tooltip.showTooltipName = tooltip.showTooltipDesc = true;
+        tooltip.tooltipTextName = Label("Name", go.transform).gameObject;
+        tooltip.tooltipTextDesc = Label("Description", go.transform).gameObject;
+        tooltip.tooltipAdditionalInfo = Label("AdditionalInfo", go.transform).gameObject;
+        tooltip.tooltipBackground = UI("Background", go.transform);
+    }
+
+    #endregion
+
+    static GameObject DesertPrefab() => null;
 }
