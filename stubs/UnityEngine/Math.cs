@@ -58,7 +58,6 @@ namespace UnityEngine
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
         public float sqrMagnitude => x * x + y * y + z * z;
         public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-        public void Normalize() { this = normalized; }
         public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static float SqrMagnitude(Vector3 v) => v.sqrMagnitude;
@@ -104,12 +103,6 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
-    }
-
-    public struct Vector4
-    {
-        public float x, y, z, w;
-        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
     }
 
     public struct Quaternion
@@ -244,28 +237,6 @@ namespace UnityEngine
         public override string ToString() => $"({x:F5}, {y:F5}, {z:F5}, {w:F5})";
     }
 
-    /// <summary>Row-major 4x4 matrix for points (m03, m13, m23 hold the translation).</summary>
-    public struct Matrix4x4
-    {
-        internal float[] m;
-
-        internal static Matrix4x4 TRS(Vector3 p, Quaternion q, Vector3 s)
-        {
-            Vector3 r = q * new Vector3(s.x, 0, 0), u = q * new Vector3(0, s.y, 0), f = q * new Vector3(0, 0, s.z);
-            return new Matrix4x4 { m = new[] { r.x, u.x, f.x, p.x, r.y, u.y, f.y, p.y, r.z, u.z, f.z, p.z, 0, 0, 0, 1 } };
-        }
-
-        public Vector3 MultiplyPoint(Vector3 v) => new Vector3(
-            m[0] * v.x + m[1] * v.y + m[2] * v.z + m[3],
-            m[4] * v.x + m[5] * v.y + m[6] * v.z + m[7],
-            m[8] * v.x + m[9] * v.y + m[10] * v.z + m[11]);
-
-        public Vector3 MultiplyVector(Vector3 v) => new Vector3(
-            m[0] * v.x + m[1] * v.y + m[2] * v.z,
-            m[4] * v.x + m[5] * v.y + m[6] * v.z,
-            m[8] * v.x + m[9] * v.y + m[10] * v.z);
-    }
-
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
@@ -293,11 +264,9 @@ namespace UnityEngine
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0, 1);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0;
         public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
         public static float MoveTowards(float cur, float target, float maxDelta) =>
             Math.Abs(target - cur) <= maxDelta ? target : cur + Sign(target - cur) * maxDelta;
-        public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-38f);
     }
 
     public struct Color
@@ -306,10 +275,8 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public Color(float r, float g, float b) : this(r, g, b, 1) { }
         public static Color white => new Color(1, 1, 1, 1);
-        public static Color black => new Color(0, 0, 0, 1);
         public static Color red => new Color(1, 0, 0, 1);
         public static Color green => new Color(0, 1, 0, 1);
-        public static Color blue => new Color(0, 0, 1, 1);
         public static Color yellow => new Color(1, 0.92f, 0.016f, 1);
         public static Color magenta => new Color(1, 0, 1, 1);
         public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1);

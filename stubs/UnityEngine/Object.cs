@@ -17,7 +17,6 @@ namespace UnityEngine
         internal string objectName = "";
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public int GetInstanceID() => id;
 
         public static implicit operator bool(Object o) => !IsNull(o);
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -60,16 +59,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TextAreaAttribute : Attribute { public TextAreaAttribute(int minLines, int maxLines) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {

@@ -72,15 +72,6 @@ namespace UnityEngine
         }
     }
 
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2;
-        internal override Bounds LocalBox => new Bounds(center, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2));
-    }
-
-    public class MeshCollider : Collider { }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;

@@ -24,8 +24,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => props[name] = value;
         public float GetFloat(string name) => props.TryGetValue(name, out object v) ? (float)v : 0;
         public void SetColor(string name, Color value) => props[name] = value;
-        public Color GetColor(string name) => props.TryGetValue(name, out object v) ? (Color)v : color;
-        public bool HasProperty(string name) => true;
     }
 
     public class Texture : Object
@@ -40,7 +38,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
-        public void Apply() { }
         public byte[] EncodeToPNG() => new byte[0];
     }
 
@@ -58,38 +55,24 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
     }
 
-    public class Mesh : Object { }
-
     public class Renderer : Component
     {
         [SerializeField] bool m_Enabled = true;
-        public Material material, sharedMaterial;
+        public Material material;
         public Material[] materials = new Material[0];
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public Bounds bounds => GetComponent<Collider>()?.bounds ?? new Bounds(transform.position, Vector3.one);
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
     public class TrailRenderer : Renderer
     {
         public float time = 5;
-    }
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite;
-        public Color color = Color.white;
-    }
-    public class MeshFilter : Component
-    {
-        public Mesh mesh;
     }
 
     public class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[2];
-        public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
         public void SetPosition(int index, Vector3 position) => points[index] = position;
-        public void SetPositions(Vector3[] positions) => points = positions.ToArray();
     }
 
     public class Projector : Behaviour
@@ -115,11 +98,10 @@ namespace UnityEngine
         float startedAt = -1;
         public AudioClip clip;
         public float volume = 1, pitch = 1, spatialBlend;
-        public bool loop, playOnAwake = true, mute;
+        public bool loop, mute;
         public bool isPlaying => startedAt >= 0 && clip != null && (loop || Time.time - startedAt < clip.length);
         public void Play() => startedAt = Time.time;
         public void Stop() => startedAt = -1;
-        public void PlayOneShot(AudioClip c) { }
     }
 
     public class AudioListener : Behaviour
@@ -160,8 +142,6 @@ namespace UnityEngine
         public void Stop(bool withChildren) => playing = false;
         public void Clear() { }
     }
-
-    public enum CameraClearFlags { Skybox, SolidColor, Depth, Nothing }
 
     public class Camera : Behaviour
     {

@@ -37,11 +37,9 @@ namespace UnityEngine
 
     public enum KeyCode { None, Space, Alpha0, C, F, G, W }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
         public Vector2 position;
-        public TouchPhase phase;
     }
 
     /// <summary>What the player does, as the host sets it; key and button edges are taken per frame.</summary>

@@ -11,7 +11,6 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -41,7 +40,6 @@ namespace UnityEngine.Events
     {
         List<(Delegate d, bool persistent)> listeners = new List<(Delegate, bool)>();
         public void AddListener(UnityAction call) => listeners.Add((call, EngineHost.Loading));
-        public void RemoveAllListeners() => listeners.RemoveAll(l => !l.persistent);
         public void Invoke()
         {
             foreach (var l in listeners.ToList()) ((UnityAction)l.d)();
@@ -49,23 +47,6 @@ namespace UnityEngine.Events
         internal override UnityEventBase CopyRemapped(Func<object, object> remap)
         {
             var copy = (UnityEvent)Activator.CreateInstance(GetType(), true);
-            copy.listeners = Copy(listeners, remap);
-            return copy;
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        List<(Delegate d, bool persistent)> listeners = new List<(Delegate, bool)>();
-        public void AddListener(UnityAction<T0> call) => listeners.Add((call, EngineHost.Loading));
-        public void Invoke(T0 arg)
-        {
-            foreach (var l in listeners.ToList()) ((UnityAction<T0>)l.d)(arg);
-        }
-        internal override UnityEventBase CopyRemapped(Func<object, object> remap)
-        {
-            var copy = (UnityEvent<T0>)Activator.CreateInstance(GetType(), true);
             copy.listeners = Copy(listeners, remap);
             return copy;
         }
@@ -116,7 +97,6 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public Material material;
-        public bool raycastTarget = true;
     }
 
     public class MaskableGraphic : Graphic { }
@@ -125,18 +105,11 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public TextAnchor alignment;
-        public int fontSize = 14;
     }
 
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
     }
 
     public class Selectable : UIBehaviour
@@ -155,26 +128,13 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
         float m_Value;
         public float minValue, maxValue = 1;
-        public SliderEvent onValueChanged = new SliderEvent();
         public float value
         {
             get => m_Value;
-            set
-            {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (v == m_Value) return;
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
+            set => m_Value = Mathf.Clamp(value, minValue, maxValue);
         }
-    }
-
-    public class Toggle : Selectable
-    {
-        public bool isOn;
     }
 
     public class Scrollbar : Selectable
@@ -189,20 +149,16 @@ namespace UnityEngine.UI
         public float verticalNormalizedPosition = 1, horizontalNormalizedPosition;
     }
 
-    public class CanvasScaler : UIBehaviour { }
-    public class Mask : UIBehaviour { }
 
     public class LayoutGroup : UIBehaviour
     {
         public RectOffset padding = new RectOffset();
-        public TextAnchor childAlignment;
     }
     public class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
         public float spacing;
     }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class GridLayoutGroup : LayoutGroup
     {
         public Vector2 cellSize = new Vector2(100, 100), spacing;
@@ -214,10 +170,6 @@ namespace UnityEngine.UI
         public float minWidth = -1, minHeight = -1;
     }
 
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-    }
 }
 
 namespace UnityEngine
