@@ -16,10 +16,13 @@ public static partial class Scene
 {
     const int ItemCount = 61;
     static Sprite blank;
+    static AudioClip pickup, drop;
 
     public static void Build()
     {
         blank = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+        pickup = Clip("Pickup", 0.5f);
+        drop = Clip("Drop", 0.5f);
 
         // "Scripts" comes first: the game's model is built in GameMasterView.Awake, and every
         // other object finds it there.
@@ -41,7 +44,8 @@ public static partial class Scene
         steam.AddComponent<SteamScript>();
         new GameObject("AchievementManager").AddComponent<AchievementManager>();
         var astar = new GameObject("AStar").AddComponent<AstarPath>();
-        astar.astarData.graphs = new NavGraph[] { new GridGraph { mask = (1 << 10) | (1 << 11) } };
+        // The walkers' grid avoids the obstacle layers; the second, for flying drones, has none.
+        astar.astarData.graphs = new NavGraph[] { new GridGraph { mask = (1 << 10) | (1 << 11) }, new GridGraph() };
 
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         var cam = camera.AddComponent<Camera>();
@@ -50,7 +54,7 @@ public static partial class Scene
         camera.AddComponent<AudioListener>();
         camera.transform.position = new Vector3(0, 100, 75);
         camera.transform.rotation = Quaternion.Euler(90, 0, 0);
-        new GameObject("SunEffect").AddComponent<Light>();
+        new GameObject("SunEffect") { tag = "Sun" }.AddComponent<Light>();
 
         var uis = new GameObject("UIs");
         var tablet = UI("UITabletDesktop", uis.transform);
@@ -150,6 +154,8 @@ public static partial class Scene
         inventory.inventoryType = type;
         inventory.height = height;
         inventory.width = width;
+        inventory.pickupSound = pickup;
+        inventory.dropSound = drop;
         return inventory;
     }
 
@@ -536,5 +542,257 @@ public static partial class Scene
 
     #endregion
 
-    static GameObject DesertPrefab() => null;
+    #region Desert
+
+    /// <summary>A box collider of the given size, centred at the object; on layer 10 it is an obstacle.</summary>
+    static BoxCollider Box(GameObject go, Vector3 size, bool trigger = false)
+    {
+        var box = go.AddComponent<BoxCollider>();
+        box.size = size;
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    static GameObject Model(string name, Transform parent)
+    {
+        var go = Node(name, parent);
+        go.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
+        return go;
+    }
+
+    /// <summary>A map button prefab: a panel whose named child is the button the trigger listens to.</summary>
+    static GameObject MapButton(string buttonName)
+    {
+        var panel = new GameObject(buttonName + "Panel", typeof(RectTransform));
+        Btn(buttonName, panel.transform, null);
+        return Prefab(panel);
+    }
+
+    /// <summary>A 150 x 150 plate: ground, a rock on the obstacle layer, and plants.</summary>
+    static GameObject Plate(string name, Vector3 rock, params Plant.PlantTypes[] plants)
+    {
+        var plate = new GameObject(name) { tag = "DesertTile" };
+        Box(Model("Ground", plate.transform), new Vector3(150, 1, 150)).center = new Vector3(0, -0.5f, 0);
+        var obstacle = Model("Rock", plate.transform);
+        obstacle.layer = 10;
+        obstacle.transform.localPosition = rock;
+        Box(obstacle, new Vector3(12, 6, 12));
+        var controller = plate.AddComponent<PlantsController>();
+        controller.myPlants = plants.Select((type, i) =>
+        {
+            var plant = Model("Plant" + i, plate.transform).AddComponent<Plant>();
+            plant.type = type;
+            plant.transform.localPosition = new Vector3(-50 + 45 * i, 0, 50 - 30 * i);
+            return plant;
+        }).ToArray();
+        return Prefab(plate);
+    }
+
+    static Transform EndPlate(string name, bool city)
+    {
+        var plate = new GameObject(name);
+        Box(Model("Ground", plate.transform), new Vector3(150, 1, 150)).center = new Vector3(0, -0.5f, 0);
+        if (city)
+        {
+            var gate = Node("CityGate", plate.transform);
+            gate.transform.localPosition = new Vector3(-40, 0, 0);
+            Box(gate, new Vector3(10, 10, 150), true);
+            gate.AddComponent<CityTrigger>();
+        }
+        return Prefab(plate).transform;
+    }
+
+    static GameObject WellPlate(string name)
+    {
+        var plate = Plate(name, new Vector3(40, 3, -40), Plant.PlantTypes.AGAVE);
+        var well = Node("Well", plate.transform);
+        well.transform.localPosition = new Vector3(-30, 0, -30);
+        var controller = well.AddComponent<WellController>();
+        controller.WellModel = Model("WellModel", well.transform);
+        controller.ConstructionSiteModel = Model("ConstructionSite", well.transform);
+        Box(well, new Vector3(8, 4, 8), true);
+        var trigger = well.AddComponent<WellTrigger>();
+        trigger.myWellController = controller;
+        trigger.myGameObject = well;
+        trigger.wellEventActivatorButtonPrefab = MapButton("WellEventActivatorButton");
+        trigger.myAudio = Clip("Well", 1);
+        controller.myTrigger = trigger;
+        return plate;
+    }
+
+    static GameObject Cloud(string name, int particles)
+    {
+        var cloud = new GameObject(name) { tag = "Cloud" };
+        cloud.AddComponent<SphereCollider>().radius = 12;
+        cloud.GetComponent<SphereCollider>().isTrigger = true;
+        var movement = cloud.AddComponent<CloudMovement>();
+        movement.cloudActivatorButtonPrefab = MapButton("CloudActivatorButton");
+        var body = Node("CloudBody", cloud.transform);
+        body.transform.localPosition = new Vector3(0, 30, 0);
+        var cs = body.AddComponent<CS_Cloud>();
+        cs.particles = Enumerable.Range(0, particles).Select(i => new CloudParticle
+        {
+            position = new Vector3(Mathf.Sin(i) * 8, 0, Mathf.Cos(i) * 8), size = new Vector2(6, 6)
+        }).ToArray();
+        body.AddComponent<CloudHarvest>();
+        Model("Shadow", body.transform);
+        return Prefab(cloud);
+    }
+
+    static GameObject EventPrefab(int mesh, GameObject button)
+    {
+        var root = new GameObject("Event" + mesh);
+        root.AddComponent<SphereCollider>().radius = 6;
+        root.GetComponent<SphereCollider>().isTrigger = true;
+        var trigger = root.AddComponent<DesertEventTrigger>();
+        trigger.myGameObject = root;
+        trigger.eventActivatorButtonPrefab = button;
+        trigger.myAudio = Clip("Event", 1);
+        var fader = root.AddComponent<DistanceFader>();
+        fader.myTextures = new Texture[0];
+        fader.randomRotations = new float[] { 0, 90, 180, 270 };
+        fader.myQuad = Model("Shadow", root.transform).transform;
+        fader.allParticles = new ParticleSystem[0];
+        fader.allTrailrenderers = new TrailRenderer[0];
+        Model("Building", root.transform);
+        return Prefab(root);
+    }
+
+    static GameObject DesertPrefab()
+    {
+        var root = new GameObject("Desert") { tag = "DesertMap" };
+        var view = root.AddComponent<GenerateDesertView>();
+        var mapCamera = root.AddComponent<DesertMapCamera>();
+        root.AddComponent<DesertGridMover>();
+        mapCamera.camTarget = Node("CameraTarget", root.transform);
+        mapCamera.camTarget.transform.position = new Vector3(0, 100, 75);
+        mapCamera.desertCamera = Node("DesertCamera", root.transform);
+        mapCamera.desertCamera.AddComponent<CinemachineVirtualCamera>();
+        mapCamera.eventCamera = Node("EventCamera", root.transform);
+        mapCamera.eventCamera.AddComponent<CinemachineVirtualCamera>();
+        mapCamera.eventCamera.SetActive(false);
+
+        // Francisco walks where the player taps; Amelia follows him and the glider trails behind.
+        var player = Node("Player", root.transform);
+        player.tag = "Player";
+        player.transform.position = ValueSettings.PLAYER_START_POSITION - new Vector3(0, 4, 0);
+        player.transform.rotation = Quaternion.Euler(ValueSettings.PLAYER_START_ROTATION);
+        player.AddComponent<CharacterController>();
+        player.AddComponent<Seeker>();
+        var francisco = player.AddComponent<DesertPlayerController>();
+        francisco.myAnimation = player.AddComponent<Animator>();
+        var glider = Node("GliderV01", root.transform);
+        francisco.gliderTransform = glider.transform;
+        francisco.gliderAnimation = glider.AddComponent<Animator>();
+        francisco.gliderStartPos = new Vector3(0, -2, -6);
+        var gliderView = glider.AddComponent<GliderManagerView>();
+        gliderView.engineObjects = Enumerable.Range(1, 3).Select(i => Model("Engine" + i, glider.transform)).ToArray();
+        gliderView.wingObjects = Enumerable.Range(1, 3).Select(i => Model("Wing" + i, glider.transform)).ToArray();
+        gliderView.vesselObjects = Enumerable.Range(1, 3).Select(i => Model("Vessel" + i, glider.transform)).ToArray();
+        var amelia = Node("Amelia", root.transform);
+        amelia.transform.position = player.transform.position + new Vector3(-3, 0, 2);
+        amelia.AddComponent<CharacterController>();
+        amelia.AddComponent<Seeker>();
+        var ameliaWalk = amelia.AddComponent<DesertPlayerMovement>();
+        var follow = amelia.AddComponent<AmeliaTargetUpdater>();
+        follow.dpm = ameliaWalk;
+        follow.dpmFrancisco = francisco;
+        follow.target = player.transform;
+        follow.baseUpdateInterval = 1;
+        follow.idleUpdateInterval = 3;
+        francisco.ameliaTransform = amelia.transform;
+        francisco.ameliaStartPos = new Vector3(-3, 0, 2);
+        Model("TargetMarker", root.transform).GetComponent<Renderer>().enabled = false;
+        view.playerTransform = player.transform;
+
+        view.desertPrefabs = new[]
+        {
+            Plate("Sand1", new Vector3(-30, 3, 30), Plant.PlantTypes.PRICKLY_PEAR, Plant.PlantTypes.BARREL_CACTUS),
+            WellPlate("Sand2"),
+            Plate("Sand3", new Vector3(20, 3, -45), Plant.PlantTypes.GOLD_LACE_CACTUS)
+        };
+        view.savannaPrefabs = new[]
+        {
+            Plate("Savanna1", new Vector3(0, 3, 40), Plant.PlantTypes.BUSH_FLOWER, Plant.PlantTypes.DEERGRASS),
+            WellPlate("Savanna2"),
+            Plate("Savanna3", new Vector3(-40, 3, 0), Plant.PlantTypes.HYACINTH)
+        };
+        view.mountainsPrefabs = new[]
+        {
+            Plate("Mountains1", new Vector3(30, 3, 30), Plant.PlantTypes.STAR_CACTUS),
+            WellPlate("Mountains2"),
+            Plate("Mountains3", new Vector3(-20, 3, -40), Plant.PlantTypes.DESERT_LILY)
+        };
+        view.firstStartPoint = EndPlate("FirstStartPoint", false);
+        view.startPlates = new[] { "Sand", "Savanna", "Mountains" }.Select(t => EndPlate(t + "Start", false)).ToArray();
+        view.endPlates = new[] { "Sand", "Savanna", "Mountains" }.Select(t => EndPlate(t + "End", true)).ToArray();
+        view.lastCities = new[] { "Sand", "Savanna", "Mountains" }.Select(t => EndPlate(t + "LastCity", true)).ToArray();
+
+        view.cloudPrefabs = new[] { Cloud("CloudSmall", 12), Cloud("CloudLarge", 20) };
+        var eventButton = MapButton("EventActivatorButton");
+        view.eventPrefabs = Enumerable.Range(0, 8).Select(i => EventPrefab(i, eventButton)).ToArray();
+
+        var hidden = new GameObject("HiddenItem");
+        Box(hidden, new Vector3(4, 4, 4), true);
+        var hiddenItem = hidden.AddComponent<HiddenItem>();
+        hiddenItem.allParticles = new[] { Node("Sparkle", hidden.transform).AddComponent<ParticleSystem>() };
+        hiddenItem.myAudio = Clip("Dig", 1);
+        view.hiddenItemPrefab = Prefab(hidden);
+
+        var relict = new GameObject("AHRelict");
+        Box(relict, new Vector3(2, 2, 2), true);
+        var relictTrigger = relict.AddComponent<AHRelictTrigger>();
+        relictTrigger.myAnimator = relict.AddComponent<Animator>();
+        relictTrigger.fallingObject = Model("Relict", relict.transform);
+        relictTrigger.myAudio = Clip("Relict", 1);
+        view.AHRelictPrefab = Prefab(relict);
+        view.AHRelictSprites = Enumerable.Repeat(blank, 20).ToArray();
+
+        var plantEvent = new GameObject("PlantEvent");
+        var eventPlant = plantEvent.AddComponent<EventPlant>();
+        var plantTrigger = Node("PlantTrigger", plantEvent.transform);
+        Box(plantTrigger, new Vector3(4, 4, 4), true);
+        var plantEventTrigger = plantTrigger.AddComponent<EventPlantTrigger>();
+        plantEventTrigger.myEventPlant = eventPlant;
+        plantEventTrigger.myGameObject = plantEvent;
+        plantEventTrigger.plantEventActivatorButtonPrefab = MapButton("PlantEventActivatorButton");
+        plantEventTrigger.myAudio = Clip("Plant", 1);
+        view.plantEventPrefab = Prefab(plantEvent);
+
+        var harvester = new GameObject("MapHarvester") { tag = "Harvester" };
+        harvester.AddComponent<SphereCollider>().radius = 4;
+        harvester.GetComponent<SphereCollider>().isTrigger = true;
+        harvester.AddComponent<Seeker>();
+        harvester.AddComponent<Pathfinding.RVO.RVOController>();
+        var drone = harvester.AddComponent<MapHarverserDrone>();
+        drone.speed = 400;
+        drone.scanningInterval = 5;
+        drone.suckingAudio = Clip("Sucking", 2);
+        drone.vortexParticle = Prefab(new GameObject("Vortex"));
+        drone.harvestParticles = Node("HarvestParticles", harvester.transform);
+        Node("GraphicParent", harvester.transform).AddComponent<Animator>();
+        view.harvesterPrefab = Prefab(harvester).transform;
+
+        var patrol = new GameObject("BorderPatrol");
+        Box(patrol, new Vector3(4, 2, 4), true);
+        patrol.AddComponent<CharacterController>();
+        patrol.AddComponent<Seeker>();
+        var patrolView = patrol.AddComponent<BorderPatrolView>();
+        patrolView.modelTransform = Model("Truck", patrol.transform).transform;
+        var catchZone = Node("CatchZone", patrol.transform);
+        catchZone.AddComponent<SphereCollider>().radius = 10;
+        catchZone.GetComponent<SphereCollider>().isTrigger = true;
+        catchZone.AddComponent<BorderPatrolCollision>();
+        var patrolFader = catchZone.AddComponent<DistanceFader>();
+        patrolFader.myTextures = new Texture[0];
+        patrolFader.randomRotations = new float[0];
+        patrolFader.myQuad = Model("Shadow", catchZone.transform).transform;
+        patrolFader.allParticles = new ParticleSystem[0];
+        patrolFader.allTrailrenderers = new TrailRenderer[0];
+        view.boarderControlPrefab = Prefab(patrol).transform;
+
+        return Prefab(root);
+    }
+
+    #endregion
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// On the desert root: lays the pathfinding grid over the plates that have just been generated and
+/// On the desert root: lays the pathfinding grids over the plates that have just been generated and
 /// scans it, so paths can be found on the new map.
 /// </summary>
 public class DesertGridMover : MonoBehaviour
@@ -19,9 +19,15 @@ public class DesertGridMover : MonoBehaviour
             }
         }
 
-        Pathfinding.GridGraph grid = AstarPath.active.astarData.gridGraph;
-        grid.center = new Vector3(map.center.x, 0, map.center.z);
-        grid.SetDimensions(Mathf.CeilToInt(map.size.x / nodeSize), Mathf.CeilToInt(map.size.z / nodeSize), nodeSize);
+        foreach (Pathfinding.NavGraph graph in AstarPath.active.astarData.graphs)
+        {
+            Pathfinding.GridGraph grid = graph as Pathfinding.GridGraph;
+            if (grid != null)
+            {
+                grid.center = new Vector3(map.center.x, 0, map.center.z);
+                grid.SetDimensions(Mathf.CeilToInt(map.size.x / nodeSize), Mathf.CeilToInt(map.size.z / nodeSize), nodeSize);
+            }
+        }
         AstarPath.active.Scan();
     }
 }

@@ -130,7 +130,7 @@ public class Inventory : MonoBehaviour
 
     private void CreateItemObject(Item item, GameObject slot)
     {
-        GameObject itemObject = new GameObject(item.itemName, typeof(RectTransform));
+        GameObject itemObject = new GameObject("Item" + item.itemID, typeof(RectTransform));
         itemObject.tag = "Item";
         itemObject.transform.SetParent(slot.transform, false);
         itemObject.AddComponent<Image>();
@@ -354,7 +354,7 @@ public class Inventory : MonoBehaviour
     {
         while (slots.Count < height * width)
         {
-            GameObject slot = new GameObject("Slot", typeof(RectTransform), typeof(Image));
+            GameObject slot = new GameObject("Slot" + slots.Count, typeof(RectTransform), typeof(Image));
             slot.tag = "FakeTag";
             slot.transform.SetParent(slotContainer, false);
             slots.Add(slot);

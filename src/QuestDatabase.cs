@@ -198,9 +198,12 @@ public class QuestDatabase : GameStatusListener
         _globalUsedQuests.Add(questID);
         Quest q = QuestByID(questID);
 
-        // Type is tested before story, so a story quest is removed from the POI or RE pool it does
-        // not belong to, and its story list is never reached here.
-        if (q.questType == Quest.QuestType.PointOfInterest)
+        // Story is tested before type, as in SetupUnused, so a story quest leaves its story list.
+        if(q.storyQuest != Quest.StoryQuest.NoStory)
+        {
+            _unusedStories[(int)q.storyQuest - 1].Remove(questID);
+        }        
+        else if (q.questType == Quest.QuestType.PointOfInterest)
         {
             _unusedQuests.Remove(questID);
         }
@@ -208,10 +211,6 @@ public class QuestDatabase : GameStatusListener
         {
             _unusedREs.Remove(questID);
         }
-        else if(q.storyQuest != Quest.StoryQuest.NoStory)
-        {
-            _unusedStories[(int)q.storyQuest - 1].Remove(questID);
-        }        
     }
 
     /// <summary>

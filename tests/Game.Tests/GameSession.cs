@@ -16,10 +16,11 @@ public sealed class GameSession : IDisposable
     readonly Commands commands;
     public readonly string DataDir;
 
-    public GameSession(string dataDir = null)
+    public GameSession(string dataDir = null, bool tutorialDone = true)
     {
         DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Application.SetPersistentDataPath(DataDir);
+        if (tutorialDone) PlayerPrefs.SetString("Tutorial", "true");
         Console.SetOut(log);
         EngineHost.LoadScene(Scene.Build);
         commands = new Commands(log);
@@ -34,6 +35,17 @@ public sealed class GameSession : IDisposable
     }
 
     public string Log => log.ToString();
+
+    public GameMasterModel Model => (GameMasterModel)GetScripts.GetGameMasterView().Model;
+
+    /// <summary>From the menu through the intro into the first desert, as a player clicks it.</summary>
+    public string StartNewGame(int seed = 0)
+    {
+        string menu = Run("wait 3");
+        if (seed != 0) Model.GeneratManager.GameSeed = seed;
+        return menu + Run("click ButtonRequestStart", "wait 1", "click NextButton", "wait 1", "click NextButton", "wait 1",
+            "click NextButton", "wait 2");
+    }
 
     public void Dispose()
     {
