@@ -19,11 +19,25 @@ public class Commands
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
+    static readonly string[] commands = { "wait", "click", "tap", "key", "drag", "screen", "state", "find", "quit" };
+    static readonly int[] arguments = { 1, 1, 2, 2, 2, 0, 0, 1, 0 };
+
     public void Run(string line)
     {
         int hash = line.IndexOf('#');
         string[] words = (hash >= 0 ? line.Substring(0, hash) : line).Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
+        int command = Array.IndexOf(commands, words[0]);
+        if (command < 0)
+        {
+            output.WriteLine("unknown command: " + words[0]);
+            return;
+        }
+        if (words.Length - 1 < arguments[command])
+        {
+            output.WriteLine("missing argument: " + line);
+            return;
+        }
         try
         {
             switch (words[0])
@@ -37,12 +51,12 @@ public class Commands
                 case "state": State(); break;
                 case "find": Find(words[1]); break;
                 case "quit": Application.Quit(); break;
-                default: output.WriteLine("unknown command: " + words[0]); break;
             }
         }
-        catch (IndexOutOfRangeException)
+        catch (Exception ex)
         {
-            output.WriteLine("missing argument: " + line);
+            // As Unity does with an event handler that throws: it is logged and the game goes on.
+            Debug.LogException(ex);
         }
     }
 

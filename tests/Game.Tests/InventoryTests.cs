@@ -54,4 +54,24 @@ public class InventoryTests
         Assert.False(main.HasFreeSpace());
         Assert.Equal(0, EngineHost.ExceptionCount);
     }
+
+    [Fact]
+    public void GliderPartsOfTheSecondBuildMakeAnMK2()
+    {
+        using var game = new GameSession();
+        game.StartNewGame();
+        InventoryManager im = game.Model.StatsManager.InventoryManager;
+        foreach (var (inventory, part) in new[] { (im.GliderBodyInventory, 45), (im.GliderNetInventory, 49), (im.GliderWingInventory, 46) })
+        {
+            inventory.deleteAllItems();
+            inventory.addItemToInventory(part);
+        }
+        game.Run("wait 0.1");
+
+        Assert.Equal(30, game.Model.StatsManager.HealthGlider.MaxHealth);
+        Steamworks.SteamUserStats.GetAchievement("COMPLETE_MK2", out bool mk2);
+        Steamworks.SteamUserStats.GetAchievement("COMPLETE_MK3", out bool mk3);
+        Assert.True(mk2);
+        Assert.False(mk3);
+    }
 }
