@@ -269,9 +269,8 @@ namespace UnityEngine
 
         static Collision MakeCollision(Collider self, Collider other)
         {
-            Vector3 point = other.WorldBounds().center, n = Penetration(self, other).normalized;
-            Bounds sb = self.WorldBounds();
-            point = Vector3.Min(Vector3.Max(sb.center, other.WorldBounds().min), other.WorldBounds().max);
+            Bounds ob = other.WorldBounds();
+            Vector3 point = Vector3.Min(Vector3.Max(self.WorldBounds().center, ob.min), ob.max), n = Penetration(self, other).normalized;
             return new Collision
             {
                 gameObject = other.gameObject, collider = other, transform = other.transform,
