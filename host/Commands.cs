@@ -1,4 +1,4 @@
-// The host's commands (one a line, '#' starts a comment): wait, click, tap, key, drag, screen,
+// The host's commands (one a line, '#' starts a comment): wait, click, tap, key, drag, set, screen,
 // state, find, quit. They press what a player would press and print what the player would see.
 using System;
 using System.Globalization;
@@ -19,8 +19,9 @@ public class Commands
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    static readonly string[] commands = { "wait", "click", "tap", "key", "drag", "screen", "state", "find", "quit" };
-    static readonly int[] arguments = { 1, 1, 2, 2, 2, 0, 0, 1, 0 };
+    static readonly string[] commands = { "wait", "click", "tap", "key", "drag", "set", "screen", "state", "find", "quit" };
+    static readonly int[] arguments = { 1, 1, 2, 2, 2, 2, 0, 0, 1, 0 };
+    GameObject hovered;
 
     public void Run(string line)
     {
@@ -47,6 +48,7 @@ public class Commands
                 case "tap": Tap(Number(words[1]), Number(words[2])); break;
                 case "key": Key(words[1], Number(words[2])); break;
                 case "drag": Drag(words[1], words[2]); break;
+                case "set": Set(words[1], Number(words[2])); break;
                 case "screen": Screen(); break;
                 case "state": State(); break;
                 case "find": Find(words[1]); break;
@@ -90,6 +92,10 @@ public class Commands
         if (target == null) return;
         PointerEventData data = Pointer(target);
         EventSystem.pointerOverUI = true;
+        // The pointer leaves what it was over and enters the target.
+        if (hovered != null && hovered != target) Send<IPointerExitHandler>(hovered, h => h.OnPointerExit(data));
+        if (hovered != target) Send<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
+        hovered = target;
         Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
         Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
         Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
@@ -114,6 +120,14 @@ public class Commands
         Send<IEndDragHandler>(source, h => h.OnEndDrag(data));
         EngineHost.Frame();
         EventSystem.pointerOverUI = false;
+    }
+
+    /// <summary>Moves a slider's handle to the value, as a player drags it.</summary>
+    void Set(string path, float value)
+    {
+        GameObject target = Target(path);
+        if (target != null) target.GetComponent<Slider>().value = value;
+        EngineHost.Frame();
     }
 
     /// <summary>A mouse click on the ground at (x, 0, z), seen through the main camera.</summary>
@@ -151,6 +165,8 @@ public class Commands
                     output.WriteLine("text " + PathOf(c.transform) + ": " + text.text.Replace("\n", " / "));
                 else if (c is Button button && button.enabled && button.interactable)
                     output.WriteLine("button " + PathOf(c.transform));
+                else if (c is Slider slider && slider.enabled)
+                    output.WriteLine("slider " + PathOf(c.transform) + ": " + slider.value.ToString(CultureInfo.InvariantCulture));
             }
     }
 

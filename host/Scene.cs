@@ -215,6 +215,9 @@ public static partial class Scene
         var settings = UI("SettingsPanel", go.transform);
         menu.settingsPanel = settings;
         Btn("ButtonBack(true)", settings.transform, () => menu.ButtonBack(true), "MENU_BACK");
+        LanguageSettings(settings.transform);
+        DifficultySettings(settings.transform);
+        DisplaySettings(settings.transform);
 
         var collection = UI("CollectionPanel", go.transform);
         menu.collectionPanel = collection;
@@ -227,6 +230,84 @@ public static partial class Scene
             relict.icon = Img("Icon", relict.transform).gameObject;
         }
         Btn("ButtonBack", collection.transform, () => menu.ButtonBack(), "MENU_BACK");
+    }
+
+    static void LanguageSettings(Transform panel)
+    {
+        var language = UI("Language", panel).AddComponent<LanguageSettingUI>();
+        Label("Title", language.transform, "SETTINGS_LANGUAGE");
+        language.showAllLanguages = Btn("ButtonToggleDropdown", language.transform, language.ButtonToggleDropdown);
+        language.currentLanguage = Label("Text", language.showAllLanguages.transform);
+        language.dropdownPanel = UI("Dropdown", language.transform);
+        language.buttonContainer = language.dropdownPanel.transform;
+        var choice = Btn("ButtonChoseLanguage", null, null).gameObject;
+        var select = choice.AddComponent<LanguageSelectButton>();
+        choice.GetComponent<Button>().onClick.AddListener(select.ButtonChoseLanguage);
+        select.myText = Label("Text", choice.transform);
+        language.languageButtonPrefab = Prefab(choice);
+
+        // The warning's keys are set to the chosen language's when one is chosen.
+        language.changeWarning = UI("ChangeWarning", language.transform);
+        language.changeWarningText = Label("Text", language.changeWarning.transform, "02_LANGUAGE_WARNING_EN");
+        language.changeWarningYes = Btn("ButtonChangeLanguage", language.changeWarning.transform, language.ButtonChangeLanguage,
+            "02_CHANGE_LANGUAGE_EN").GetComponentInChildren<Text>();
+        language.changeWarningCancel = Btn("ButtonCancel", language.changeWarning.transform, language.ButtonCancel,
+            "02_CANCEL_START_EN").GetComponentInChildren<Text>();
+    }
+
+    static void DifficultySettings(Transform panel)
+    {
+        var difficulty = UI("Difficulty", panel).AddComponent<DifficultyManager>();
+        Label("Title", difficulty.transform, "SETTINGS_DIFFICULTY");
+        Button Level(string level)
+        {
+            var button = Btn("startChangingDifficultyLevel(" + level + ")", difficulty.transform,
+                () => difficulty.startChangingDifficultyLevel(level), "DIFFICULTY_" + level);
+            button.gameObject.AddComponent<DifficultyButtonPointerEventHandler>().myTooltip =
+                new[] { Label("Tip", button.transform, "DIFFICULTY_" + level + "_TIP").gameObject };
+            return button;
+        }
+        difficulty.difficultyEasyButton = Level("EASY");
+        difficulty.difficultyMediumButton = Level("MEDIUM");
+        difficulty.difficultyHardButton = Level("HARD");
+        difficulty.changeWarning = UI("ChangeWarning", difficulty.transform);
+        Label("Text", difficulty.changeWarning.transform, "SETTINGS_DIFFICULTY_WARNING");
+        difficulty.confirmChangeButton = Btn("confirmChangeDifficulty", difficulty.changeWarning.transform,
+            difficulty.confirmChangeDifficulty, "MENU_YES");
+        Btn("cancelChangeDifficulty", difficulty.changeWarning.transform, difficulty.cancelChangeDifficulty, "MENU_NO");
+    }
+
+    static void DisplaySettings(Transform panel)
+    {
+        var resolution = UI("Resolution", panel).AddComponent<ResolutionSettings>();
+        Label("Title", resolution.transform, "SETTINGS_RESOLUTION");
+        resolution.showListButton = Btn("ButtonToggleDropdown", resolution.transform, resolution.ButtonToggleDropdown);
+        resolution.currentResolutionText = Label("Text", resolution.showListButton.transform);
+        resolution.dropdownPanel = UI("Dropdown", resolution.transform);
+        resolution.buttonContainer = resolution.dropdownPanel.transform;
+        var choice = Btn("ChangeResolution", null, null).gameObject;
+        var size = choice.AddComponent<ResolutionButton>();
+        choice.GetComponent<Button>().onClick.AddListener(size.ChangeResolution);
+        size.myText = Label("Text", choice.transform);
+        resolution.resolutionButtonPrefab = Prefab(choice);
+        resolution.warningWindow = UI("WarningWindow", resolution.transform);
+        var warning = resolution.warningWindow.AddComponent<ResolutionWarningWindow>();
+        warning.rs = resolution;
+        Btn("ConfirmResolutionChange", warning.transform, resolution.ConfirmResolutionChange, "SETTINGS_RESOLUTION_KEEP");
+        warning.cancelText = Btn("ChangeResolutionBack", warning.transform, resolution.ChangeResolutionBack,
+            "SETTINGS_RESOLUTION_REVERT").GetComponentInChildren<Text>();
+
+        var quality = UI("Quality", panel).AddComponent<QualitySettingsUI>();
+        Label("Title", quality.transform, "SETTINGS_QUALITY");
+        quality.qualitySlider = UI("qualitySlider", quality.transform).AddComponent<Slider>();
+        quality.qualitySlider.onValueChanged.AddListener(quality.changeQuality);
+
+        // The shown button switches the mode and gives its place to the other one.
+        var mode = UI("FullScreen", panel).AddComponent<ModeSettingsUI>();
+        mode.ButtonON = Btn("changeMode", mode.transform, mode.changeMode, "SETTINGS_FULLSCREEN_ON").gameObject;
+        mode.ButtonOFF = Btn("changeMode", mode.transform, mode.changeMode, "SETTINGS_FULLSCREEN_OFF").gameObject;
+        mode.ButtonON.GetComponent<Button>().onClick.AddListener(() => { mode.ButtonON.SetActive(false); mode.ButtonOFF.SetActive(true); });
+        mode.ButtonOFF.GetComponent<Button>().onClick.AddListener(() => { mode.ButtonOFF.SetActive(false); mode.ButtonON.SetActive(true); });
     }
 
     static void IntroScreen(Transform canvas)

@@ -63,7 +63,7 @@ public class DifficultyManager : MonoBehaviour
 
     /// <summary>
     /// With a loadable save present, the change waits for confirmation in the warning. Otherwise
-    /// the buttons update but nothing is stored.
+    /// it is stored at once.
     /// </summary>
     public void startChangingDifficultyLevel(string level)
     {
@@ -71,6 +71,10 @@ public class DifficultyManager : MonoBehaviour
         {
             chosenDifficulty = level;
             changeWarning.SetActive(true);
+        }
+        else
+        {
+            changeDifficultyLevel(level);
         }
 
         updateButtons(level);

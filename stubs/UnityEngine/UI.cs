@@ -130,10 +130,19 @@ namespace UnityEngine.UI
     {
         float m_Value;
         public float minValue, maxValue = 1;
+        /// <summary>Raised when the value changes (Unity's hands the value on; no listener here reads it).</summary>
+        [Serializable] public class SliderEvent : UnityEvent { }
+        public SliderEvent onValueChanged = new SliderEvent();
         public float value
         {
             get => m_Value;
-            set => m_Value = Mathf.Clamp(value, minValue, maxValue);
+            set
+            {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                if (v == m_Value) return;
+                m_Value = v;
+                onValueChanged.Invoke();
+            }
         }
     }
 
