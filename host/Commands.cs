@@ -44,7 +44,7 @@ public class Commands
             switch (words[0])
             {
                 case "wait": EngineHost.RunFor(Number(words[1])); break;
-                case "click": Click(words[1]); break;
+                case "click": Click(words[1], words.Length > 2 ? Number(words[2]) : 0); break;
                 case "tap": Tap(Number(words[1]), Number(words[2])); break;
                 case "key": Key(words[1], Number(words[2])); break;
                 case "drag": Drag(words[1], words[2]); break;
@@ -86,7 +86,8 @@ public class Commands
         }
     }
 
-    void Click(string path)
+    /// <summary>A mouse click on a UI object: the button goes down on it, is held for the seconds (one frame at least), and comes up.</summary>
+    void Click(string path, float seconds)
     {
         GameObject target = Target(path);
         if (target == null) return;
@@ -97,6 +98,9 @@ public class Commands
         if (hovered != target) Send<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
         hovered = target;
         Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+        Input.SetHeld("mouse0", true);
+        EngineHost.RunFor(Math.Max(seconds, EngineHost.FrameTime));
+        Input.SetHeld("mouse0", false);
         Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
         Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
         Button button = target.GetComponent<Button>();

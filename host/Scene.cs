@@ -52,6 +52,7 @@ public static partial class Scene
         cam.orthographic = true;
         cam.orthographicSize = 75;
         camera.AddComponent<AudioListener>();
+        camera.AddComponent<Screenshot>();
         camera.transform.position = new Vector3(0, 100, 75);
         camera.transform.rotation = Quaternion.Euler(90, 0, 0);
         new GameObject("SunEffect") { tag = "Sun" }.AddComponent<Light>();
@@ -230,6 +231,30 @@ public static partial class Scene
             relict.icon = Img("Icon", relict.transform).gameObject;
         }
         Btn("ButtonBack", collection.transform, () => menu.ButtonBack(), "MENU_BACK");
+        DonationPanel(go.transform, main);
+        var sprites = menu.continueButton.gameObject.AddComponent<ButtonSpriteChanger>();
+        sprites.normal = sprites.pressed = sprites.disabled = blank;
+    }
+
+    /// <summary>The menu's donation panel: its text scrolls while its button is held, with the info pop-up and the links.</summary>
+    static void DonationPanel(Transform menu, GameObject main)
+    {
+        var panel = UI("DonationPanel", menu);
+        var donation = panel.AddComponent<DonationFromMenuController>();
+        Btn("onOpen(MainPanel)", main.transform, () => donation.onOpen(main), "WELL_DONATE");
+        var scroll = UI("Scroll", panel.transform).AddComponent<ScrollRect>();
+        scroll.content = UI("Content", scroll.transform).GetComponent<RectTransform>();
+        Label("Text", scroll.content, "DONATION_TEXT");
+        Btn("ScrollButton", panel.transform, null).gameObject.AddComponent<ScrollButtonController>().scrollRect = scroll;
+        var info = Img("Info", panel.transform).gameObject.AddComponent<ElseClickDeactivator>();
+        info.objectToActivate = UI("InfoPopUp", panel.transform);
+        Label("Text", info.objectToActivate.transform, "DONATION_INFO");
+        info.objectToActivate.SetActive(false);
+        var website = panel.AddComponent<OpenWebsite>();
+        Btn("openUrl", panel.transform, () => website.openUrl("http://donate.example/"), "DONATION_WEBSITE");
+        Btn("openBFwebsite", panel.transform, panel.AddComponent<GameHubLink>().openBFwebsite, "DONATION_MORE_GAMES");
+        Btn("onClose", panel.transform, donation.onClose, "MENU_BACK");
+        panel.SetActive(false);
     }
 
     static void LanguageSettings(Transform panel)
@@ -381,6 +406,17 @@ public static partial class Scene
         hud.scoutButton = Btn("ButtonBird", go.transform, hud.ButtonBird, "DESERT_SCOUT");
         Btn("Inventory", go.transform, hud.Inventory, "DESERT_INVENTORY");
         Btn("Pause", go.transform, hud.Pause);
+        Cheats(go.transform);
+    }
+
+    /// <summary>The cheats on the map's screen: their keys, and their buttons once ButtonToggleCheats shows them.</summary>
+    static void Cheats(Transform hud)
+    {
+        var cheats = UI("Cheats", hud).AddComponent<Cheats>();
+        cheats.isActive = true;
+        Btn("ButtonToggleCheats", cheats.transform, cheats.ButtonToggleCheats);
+        cheats.cheatButtons = new UnityAction[] { cheats.StartPreGlider, cheats.StartCity, cheats.AddWater, cheats.StartEndGame }
+            .Select(cheat => Btn(cheat.Method.Name, cheats.transform, cheat).gameObject).ToArray();
     }
 
     static void EventScreen(Transform canvas, InventoryScreen inventoryScreen)

@@ -7,8 +7,8 @@ public class IdleDetector : Interface {
 
 	void Update ()
     {
-        // Idle time is compared but never increased in this class, so the return to the main menu
-        // only fires if other code raises currentIdleTime.
+        // Idle time grows each frame and starts again while any key or mouse button is held.
+        currentIdleTime = Input.anyKey ? 0 : currentIdleTime + Time.deltaTime;
         if (currentIdleTime >= idleThreshold && gameMasterModel.GameState != GameMasterModel.GameStates.MAINMENU)
         {
             SetVoidDelegate(new FadeDelegateVoid[]

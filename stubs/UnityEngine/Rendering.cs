@@ -38,7 +38,36 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
-        public byte[] EncodeToPNG() => new byte[0];
+        public byte[] EncodeToPNG() => BlankPng(width, height);
+
+        /// <summary>A blank (black, greyscale) PNG image of the size: what is drawn is not kept here.</summary>
+        internal static byte[] BlankPng(int width, int height)
+        {
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            void Chunk(string type, byte[] data)
+            {
+                byte[] body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+                uint crc = 0xFFFFFFFF;
+                foreach (byte b in body)
+                {
+                    crc ^= b;
+                    for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320 & (uint)-(int)(crc & 1));
+                }
+                png.Write(BigEndian((uint)data.Length));
+                png.Write(body);
+                png.Write(BigEndian(~crc));
+            }
+            var pixels = new System.IO.MemoryStream();
+            using (var zlib = new System.IO.Compression.ZLibStream(pixels, System.IO.Compression.CompressionLevel.Fastest))
+                for (int row = 0; row < height; row++) zlib.Write(new byte[width + 1]);
+            Chunk("IHDR", BigEndian((uint)width).Concat(BigEndian((uint)height)).Concat(new byte[] { 8, 0, 0, 0, 0 }).ToArray());
+            Chunk("IDAT", pixels.ToArray());
+            Chunk("IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static byte[] BigEndian(uint v) => new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
     }
 
     public class RenderTexture : Texture

@@ -77,6 +77,7 @@ namespace UnityEngine
             before.UnionWith(held);
         }
 
+        public static bool anyKey => held.Count > 0;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key.ToString());
         public static bool GetButton(string name) => held.Contains(name);
         public static bool GetMouseButton(int button) => held.Contains("mouse" + button);
@@ -213,6 +214,8 @@ namespace UnityEngine
 
     public static class ScreenCapture
     {
-        public static void CaptureScreenshot(string filename, int superSize) => Console.WriteLine("Screenshot: " + filename);
+        /// <summary>Writes the screen, enlarged by superSize, as a blank PNG image.</summary>
+        public static void CaptureScreenshot(string filename, int superSize) =>
+            File.WriteAllBytes(filename, Texture2D.BlankPng(Screen.width * superSize, Screen.height * superSize));
     }
 }
