@@ -1,5 +1,5 @@
-// The host's commands (one a line, '#' starts a comment): wait, click, tap, key, drag, screen,
-// state, find, quit. They press what a player would press and print what the player would see.
+// The host's commands (one a line, '#' starts a comment): wait, click, tap, swipe, key, drag,
+// screen, state, find, quit. They press what a player would press and print what the player would see.
 using System;
 using System.Globalization;
 using System.IO;
@@ -19,8 +19,8 @@ public class Commands
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    static readonly string[] commands = { "wait", "click", "tap", "key", "drag", "screen", "state", "find", "quit" };
-    static readonly int[] arguments = { 1, 1, 2, 2, 2, 0, 0, 1, 0 };
+    static readonly string[] commands = { "wait", "click", "tap", "swipe", "key", "drag", "screen", "state", "find", "quit" };
+    static readonly int[] arguments = { 1, 1, 2, 4, 2, 2, 0, 0, 1, 0 };
 
     public void Run(string line)
     {
@@ -45,6 +45,7 @@ public class Commands
                 case "wait": EngineHost.RunFor(Number(words[1])); break;
                 case "click": Click(words[1]); break;
                 case "tap": Tap(Number(words[1]), Number(words[2])); break;
+                case "swipe": Swipe(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4]), 10); break;
                 case "key": Key(words[1], Number(words[2])); break;
                 case "drag": Drag(words[1], words[2]); break;
                 case "screen": Screen(); break;
@@ -117,7 +118,10 @@ public class Commands
     }
 
     /// <summary>A mouse click on the ground at (x, 0, z), seen through the main camera.</summary>
-    void Tap(float x, float z)
+    void Tap(float x, float z) => Swipe(x, z, x, z, 0);
+
+    /// <summary>A mouse press on the ground at (x1, 0, z1), moved to (x2, 0, z2) over some frames, then released.</summary>
+    void Swipe(float x1, float z1, float x2, float z2, int steps)
     {
         Camera camera = Camera.main;
         if (camera == null)
@@ -125,9 +129,15 @@ public class Commands
             output.WriteLine("no main camera");
             return;
         }
-        Input.mousePosition = camera.WorldToScreenPoint(new Vector3(x, 0, z));
+        Vector3 from = camera.WorldToScreenPoint(new Vector3(x1, 0, z1)), to = camera.WorldToScreenPoint(new Vector3(x2, 0, z2));
+        Input.mousePosition = from;
         Input.SetHeld("mouse0", true);
         EngineHost.Frame();
+        for (int i = 1; i <= steps; i++)
+        {
+            Input.mousePosition = Vector3.Lerp(from, to, i / (float)steps);
+            EngineHost.Frame();
+        }
         Input.SetHeld("mouse0", false);
         EngineHost.Frame();
     }

@@ -300,6 +300,14 @@ public static partial class Scene
         hud.scoutButton = Btn("ButtonBird", go.transform, hud.ButtonBird, "DESERT_SCOUT");
         Btn("Inventory", go.transform, hud.Inventory, "DESERT_INVENTORY");
         Btn("Pause", go.transform, hud.Pause);
+        WalkFaster(go.transform);
+    }
+
+    static void WalkFaster(Transform hud)
+    {
+        var walkFaster = UI("WalkFasterButton", hud).AddComponent<WalkFasterButton>();
+        Btn("walkFaster(true)", walkFaster.transform, () => walkFaster.walkFaster(true));
+        Btn("walkFaster(false)", walkFaster.transform, () => walkFaster.walkFaster(false));
     }
 
     static void EventScreen(Transform canvas, InventoryScreen inventoryScreen)

@@ -167,6 +167,7 @@ public class WaterManagerView : GameStatusListenerMono
         if (newState == GameMasterModel.GameStates.MAP)
         {
             isWasting = true;
+            UpdateWaterUse();
         }
         else
         {
