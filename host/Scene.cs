@@ -406,6 +406,7 @@ public static partial class Scene
         hud.scoutButton = Btn("ButtonBird", go.transform, hud.ButtonBird, "DESERT_SCOUT");
         Btn("Inventory", go.transform, hud.Inventory, "DESERT_INVENTORY");
         Btn("Pause", go.transform, hud.Pause);
+        WalkFaster(go.transform);
         Cheats(go.transform);
     }
 
@@ -417,6 +418,13 @@ public static partial class Scene
         Btn("ButtonToggleCheats", cheats.transform, cheats.ButtonToggleCheats);
         cheats.cheatButtons = new UnityAction[] { cheats.StartPreGlider, cheats.StartCity, cheats.AddWater, cheats.StartEndGame }
             .Select(cheat => Btn(cheat.Method.Name, cheats.transform, cheat).gameObject).ToArray();
+    }
+
+    static void WalkFaster(Transform hud)
+    {
+        var walkFaster = UI("WalkFasterButton", hud).AddComponent<WalkFasterButton>();
+        Btn("walkFaster(true)", walkFaster.transform, () => walkFaster.walkFaster(true));
+        Btn("walkFaster(false)", walkFaster.transform, () => walkFaster.walkFaster(false));
     }
 
     static void EventScreen(Transform canvas, InventoryScreen inventoryScreen)
