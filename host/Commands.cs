@@ -65,7 +65,9 @@ public class Commands
 
     GameObject Target(string path)
     {
-        GameObject target = GameObject.Find(path);
+        // Else a button that shows the text: buttons cloned from one prefab share their name.
+        GameObject target = GameObject.Find(path) ?? EngineHost.Roots.SelectMany(r => r.GetComponentsInChildren<Button>())
+            .FirstOrDefault(b => b.GetComponentInChildren<Text>()?.text == path)?.gameObject;
         if (target == null) output.WriteLine("not found: " + path);
         return target;
     }

@@ -30,6 +30,7 @@ public static partial class Scene
         var view = scripts.AddComponent<GameMasterView>();
         scripts.AddComponent<ItemSpriteList>().itemSprites = Enumerable.Repeat(blank, ItemCount).ToArray();
         scripts.AddComponent<CoroutineRunner>();
+        ContentServer();
         scripts.AddComponent<AudioManagerModel>();
         var music = scripts.AddComponent<AudioSource>();
         music.clip = Clip("Music", 120);
@@ -84,6 +85,17 @@ public static partial class Scene
         fader.AddComponent<ScreenCrossfader>();
 
         view.desertPrefab = DesertPrefab();
+    }
+
+    /// <summary>
+    /// The content server's address is a setting, GAME_CONTENT_URL (for example http://127.0.0.1:8000/
+    /// serving stubs/ContentServer); without it no server is asked.
+    /// </summary>
+    static void ContentServer()
+    {
+        string url = Environment.GetEnvironmentVariable("GAME_CONTENT_URL") ?? "";
+        JsonGetter.languageUrl = url + "initial-languages.json";
+        JsonGetter.jsonUrl = url + "initial.";
     }
 
     #region Helpers

@@ -18,6 +18,16 @@ public class CoroutineRunner : MonoBehaviour
     }
 
     /// <summary>
+    /// Once the runner is there, the content server is asked for new languages and for new content
+    /// of the current one, with the version of the file loaded now.
+    /// </summary>
+    void Start()
+    {
+        ExecRoutine(JsonGetter.CheckServerLanguages());
+        JsonGetter.CheckForNewJson(uint.Parse(PlayerPrefs.GetString("JsonTimestamp")));
+    }
+
+    /// <summary>
     /// Starts the routine on this object and hands back the same enumerator, so it stops if this
     /// object is disabled or destroyed.
     /// </summary>

@@ -322,8 +322,9 @@ public static class JsonGetter {
         foreach (var jl in serverLanguages)
         {
             // Downloads run one after another, each waiting for the last, and the language list is
-            // rebuilt only once all of them finish.
-            yield return CoroutineRunner.current.ExecRoutine(CheckVersion(0, jl.key, false));
+            // rebuilt only once all of them finish. The wait is on the started coroutine: yielding
+            // the running routine itself would step it a second time, past its download.
+            yield return CoroutineRunner.current.StartCoroutine(CheckVersion(0, jl.key, false));
             Debug.LogWarning("-----> Downloaded '" + jl.key + "' from the server");
         }
         SetLocalLanguages();
