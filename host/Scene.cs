@@ -477,6 +477,8 @@ public static partial class Scene
         well.MakeDonationPopUp = UI("MakeDonationPopUp", well.transform);
         var donation = Label("Text", well.MakeDonationPopUp.transform);
         donation.gameObject.AddComponent<LocalizeMinimumDonation>().myText = donation;
+        var dryWell = Label("DryWellText", well.MakeDonationPopUp.transform);
+        dryWell.gameObject.AddComponent<LocalizeDesertNumber>().myText = dryWell;
         Btn("HideDonation", well.MakeDonationPopUp.transform, well.HideDonation, "WELL_CLOSE");
         well.ActiveWellPopUp = UI("ActiveWellPopUp", well.transform);
         Label("Text", well.ActiveWellPopUp.transform, "WELL_ACTIVE");

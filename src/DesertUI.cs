@@ -40,6 +40,7 @@ public class DesertUI : Interface
         BorderPatrolModel.OnDeportation += ShowDeportation;
         CloudMovement.OnCloudToGlider += InitiatePreglider;
         ScoutBirdView.OnCanStartScan += OnToggleScoutButton;
+        WellController.OnEventWell += ShowDonation;
     }
     public void OnDestroy()
     {
@@ -50,6 +51,7 @@ public class DesertUI : Interface
         BorderPatrolModel.OnDeportation -= ShowDeportation;
         CloudMovement.OnCloudToGlider -= InitiatePreglider;
         ScoutBirdView.OnCanStartScan -= OnToggleScoutButton;
+        WellController.OnEventWell -= ShowDonation;
     }
 
     public override void HandleGameStateAll(GameMasterModel.GameStates newState)
@@ -85,6 +87,12 @@ public class DesertUI : Interface
         SetVoidDelegate(gameMasterModel.StartDesertEvent);
         // This fade uses different arguments from the other transitions here.
         FadeAndChangeState(false, true, 0 ,false);
+    }
+
+    public void ShowDonation(object sender, DrabeRixWellArgs e)
+    {
+        SetVoidDelegate(gameMasterModel.StartDonation);
+        FadeAndChangeState(false);
     }
 
     public void ShowDeportation()

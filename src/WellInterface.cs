@@ -12,6 +12,22 @@ public class WellInterface : Interface
 
     private WellTrigger myTrigger;
 
+    public void Awake()
+    {
+        WellController.OnEventWell += OnEventWell;
+    }
+
+    public override void OnDestroy()
+    {
+        base.OnDestroy();
+        WellController.OnEventWell -= OnEventWell;
+    }
+
+    private void OnEventWell(object sender, DrabeRixWellArgs e)
+    {
+        setMyTrigger(e.MyTrigger);
+    }
+
     public override void HandleGameStateAll(GameMasterModel.GameStates newState)
     {
         // Visible only in DONATION and hidden in every other state.
