@@ -782,8 +782,9 @@ public static partial class Scene
         gliderView.vesselObjects = Enumerable.Range(1, 3).Select(i => Model("Vessel" + i, glider.transform)).ToArray();
         var amelia = Node("Amelia", root.transform);
         amelia.transform.position = player.transform.position + new Vector3(-3, 0, 2);
-        amelia.AddComponent<CharacterController>();
         amelia.AddComponent<Seeker>();
+        // An RVO agent, not a character controller: she walks up to Francisco without blocking him.
+        amelia.AddComponent<Pathfinding.RVO.RVOController>();
         var ameliaWalk = amelia.AddComponent<DesertPlayerMovement>();
         var follow = amelia.AddComponent<AmeliaTargetUpdater>();
         follow.dpm = ameliaWalk;

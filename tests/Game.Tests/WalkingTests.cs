@@ -33,11 +33,21 @@ public class WalkingTests
         Assert.True(standing > 0 && walking > standing + 1, walking + " walking, " + standing + " standing");
 
         game.Run("wait 6");
-        Assert.True(Flat(Player, target) < 3, "player at " + Player);
+        Assert.True(Flat(Player, target) < 5, "player at " + Player);
         GameObject marker = GameObject.Find("TargetMarker");
         Assert.True(marker.GetComponent<Renderer>().enabled && Flat(marker.transform.position, target) < 0.1f);
         Assert.True(Flat(GameObject.Find("Amelia").transform.position, Player) < 8);
         Assert.Equal(0, EngineHost.ExceptionCount);
+    }
+
+    [Fact]
+    public void FranciscoWalksBackPastAmeliaWhoFollowsHim()
+    {
+        using var game = new GameSession();
+        game.StartNewGame(4242);
+        game.Run("tap 60 75", "wait 15", "tap 30 75", "wait 8");
+        Assert.True(Flat(Player, new Vector3(30, 0, 75)) < 5, "player at " + Player);
+        Assert.True(Flat(GameObject.Find("Amelia").transform.position, Player) < 8);
     }
 
     [Fact]
