@@ -655,6 +655,8 @@ public static partial class Scene
         var trigger = root.AddComponent<DesertEventTrigger>();
         trigger.myGameObject = root;
         trigger.eventActivatorButtonPrefab = button;
+        // A random encounter (the last mesh) has no map button: it starts when the player walks in.
+        trigger.withButton = mesh != (int)DesertEventTrigger.EncounterType.RANDOM;
         trigger.myAudio = Clip("Event", 1);
         var fader = root.AddComponent<DistanceFader>();
         fader.myTextures = new Texture[0];

@@ -400,6 +400,9 @@ public class GenerateDesertModel
         // The direction uses different hash indices from PlaceClouds, so loaded clouds can drift a
         // different way than in the first generation.
         Vector3 dirVector = new Vector3(gm.ReturnHash(desertLenght + 12), 0 , gm.ReturnHash(desertLenght + 14)).normalized;
+        // PlaceSequel measures the loaded desert as PlaceEvents does for a new one.
+        currentMaxWidth = desertLenght * 150f;
+        currentDesertNr = desertNumber;
 
         CreateDesertPlates(desertLenght, desertTypeToGenerat, desertNumber);          
         view.LoadDesert(dirVector, CloudBorders);
