@@ -270,7 +270,8 @@ public static partial class Scene
             slot.tag = "ConsumableSlot";
             var consumable = slot.AddComponent<ConsumableSlot>();
             consumable._slotOwner = owner;
-            consumable.WhiteBorder = UI("WhiteBorder", slot.transform);
+            // The border lies over the slot, not in it: a drop takes only a slot with no child.
+            consumable.WhiteBorder = UI(owner + "WhiteBorder", health.transform);
         }
         screen.fractureImages = new[] { Img("FractureFrancisco", health.transform), Img("FractureAmelia", health.transform) };
         screen.sickImages = new[] { Img("SickFrancisco", health.transform), Img("SickAmelia", health.transform) };
@@ -278,8 +279,9 @@ public static partial class Scene
         screen.injuredColor = Color.red;
         screen.immuneColor = Color.green;
         screen.allOtherPanels = new[] { UI("Header", go.transform) };
-        Btn("HideInventory", go.transform, screen.HideInventory);
-        Btn("Pause", go.transform, screen.Pause);
+        // Only the full inventory view (not the shop's, healer's or event's) can be closed or paused.
+        Btn("HideInventory", screen.allOtherPanels[0].transform, screen.HideInventory);
+        Btn("Pause", screen.allOtherPanels[0].transform, screen.Pause);
         return screen;
     }
 

@@ -76,8 +76,8 @@ public class InventoryManager
 	#region inventory sizes
 
 	public void SetMainInventoryRows(int rows){
-		// Rows are added, not set, and capped at MAX_ROWS_MAININVENTORY.
-		inventoryRows = Mathf.Min(ValueSettings.MAX_ROWS_MAININVENTORY, inventoryRows+rows);
+		// Rows are added, not set; the inventory shows at most MAX_ROWS_MAININVENTORY of them.
+		inventoryRows += rows;
 		updateInventorySize();
 	}
 
@@ -85,7 +85,7 @@ public class InventoryManager
 	/// These steps run in order: the size is set first, then slots, then layout.
 	/// </summary>
 	public void updateInventorySize(){
-		MainInventory.SetHeightWidth(inventoryRows, 4);
+		MainInventory.SetHeightWidth(Mathf.Min(ValueSettings.MAX_ROWS_MAININVENTORY, inventoryRows), 4);
 		MainInventory.setImportantVariables();
 
 		MainInventory.updateSlotAmount();
