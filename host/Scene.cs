@@ -524,6 +524,9 @@ public static partial class Scene
         endTest.gunFight = Img("GunFight", endTest.transform);
         endTest.achievementScreen = UI("AchievementScreen", endTest.transform);
         endTest.endText = UI("EndText", endTest.transform);
+        // Each achievement image has a caption that is dimmed with it.
+        foreach (var image in endTest.eventList.Concat(new[] { endTest.jerry, endTest.flashlight, endTest.plankFire, endTest.gunFight }))
+            Label("Text", image.transform);
 
         UI("IdleDetector", canvas).AddComponent<IdleDetector>().idleThreshold = 300;
     }
