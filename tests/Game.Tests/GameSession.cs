@@ -22,6 +22,7 @@ public sealed class GameSession : IDisposable
         Application.SetPersistentDataPath(DataDir);
         if (tutorialDone) PlayerPrefs.SetString("Tutorial", "true");
         Console.SetOut(log);
+        ClearStaticEvents();
         EngineHost.LoadScene(Scene.Build);
         commands = new Commands(log);
     }
@@ -50,5 +51,18 @@ public sealed class GameSession : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
+    }
+
+    /// <summary>
+    /// As in a fresh start of the program: the game's static events lose the listeners that the
+    /// objects of an earlier scene left on them.
+    /// </summary>
+    static void ClearStaticEvents()
+    {
+        const System.Reflection.BindingFlags Static = System.Reflection.BindingFlags.Static
+            | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+        foreach (Type type in typeof(GameMasterModel).Assembly.GetTypes())
+            foreach (System.Reflection.EventInfo e in type.GetEvents(Static))
+                type.GetField(e.Name, Static)?.SetValue(null, null);
     }
 }
