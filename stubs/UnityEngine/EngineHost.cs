@@ -68,6 +68,9 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            // What the host's commands destroyed between frames goes first, as Unity ends the
+            // frame in whose Update a click came.
+            DestroyDue();
             Time.BeginFrame(FrameTime);
             Input.BeginFrame();
             float frameDelta = Time.deltaTime;
@@ -91,6 +94,11 @@ namespace UnityEngine
             Coroutines.Resume(w => !(w is WaitForFixedUpdate || w is WaitForEndOfFrame));
             CallAll("LateUpdate");
             Coroutines.Resume(w => w is WaitForEndOfFrame);
+            DestroyDue();
+        }
+
+        static void DestroyDue()
+        {
             foreach (var d in destroys.Where(d => d.time <= Time.time + 1e-5f).ToList())
             {
                 destroys.Remove(d);
