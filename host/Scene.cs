@@ -83,6 +83,8 @@ public static partial class Scene
         fader.AddComponent<ScreenCrossfader>();
 
         view.desertPrefab = DesertPrefab();
+        view.gliderPrefab = GliderPrefab();
+        HiddenItemLanding();
     }
 
     #region Helpers
@@ -791,6 +793,127 @@ public static partial class Scene
         patrolFader.allTrailrenderers = new TrailRenderer[0];
         view.boarderControlPrefab = Prefab(patrol).transform;
 
+        return Prefab(root);
+    }
+
+    #endregion
+
+    #region Glider
+
+    /// <summary>Outside the desert and the glider: the hidden item that a flight over the landing spot finds.</summary>
+    static void HiddenItemLanding()
+    {
+        var go = new GameObject("HiddenItemLanding") { tag = "HiddenItemLanding" };
+        var item = go.AddComponent<HiddenItem>();
+        item.isLandingGame = true;
+        item.allParticles = new ParticleSystem[0];
+        go.AddComponent<LandingHiddenItemController>().myHiddenItem = item;
+    }
+
+    /// <summary>A cloud of the glider map: a trigger whose particles fill a disc of radius 8.</summary>
+    static void GliderCloud(string name, Transform map, Vector3 position)
+    {
+        var cloud = Node(name, map);
+        cloud.transform.localPosition = position;
+        Box(cloud, new Vector3(20, 10, 20), true);
+        cloud.AddComponent<CS_Cloud>().particles = Enumerable.Range(0, 300).Select(i => new CloudParticle
+        {
+            position = Quaternion.Euler(0, i * 137.5f, 0) * new Vector3(0, 0, 8 * Mathf.Sqrt(i / 300f)), size = new Vector2(6, 6)
+        }).ToArray();
+        cloud.AddComponent<CloudHarvest>();
+        Model("Shadow", cloud.transform);
+    }
+
+    /// <summary>A 260 x 260 map around the glider's start: clouds, obstacles, landing spots and border zones.</summary>
+    static Transform GliderMap(string name)
+    {
+        var map = new GameObject(name);
+        Box(Node("Ground", map.transform), new Vector3(400, 1, 400)).center = new Vector3(0, -2.5f, 0);
+        var clouds = new[] { new Vector3(0, 0, 50), new Vector3(-40, 0, 110), new Vector3(60, 0, -30), new Vector3(-80, 0, -60) };
+        for (int i = 0; i < clouds.Length; i++) GliderCloud("Cloud" + i, map.transform, clouds[i]);
+        var rocks = new[] { new Vector3(40, 0, 80), new Vector3(-60, 0, 20), new Vector3(20, 0, -90) };
+        for (int i = 0; i < rocks.Length; i++)
+        {
+            var rock = Model("Rock" + i, map.transform);
+            rock.tag = "RandomGliderObstacles";
+            rock.layer = 10;
+            rock.transform.localPosition = rocks[i];
+            Box(rock, new Vector3(10, 8, 10));
+        }
+        foreach (var spot in new[] { new Vector3(70, 0, 110), new Vector3(-100, 0, 0) })
+        {
+            var marker = Node("LandingSpot", map.transform);
+            marker.tag = "LandingSpot";
+            marker.transform.localPosition = spot;
+        }
+        // Each zone lies on one side with its forward pointing inward, the way the glider is turned back.
+        for (int i = 0; i < 4; i++)
+        {
+            var zone = Node("BorderZone" + i, map.transform);
+            zone.tag = "BorderZone";
+            zone.transform.localRotation = Quaternion.Euler(0, 90 * i, 0);
+            zone.transform.localPosition = zone.transform.localRotation * new Vector3(0, 0, -180);
+            Box(zone, new Vector3(460, 20, 100), true);
+        }
+        map.AddComponent<HarvestersController>().harvesterSpawners = new[] { new Vector3(-120, 0, 120), new Vector3(120, 0, -120) }
+            .Select((p, i) => { var s = Node("HarvesterSpawner" + i, map.transform); s.transform.localPosition = p; return s.transform; }).ToArray();
+        return Prefab(map).transform;
+    }
+
+    /// <summary>The player's glider: a Rigidbody flying level, its net, and the mesh that tilts.</summary>
+    static Transform GliderPlayer()
+    {
+        var player = new GameObject("PlayerGlider") { tag = "Player" };
+        var body = player.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        body.drag = 2;
+        body.angularDrag = 5;
+        body.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
+        Box(player, new Vector3(4, 1, 3));
+        var net = Node("GliderNet", player.transform);
+        net.tag = "GliderNet";
+        net.AddComponent<SphereCollider>().radius = 2;
+        net.GetComponent<SphereCollider>().isTrigger = true;
+        var mesh = Model("GliderV01", player.transform);
+        var flight = player.AddComponent<PlayerMovementPhysBoosts>();
+        flight.myMesh = mesh.transform;
+        flight.myAnimation = mesh.AddComponent<Animator>();
+        flight.rotationSpeed = 400;
+        flight.tiltSpeed = 5;
+        flight.maxBoost = 2;
+        flight.boostAcceleration = 1;
+        flight.maxRotationBoost = 2;
+        flight.exponentialRotationBase = 0.5f;
+        flight.exponentialRotationMultiplier = 1;
+        flight.maxExponentialMultiplier = 2;
+        flight.engineExhaust = Node("EngineExhaust", mesh.transform);
+        flight.engineExhaust.AddComponent<ParticleSystem>();
+        flight.engineExhaust2 = Node("EngineExhaust2", mesh.transform);
+        flight.engineExhaust2.AddComponent<ParticleSystem>();
+        flight.windPitch = Clip("Wind", 10);
+        flight.groundCrashAudio = Clip("GroundCrash", 1);
+        flight.groundCrashEffect = Prefab(new GameObject("GroundCrashEffect"));
+        flight.landingEffect = Node("LandingEffect", player.transform).AddComponent<ParticleSystem>();
+        return Prefab(player).transform;
+    }
+
+    static GameObject GliderPrefab()
+    {
+        var root = new GameObject("GliderGame") { tag = "GliderGame" };
+        var game = root.AddComponent<GliderGameManagerView>();
+        var camera = Node("SecondCamera", root.transform);
+        camera.AddComponent<Camera>();
+        camera.AddComponent<SmoothCamera>();
+        game.playerPrefab = GliderPlayer();
+        game.mapPrefabs = new[] { "Sand", "Savanna", "Mountains" }.Select(t => new TransformArray { transforms = new[] { GliderMap(t + "Map") } }).ToArray();
+        game.harvesterCountdown = 120;
+
+        var spot = new GameObject("LandingSpotHiddenItem");
+        Box(spot, new Vector3(10, 10, 10), true);
+        var landing = spot.AddComponent<LandingCollision>();
+        landing.myAnimator = spot.AddComponent<Animator>();
+        landing.cubeTransform = Model("Cube", spot.transform).transform;
+        game.landingSpotPrefab = Prefab(spot).transform;
         return Prefab(root);
     }
 

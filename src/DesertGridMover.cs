@@ -8,6 +8,12 @@ public class DesertGridMover : MonoBehaviour
 {
     public float nodeSize = 3f;
 
+    /// <summary>Back on the map after the glider, whose level loaded its own graphs.</summary>
+    public void OnEnable()
+    {
+        StartGrid();
+    }
+
     public void StartGrid()
     {
         Bounds map = new Bounds(transform.position, Vector3.zero);

@@ -226,6 +226,8 @@ public class GameMasterView : GameStatusListenerMono, IGameMasterView
             Destroy(gliderInstance);
             yield return new WaitForEndOfFrame();
         }
+        // The camera comes first: the desert's player reads Camera.main when it is enabled.
+        ActivateMainCamera();
         if (desertInstance != null)
         {
             desertInstance.SetActive(true);
@@ -233,7 +235,6 @@ public class GameMasterView : GameStatusListenerMono, IGameMasterView
         {
             tutorialInstance.SetActive(true);
         }
-        ActivateMainCamera();
 
         Model.OnGliderStopped();
     }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop: the scene's root objects, loading a scene, and one frame at a
-// time in Unity's order (FixedUpdate and physics, Update, Invoke, coroutines, LateUpdate, end of
-// frame, then the destroys that are due). The host program drives it.
+// time in Unity's order (FixedUpdate and physics, Update, Invoke, coroutines, LateUpdate, the
+// destroys that are due, then the end of the frame). The host program drives it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,12 +90,14 @@ namespace UnityEngine
             }
             Coroutines.Resume(w => !(w is WaitForFixedUpdate || w is WaitForEndOfFrame));
             CallAll("LateUpdate");
-            Coroutines.Resume(w => w is WaitForEndOfFrame);
+            // As Unity does, the destroys that are due happen after the update loop and before
+            // the end of the frame.
             foreach (var d in destroys.Where(d => d.time <= Time.time + 1e-5f).ToList())
             {
                 destroys.Remove(d);
                 if (d.obj) d.obj.DestroyNow();
             }
+            Coroutines.Resume(w => w is WaitForEndOfFrame);
             behaviours.RemoveAll(b => b.destroyed);
         }
 
