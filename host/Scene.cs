@@ -471,6 +471,13 @@ public static partial class Scene
         Label("OptionText", c.buttonTakeItems.transform);
 
         c.eventInventory = InventoryPanel("EventInventory", go.transform, Inventory.InventoryType.MAIN, 1, 4);
+        // The panel's own slots, which the screen shows only as many of as a find holds.
+        c.inventorySlots = UIs("Slot", UI("Slots", c.eventInventory.transform).transform, 4);
+        foreach (var slot in c.inventorySlots)
+        {
+            slot.tag = "FakeTag";
+            slot.AddComponent<Image>().sprite = blank;
+        }
         return c;
     }
 
@@ -870,7 +877,7 @@ public static partial class Scene
         view.eventPrefabs = Enumerable.Range(0, 8).Select(i => EventPrefab(i, eventButton)).ToArray();
 
         var hidden = new GameObject("HiddenItem");
-        Box(hidden, new Vector3(4, 4, 4), true);
+        Box(hidden, new Vector3(12, 4, 12), true);
         var hiddenItem = hidden.AddComponent<HiddenItem>();
         hiddenItem.allParticles = new[] { Node("Sparkle", hidden.transform).AddComponent<ParticleSystem>() };
         hiddenItem.myAudio = Clip("Dig", 1);
@@ -888,7 +895,7 @@ public static partial class Scene
         var plantEvent = new GameObject("PlantEvent");
         var eventPlant = plantEvent.AddComponent<EventPlant>();
         var plantTrigger = Node("PlantTrigger", plantEvent.transform);
-        Box(plantTrigger, new Vector3(4, 4, 4), true);
+        Box(plantTrigger, new Vector3(12, 4, 12), true);
         var plantEventTrigger = plantTrigger.AddComponent<EventPlantTrigger>();
         plantEventTrigger.myEventPlant = eventPlant;
         plantEventTrigger.myGameObject = plantEvent;

@@ -239,7 +239,7 @@ public class EventScreen : Interface {
                 eventInventory.addItemToInventory(41);
                 break;
             case 6:
-                eventInventory.addItemToInventory(38);
+                eventInventory.addItemToInventory(42);
                 break;
             case 7:
                 eventInventory.addItemToInventory(43);
