@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +23,7 @@ public sealed class GameSession : IDisposable
         Application.SetPersistentDataPath(DataDir);
         if (tutorialDone) PlayerPrefs.SetString("Tutorial", "true");
         Console.SetOut(log);
+        ClearStaticEvents();
         EngineHost.LoadScene(Scene.Build);
         commands = new Commands(log);
     }
@@ -50,5 +52,17 @@ public sealed class GameSession : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
+    }
+
+    /// <summary>
+    /// Each session is a new start of the game: its static events begin with no listener, or the
+    /// screens of an earlier session, destroyed while shown, would still be called.
+    /// </summary>
+    static void ClearStaticEvents()
+    {
+        foreach (Type type in typeof(GameMasterModel).Assembly.GetTypes())
+            if (type.Namespace == null && !type.ContainsGenericParameters)
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly) field.SetValue(null, null);
     }
 }
