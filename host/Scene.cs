@@ -52,6 +52,7 @@ public static partial class Scene
         cam.orthographic = true;
         cam.orthographicSize = 75;
         camera.AddComponent<AudioListener>();
+        camera.AddComponent<Screenshot>();
         camera.transform.position = new Vector3(0, 100, 75);
         camera.transform.rotation = Quaternion.Euler(90, 0, 0);
         new GameObject("SunEffect") { tag = "Sun" }.AddComponent<Light>();
@@ -83,6 +84,8 @@ public static partial class Scene
         fader.AddComponent<ScreenCrossfader>();
 
         view.desertPrefab = DesertPrefab();
+        view.gliderPrefab = GliderPrefab();
+        HiddenItemLanding();
     }
 
     #region Helpers
@@ -230,6 +233,30 @@ public static partial class Scene
             relict.icon = Img("Icon", relict.transform).gameObject;
         }
         Btn("ButtonBack", collection.transform, () => menu.ButtonBack(), "MENU_BACK");
+        DonationPanel(go.transform, main);
+        var sprites = menu.continueButton.gameObject.AddComponent<ButtonSpriteChanger>();
+        sprites.normal = sprites.pressed = sprites.disabled = blank;
+    }
+
+    /// <summary>The menu's donation panel: its text scrolls while its button is held, with the info pop-up and the links.</summary>
+    static void DonationPanel(Transform menu, GameObject main)
+    {
+        var panel = UI("DonationPanel", menu);
+        var donation = panel.AddComponent<DonationFromMenuController>();
+        Btn("onOpen(MainPanel)", main.transform, () => donation.onOpen(main), "WELL_DONATE");
+        var scroll = UI("Scroll", panel.transform).AddComponent<ScrollRect>();
+        scroll.content = UI("Content", scroll.transform).GetComponent<RectTransform>();
+        Label("Text", scroll.content, "DONATION_TEXT");
+        Btn("ScrollButton", panel.transform, null).gameObject.AddComponent<ScrollButtonController>().scrollRect = scroll;
+        var info = Img("Info", panel.transform).gameObject.AddComponent<ElseClickDeactivator>();
+        info.objectToActivate = UI("InfoPopUp", panel.transform);
+        Label("Text", info.objectToActivate.transform, "DONATION_INFO");
+        info.objectToActivate.SetActive(false);
+        var website = panel.AddComponent<OpenWebsite>();
+        Btn("openUrl", panel.transform, () => website.openUrl("http://donate.example/"), "DONATION_WEBSITE");
+        Btn("openBFwebsite", panel.transform, panel.AddComponent<GameHubLink>().openBFwebsite, "DONATION_MORE_GAMES");
+        Btn("onClose", panel.transform, donation.onClose, "MENU_BACK");
+        panel.SetActive(false);
     }
 
     static void LanguageSettings(Transform panel)
@@ -384,6 +411,17 @@ public static partial class Scene
         Btn("Inventory", go.transform, hud.Inventory, "DESERT_INVENTORY");
         Btn("Pause", go.transform, hud.Pause);
         WalkFaster(go.transform);
+        Cheats(go.transform);
+    }
+
+    /// <summary>The cheats on the map's screen: their keys, and their buttons once ButtonToggleCheats shows them.</summary>
+    static void Cheats(Transform hud)
+    {
+        var cheats = UI("Cheats", hud).AddComponent<Cheats>();
+        cheats.isActive = true;
+        Btn("ButtonToggleCheats", cheats.transform, cheats.ButtonToggleCheats);
+        cheats.cheatButtons = new UnityAction[] { cheats.StartPreGlider, cheats.StartCity, cheats.AddWater, cheats.StartEndGame }
+            .Select(cheat => Btn(cheat.Method.Name, cheats.transform, cheat).gameObject).ToArray();
     }
 
     static void WalkFaster(Transform hud)
@@ -560,6 +598,8 @@ public static partial class Scene
         well.MakeDonationPopUp = UI("MakeDonationPopUp", well.transform);
         var donation = Label("Text", well.MakeDonationPopUp.transform);
         donation.gameObject.AddComponent<LocalizeMinimumDonation>().myText = donation;
+        var dryWell = Label("DryWellText", well.MakeDonationPopUp.transform);
+        dryWell.gameObject.AddComponent<LocalizeDesertNumber>().myText = dryWell;
         Btn("HideDonation", well.MakeDonationPopUp.transform, well.HideDonation, "WELL_CLOSE");
         well.ActiveWellPopUp = UI("ActiveWellPopUp", well.transform);
         Label("Text", well.ActiveWellPopUp.transform, "WELL_ACTIVE");
@@ -615,6 +655,9 @@ public static partial class Scene
         endTest.gunFight = Img("GunFight", endTest.transform);
         endTest.achievementScreen = UI("AchievementScreen", endTest.transform);
         endTest.endText = UI("EndText", endTest.transform);
+        // Each achievement image has a caption that is dimmed with it.
+        foreach (var image in endTest.eventList.Concat(new[] { endTest.jerry, endTest.flashlight, endTest.plankFire, endTest.gunFight }))
+            Label("Text", image.transform);
 
         UI("IdleDetector", canvas).AddComponent<IdleDetector>().idleThreshold = 300;
     }
@@ -738,6 +781,8 @@ public static partial class Scene
         var trigger = root.AddComponent<DesertEventTrigger>();
         trigger.myGameObject = root;
         trigger.eventActivatorButtonPrefab = button;
+        // A random encounter (the last mesh) has no map button: it starts when the player walks in.
+        trigger.withButton = mesh != (int)DesertEventTrigger.EncounterType.RANDOM;
         trigger.myAudio = Clip("Event", 1);
         var fader = root.AddComponent<DistanceFader>();
         fader.myTextures = new Texture[0];
@@ -782,8 +827,9 @@ public static partial class Scene
         gliderView.vesselObjects = Enumerable.Range(1, 3).Select(i => Model("Vessel" + i, glider.transform)).ToArray();
         var amelia = Node("Amelia", root.transform);
         amelia.transform.position = player.transform.position + new Vector3(-3, 0, 2);
-        amelia.AddComponent<CharacterController>();
         amelia.AddComponent<Seeker>();
+        // An RVO agent, not a character controller: she walks up to Francisco without blocking him.
+        amelia.AddComponent<Pathfinding.RVO.RVOController>();
         var ameliaWalk = amelia.AddComponent<DesertPlayerMovement>();
         var follow = amelia.AddComponent<AmeliaTargetUpdater>();
         follow.dpm = ameliaWalk;
@@ -882,6 +928,127 @@ public static partial class Scene
         patrolFader.allTrailrenderers = new TrailRenderer[0];
         view.boarderControlPrefab = Prefab(patrol).transform;
 
+        return Prefab(root);
+    }
+
+    #endregion
+
+    #region Glider
+
+    /// <summary>Outside the desert and the glider: the hidden item that a flight over the landing spot finds.</summary>
+    static void HiddenItemLanding()
+    {
+        var go = new GameObject("HiddenItemLanding") { tag = "HiddenItemLanding" };
+        var item = go.AddComponent<HiddenItem>();
+        item.isLandingGame = true;
+        item.allParticles = new ParticleSystem[0];
+        go.AddComponent<LandingHiddenItemController>().myHiddenItem = item;
+    }
+
+    /// <summary>A cloud of the glider map: a trigger whose particles fill a disc of radius 8.</summary>
+    static void GliderCloud(string name, Transform map, Vector3 position)
+    {
+        var cloud = Node(name, map);
+        cloud.transform.localPosition = position;
+        Box(cloud, new Vector3(20, 10, 20), true);
+        cloud.AddComponent<CS_Cloud>().particles = Enumerable.Range(0, 300).Select(i => new CloudParticle
+        {
+            position = Quaternion.Euler(0, i * 137.5f, 0) * new Vector3(0, 0, 8 * Mathf.Sqrt(i / 300f)), size = new Vector2(6, 6)
+        }).ToArray();
+        cloud.AddComponent<CloudHarvest>();
+        Model("Shadow", cloud.transform);
+    }
+
+    /// <summary>A 260 x 260 map around the glider's start: clouds, obstacles, landing spots and border zones.</summary>
+    static Transform GliderMap(string name)
+    {
+        var map = new GameObject(name);
+        Box(Node("Ground", map.transform), new Vector3(400, 1, 400)).center = new Vector3(0, -2.5f, 0);
+        var clouds = new[] { new Vector3(0, 0, 50), new Vector3(-40, 0, 110), new Vector3(60, 0, -30), new Vector3(-80, 0, -60) };
+        for (int i = 0; i < clouds.Length; i++) GliderCloud("Cloud" + i, map.transform, clouds[i]);
+        var rocks = new[] { new Vector3(40, 0, 80), new Vector3(-60, 0, 20), new Vector3(20, 0, -90) };
+        for (int i = 0; i < rocks.Length; i++)
+        {
+            var rock = Model("Rock" + i, map.transform);
+            rock.tag = "RandomGliderObstacles";
+            rock.layer = 10;
+            rock.transform.localPosition = rocks[i];
+            Box(rock, new Vector3(10, 8, 10));
+        }
+        foreach (var spot in new[] { new Vector3(70, 0, 110), new Vector3(-100, 0, 0) })
+        {
+            var marker = Node("LandingSpot", map.transform);
+            marker.tag = "LandingSpot";
+            marker.transform.localPosition = spot;
+        }
+        // Each zone lies on one side with its forward pointing inward, the way the glider is turned back.
+        for (int i = 0; i < 4; i++)
+        {
+            var zone = Node("BorderZone" + i, map.transform);
+            zone.tag = "BorderZone";
+            zone.transform.localRotation = Quaternion.Euler(0, 90 * i, 0);
+            zone.transform.localPosition = zone.transform.localRotation * new Vector3(0, 0, -180);
+            Box(zone, new Vector3(460, 20, 100), true);
+        }
+        map.AddComponent<HarvestersController>().harvesterSpawners = new[] { new Vector3(-120, 0, 120), new Vector3(120, 0, -120) }
+            .Select((p, i) => { var s = Node("HarvesterSpawner" + i, map.transform); s.transform.localPosition = p; return s.transform; }).ToArray();
+        return Prefab(map).transform;
+    }
+
+    /// <summary>The player's glider: a Rigidbody flying level, its net, and the mesh that tilts.</summary>
+    static Transform GliderPlayer()
+    {
+        var player = new GameObject("PlayerGlider") { tag = "Player" };
+        var body = player.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        body.drag = 2;
+        body.angularDrag = 5;
+        body.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
+        Box(player, new Vector3(4, 1, 3));
+        var net = Node("GliderNet", player.transform);
+        net.tag = "GliderNet";
+        net.AddComponent<SphereCollider>().radius = 2;
+        net.GetComponent<SphereCollider>().isTrigger = true;
+        var mesh = Model("GliderV01", player.transform);
+        var flight = player.AddComponent<PlayerMovementPhysBoosts>();
+        flight.myMesh = mesh.transform;
+        flight.myAnimation = mesh.AddComponent<Animator>();
+        flight.rotationSpeed = 400;
+        flight.tiltSpeed = 5;
+        flight.maxBoost = 2;
+        flight.boostAcceleration = 1;
+        flight.maxRotationBoost = 2;
+        flight.exponentialRotationBase = 0.5f;
+        flight.exponentialRotationMultiplier = 1;
+        flight.maxExponentialMultiplier = 2;
+        flight.engineExhaust = Node("EngineExhaust", mesh.transform);
+        flight.engineExhaust.AddComponent<ParticleSystem>();
+        flight.engineExhaust2 = Node("EngineExhaust2", mesh.transform);
+        flight.engineExhaust2.AddComponent<ParticleSystem>();
+        flight.windPitch = Clip("Wind", 10);
+        flight.groundCrashAudio = Clip("GroundCrash", 1);
+        flight.groundCrashEffect = Prefab(new GameObject("GroundCrashEffect"));
+        flight.landingEffect = Node("LandingEffect", player.transform).AddComponent<ParticleSystem>();
+        return Prefab(player).transform;
+    }
+
+    static GameObject GliderPrefab()
+    {
+        var root = new GameObject("GliderGame") { tag = "GliderGame" };
+        var game = root.AddComponent<GliderGameManagerView>();
+        var camera = Node("SecondCamera", root.transform);
+        camera.AddComponent<Camera>();
+        camera.AddComponent<SmoothCamera>();
+        game.playerPrefab = GliderPlayer();
+        game.mapPrefabs = new[] { "Sand", "Savanna", "Mountains" }.Select(t => new TransformArray { transforms = new[] { GliderMap(t + "Map") } }).ToArray();
+        game.harvesterCountdown = 120;
+
+        var spot = new GameObject("LandingSpotHiddenItem");
+        Box(spot, new Vector3(10, 10, 10), true);
+        var landing = spot.AddComponent<LandingCollision>();
+        landing.myAnimator = spot.AddComponent<Animator>();
+        landing.cubeTransform = Model("Cube", spot.transform).transform;
+        game.landingSpotPrefab = Prefab(spot).transform;
         return Prefab(root);
     }
 

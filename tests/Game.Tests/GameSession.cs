@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -55,14 +54,15 @@ public sealed class GameSession : IDisposable
     }
 
     /// <summary>
-    /// Each session is a new start of the game: its static events begin with no listener, or the
-    /// screens of an earlier session, destroyed while shown, would still be called.
+    /// As in a fresh start of the program: the game's static events lose the listeners that the
+    /// objects of an earlier scene left on them.
     /// </summary>
     static void ClearStaticEvents()
     {
+        const System.Reflection.BindingFlags Static = System.Reflection.BindingFlags.Static
+            | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
         foreach (Type type in typeof(GameMasterModel).Assembly.GetTypes())
-            if (type.Namespace == null && !type.ContainsGenericParameters)
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly) field.SetValue(null, null);
+            foreach (System.Reflection.EventInfo e in type.GetEvents(Static))
+                type.GetField(e.Name, Static)?.SetValue(null, null);
     }
 }
