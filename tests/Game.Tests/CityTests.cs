@@ -16,8 +16,10 @@ public class CityTests
     {
         using var game = new GameSession();
         game.StartNewGame(4242);
-        for (int i = 0; i < 8 && game.Model.GameState != GameMasterModel.GameStates.CITY; i++)
+        for (int i = 0; i < 10 && game.Model.GameState != GameMasterModel.GameStates.CITY; i++)
         {
+            // A random encounter on the way is answered and closed.
+            if (game.Model.GameState == GameMasterModel.GameStates.EVENT) game.Run("click Option(Clone)", "wait 1", "click HideEvent", "wait 2");
             float x = GameObject.FindWithTag("Player").transform.position.x + 80;
             game.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} 75", x), "wait 15");
         }
