@@ -231,6 +231,8 @@ public class CityView : Interface
 
     public void LoadShop(List<KeyValuePair<int, int>> items)
     {
+        // The stock left from the last visit gives way to the recorded one.
+        shopInventory.deleteAllItems();
         foreach (var item in items)
         {
             shopInventory.addItemToInventory(item.Value, item.Key);

@@ -148,11 +148,12 @@ public class GameMasterView : GameStatusListenerMono, IGameMasterView
 
     public void ActivateDesert()
     {
+        // The camera comes first: the desert's player reads Camera.main when it is enabled.
+        ActivateMainCamera();
         if (desertInstance != null)
         {
             desertInstance.SetActive(true);
         }
-        ActivateMainCamera();
     }
 
     public void DeactivateGlider()
