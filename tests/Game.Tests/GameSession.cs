@@ -39,11 +39,14 @@ public sealed class GameSession : IDisposable
 
     public GameMasterModel Model => (GameMasterModel)GetScripts.GetGameMasterView().Model;
 
-    /// <summary>From the menu through the intro into the first desert, as a player clicks it.</summary>
-    public string StartNewGame(int seed = 0)
+    /// <summary>
+    /// From the menu through the intro into the first desert, as a player clicks it. The seed is
+    /// fixed, so that what stands on the player's way is the same at every run.
+    /// </summary>
+    public string StartNewGame(int seed = 4242)
     {
         string menu = Run("wait 3");
-        if (seed != 0) Model.GeneratManager.GameSeed = seed;
+        Model.GeneratManager.GameSeed = seed;
         return menu + Run("click ButtonRequestStart", "wait 1", "click NextButton", "wait 1", "click NextButton", "wait 1",
             "click NextButton", "wait 2");
     }
