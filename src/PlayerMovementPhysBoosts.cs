@@ -84,7 +84,8 @@ public class PlayerMovementPhysBoosts : PlayerMovement
 
 	public override void OnDisable()
 	{
-		gameMasterModel.StatsManager.GliderManager.SpeedChanged -= OnSpeedChanged;
+		// Going to the menu from a paused flight drops the glider manager before the glider goes.
+		gameMasterModel.StatsManager.GliderManager?.SpeedChanged -= OnSpeedChanged;
 		
 		base.OnDisable();
 	}

@@ -6,7 +6,7 @@ using Xunit;
 public class GliderTests
 {
     /// <summary>Walks to the nearest drifting cloud, tapping where it is now, until its glider button shows; then clicks it.</summary>
-    static void TakeOffFromACloud(GameSession game)
+    internal static void TakeOffFromACloud(GameSession game)
     {
         Vector3 start = GameObject.FindWithTag("Player").transform.position;
         Transform cloud = GameObject.FindGameObjectsWithTag("Cloud").OrderBy(c => (c.transform.position - start).sqrMagnitude).First().transform;

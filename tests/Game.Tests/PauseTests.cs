@@ -42,4 +42,23 @@ public class PauseTests
         Assert.Contains("button " + Canvas + "MainMenu/MainPanel/ButtonContinue", menu);
         Assert.Equal(0, EngineHost.ExceptionCount);
     }
+
+    [Fact]
+    public void AFlightPausesAndResumesAndItsMenuButtonTakesTheGliderAway()
+    {
+        using var game = new GameSession();
+        game.StartNewGame(3);
+        GliderTests.TakeOffFromACloud(game);
+
+        game.Run("click Pause", "wait 1");
+        Assert.Equal(GameStates.PAUSE, game.Model.GameState);
+        string flying = game.Run("click HidePause", "wait 1", "screen");
+        Assert.Equal(GameStates.GLIDER, game.Model.GameState);
+        Assert.Contains("button " + Canvas + "GliderUIScreen/ButtonHide", flying);
+
+        game.Run("click Pause", "wait 1", "click GoToMainMenu", "wait 2");
+        Assert.Equal(GameStates.MAINMENU, game.Model.GameState);
+        Assert.Null(GameObject.Find("GliderGame(Clone)"));
+        Assert.Equal(0, EngineHost.ExceptionCount);
+    }
 }
