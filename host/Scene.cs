@@ -192,7 +192,7 @@ public static partial class Scene
         menu.tutorialButton = Btn("ButtonStartTutorial", main.transform, menu.ButtonStartTutorial, "MENU_TUTORIAL");
         Btn("ButtonCredits", main.transform, menu.ButtonCredits, "MENU_CREDITS");
         Btn("ButtonSettings", main.transform, menu.ButtonSettings, "MENU_SETTINGS");
-        Btn("ButtonCollection", main.transform, menu.ButtonCollection, "MENU_COLLECTION");
+        CollectionBadge(Btn("ButtonCollection", main.transform, menu.ButtonCollection, "MENU_COLLECTION"));
         Btn("ButtonQuit", main.transform, menu.ButtonQuit, "MENU_QUIT");
 
         var confirm = UI("ConfirmNewGame", main.transform);
@@ -310,6 +310,15 @@ public static partial class Scene
         mode.ButtonOFF.GetComponent<Button>().onClick.AddListener(() => { mode.ButtonOFF.SetActive(false); mode.ButtonON.SetActive(true); });
     }
 
+    /// <summary>The collection button's badge: how many relics are new; opening the collection resets it.</summary>
+    static void CollectionBadge(Button button)
+    {
+        var badge = button.gameObject.AddComponent<CollectionButtonManager>();
+        badge.newCollectionItemsIndicator = UI("NewItemsIndicator", button.transform);
+        badge.newCollectionItemsNumber = Label("Number", badge.newCollectionItemsIndicator.transform);
+        button.onClick.AddListener(badge.ResetIndicator);
+    }
+
     static void IntroScreen(Transform canvas)
     {
         var go = UI("IntroScreen", canvas);
@@ -376,8 +385,6 @@ public static partial class Scene
         hud.sickFrancis = Img("SickFrancisco", go.transform).gameObject;
         hud.fractureAmelia = Img("FractureAmelia", go.transform).gameObject;
         hud.sickAmelia = Img("SickAmelia", go.transform).gameObject;
-        hud.collectionNewItemImage = Img("NewCollectionItem", go.transform);
-        hud.collectionNewItemIndicator = UI("NewCollectionItemIndicator", go.transform);
         hud.scoutButton = Btn("ButtonBird", go.transform, hud.ButtonBird, "DESERT_SCOUT");
         Btn("Inventory", go.transform, hud.Inventory, "DESERT_INVENTORY");
         Btn("Pause", go.transform, hud.Pause);
@@ -553,6 +560,11 @@ public static partial class Scene
 
         var collectionItem = UI("NewCollectionItem", canvas).AddComponent<NewCollectionItem>();
         Btn("HideNewCollectionItem", collectionItem.transform, collectionItem.HideNewCollectionItem, "MENU_BACK");
+        // The found relic and, the first time, that it is new: DesertUI sets them as the screen opens.
+        var hud = canvas.GetComponentInChildren<DesertUI>(true);
+        hud.collectionNewItemImage = Img("RelictImage", collectionItem.transform);
+        hud.collectionNewItemIndicator = Label("NewRelict", collectionItem.transform, "COLLECTION_NEW_ITEM").gameObject;
+        Label("Hint", collectionItem.transform, "COLLECTION_HINT");
 
         var well = UI("WellInterface", canvas).AddComponent<WellInterface>();
         well.MakeDonationPopUp = UI("MakeDonationPopUp", well.transform);

@@ -191,7 +191,7 @@ public class GenerateDesertView : MonoBehaviour {
         if (newAHRelict != null && transform != null) {
             AHRelictTrigger script = newAHRelict.GetComponent<AHRelictTrigger>();
             if (script != null) {
-                script.setID(UnityEngine.Random.Range(0, AHRelictSprites.Length - 1));
+                script.setID(UnityEngine.Random.Range(0, AHRelictSprites.Length));
                 script.setSprite(AHRelictSprites[script.myID]);
             }
             newAHRelict.transform.SetParent(transform);
