@@ -913,8 +913,8 @@ public static partial class Scene
         Model("Shadow", cloud.transform);
     }
 
-    /// <summary>A 260 x 260 map around the glider's start: clouds, obstacles, landing spots and border zones.</summary>
-    static Transform GliderMap(string name)
+    /// <summary>A 260 x 260 map around the glider's start: clouds, obstacles, a turret, landing spots and border zones.</summary>
+    static Transform GliderMap(string name, GameObject shot)
     {
         var map = new GameObject(name);
         Box(Node("Ground", map.transform), new Vector3(400, 1, 400)).center = new Vector3(0, -2.5f, 0);
@@ -929,6 +929,12 @@ public static partial class Scene
             rock.transform.localPosition = rocks[i];
             Box(rock, new Vector3(10, 8, 10));
         }
+        var turret = Model("Turret", map.transform);
+        turret.layer = 10;
+        turret.transform.localPosition = new Vector3(0, 0, 125);
+        turret.transform.localRotation = Quaternion.Euler(0, 180, 0);
+        Box(turret, new Vector3(3, 6, 3));
+        Guard<GuardTurret>(turret, shot).turretAnimator = turret.AddComponent<Animator>();
         foreach (var spot in new[] { new Vector3(70, 0, 110), new Vector3(-100, 0, 0) })
         {
             var marker = Node("LandingSpot", map.transform);
@@ -944,7 +950,7 @@ public static partial class Scene
             zone.transform.localPosition = zone.transform.localRotation * new Vector3(0, 0, -180);
             Box(zone, new Vector3(460, 20, 100), true);
         }
-        map.AddComponent<HarvestersController>().harvesterSpawners = new[] { new Vector3(-120, 0, 120), new Vector3(120, 0, -120) }
+        map.AddComponent<HarvestersController>().harvesterSpawners = new[] { new Vector3(-120, -5, 120), new Vector3(120, -5, -120) }
             .Select((p, i) => { var s = Node("HarvesterSpawner" + i, map.transform); s.transform.localPosition = p; return s.transform; }).ToArray();
         return Prefab(map).transform;
     }
@@ -983,7 +989,51 @@ public static partial class Scene
         flight.groundCrashAudio = Clip("GroundCrash", 1);
         flight.groundCrashEffect = Prefab(new GameObject("GroundCrashEffect"));
         flight.landingEffect = Node("LandingEffect", player.transform).AddComponent<ParticleSystem>();
+        var bump = player.AddComponent<BumpingWithEnemy>();
+        bump.bounceForce = 2;
+        bump.torqueForce = 0.002f;
+        bump.hitParticles = Prefab(new GameObject("HitParticles"));
+        bump.collisionAudio = new[] { Clip("Bump", 1) };
         return Prefab(player).transform;
+    }
+
+    /// <summary>A drone that moves on the map's grid at the glider's height; "GraphicParent" holds its look.</summary>
+    static T Drone<T>(string name, string tag, float radius, float speed) where T : DroneAStar
+    {
+        var drone = new GameObject(name) { tag = tag };
+        var controller = drone.AddComponent<CharacterController>();
+        controller.radius = radius;
+        controller.height = 4;
+        drone.AddComponent<Seeker>();
+        Model("GraphicParent", drone.transform).AddComponent<Animator>();
+        var ai = drone.AddComponent<T>();
+        ai.speed = speed;
+        ai.myAudio = Clip(name + "Hum", 2);
+        return ai;
+    }
+
+    /// <summary>A guard's gun: the aiming line, the muzzle and the shot it fires.</summary>
+    static T Guard<T>(GameObject go, GameObject shot) where T : GuardDrone
+    {
+        go.AddComponent<LineRenderer>();
+        var guard = go.GetComponent<T>() ?? go.AddComponent<T>();
+        guard.origin = Node("Origin", go.transform).transform;
+        guard.origin.localPosition = new Vector3(0, 0, 1);
+        guard.shotPrefab = shot;
+        return guard;
+    }
+
+    static GameObject GuardShot()
+    {
+        var shot = new GameObject("GuardDroneShot");
+        shot.AddComponent<SphereCollider>().radius = 0.25f;
+        shot.GetComponent<SphereCollider>().isTrigger = true;
+        var gds = shot.AddComponent<GuardDroneShot>();
+        gds.explosionAudio = Clip("Shot", 1);
+        gds.crashSounds = new[] { Clip("ShotHit", 1) };
+        gds.hitParticles = Prefab(new GameObject("HitParticles"));
+        gds.hitParticlesSmall = Prefab(new GameObject("HitParticlesSmall"));
+        return Prefab(shot);
     }
 
     static GameObject GliderPrefab()
@@ -994,8 +1044,28 @@ public static partial class Scene
         camera.AddComponent<Camera>();
         camera.AddComponent<SmoothCamera>();
         game.playerPrefab = GliderPlayer();
-        game.mapPrefabs = new[] { "Sand", "Savanna", "Mountains" }.Select(t => new TransformArray { transforms = new[] { GliderMap(t + "Map") } }).ToArray();
-        game.harvesterCountdown = 120;
+        var shot = GuardShot();
+        game.mapPrefabs = new[] { "Sand", "Savanna", "Mountains" }.Select(t => new TransformArray { transforms = new[] { GliderMap(t + "Map", shot) } }).ToArray();
+        // Drones appear five units above their spawner, at the glider's height.
+        game.spawners = new[] { new Vector3(100, -5, -100), new Vector3(-100, -5, -120) }
+            .Select((p, i) => { var s = Node("Spawner" + i, root.transform); s.transform.localPosition = p; return s.transform; }).ToArray();
+        game.scoutCount = 2;
+        var scout = Drone<ScoutDrone>("ScoutDrone", "Enemy", 0.8f, 1000);
+        scout.vortexParticle = Prefab(new GameObject("Vortex"));
+        scout.callHelpAudio = Clip("CallHelp", 1);
+        scout.suckingAudio = Clip("ScoutSucking", 2);
+        game.scoutPrefab = Prefab(scout.gameObject).transform;
+        game.guardPrefab = Prefab(Guard<GuardDrone>(Drone<GuardDrone>("GuardDrone", "Enemy", 0.8f, 1000).gameObject, shot).gameObject).transform;
+        var harvester = Drone<HarvesterDrone>("Harvester", "HarvesterCollider", 3, 500);
+        harvester.harvestingBuildUp = Clip("HarvestingBuildUp", 2);
+        harvester.harvestingLoop = Clip("HarvestingLoop", 2);
+        harvester.harvestObject = Node("HarvestObject", harvester.transform);
+        harvester.harvestObject.AddComponent<SphereCollider>().radius = 5;
+        harvester.harvestObject.GetComponent<SphereCollider>().isTrigger = true;
+        harvester.harvestObject.AddComponent<HarvesterCollision>();
+        harvester.harvestObject.SetActive(false);
+        game.harvesterPrefab = Prefab(harvester.gameObject).transform;
+        game.harvesterCountdown = 20;
 
         var spot = new GameObject("LandingSpotHiddenItem");
         Box(spot, new Vector3(10, 10, 10), true);

@@ -94,15 +94,15 @@ public class BumpingWithEnemy : MonoBehaviour {
 
         Vector3 localPoint = coll.transform.InverseTransformPoint(coll.contacts[0].point);
 
-        // This overwrites the field, so the torque grows with every bump.
-        torqueForce = torqueForce * GetComponent<Rigidbody>().velocity.sqrMagnitude;
+        // The spin grows with the square of the speed after the bounce.
+        float torque = torqueForce * GetComponent<Rigidbody>().velocity.sqrMagnitude;
 
         // Spin direction depends on which side of the other object the contact was.
         if (localPoint.x > 0)
         {
-            GetComponent<Rigidbody>().AddTorque(new Vector3(0, - torqueForce, 0), ForceMode.Impulse);
+            GetComponent<Rigidbody>().AddTorque(new Vector3(0, - torque, 0), ForceMode.Impulse);
         }
-        else GetComponent<Rigidbody>().AddTorque(new Vector3(0, torqueForce, 0), ForceMode.Impulse);
+        else GetComponent<Rigidbody>().AddTorque(new Vector3(0, torque, 0), ForceMode.Impulse);
 
         GetScripts.GetGameMasterView().Model.StatsManager.HealthGlider.ChangeCurrentHealth(-1);
 

@@ -176,6 +176,8 @@ namespace UnityEngine
         internal static readonly List<Collider> colliders = new List<Collider>();
         internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
         static HashSet<(Collider, Collider)> triggerPairs = new HashSet<(Collider, Collider)>(), contactPairs = new HashSet<(Collider, Collider)>();
+        /// <summary>Each contact's normal for its first collider, taken before the bodies are pushed apart.</summary>
+        static readonly Dictionary<(Collider, Collider), Vector3> normals = new Dictionary<(Collider, Collider), Vector3>();
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         const int DefaultRaycastLayers = ~(1 << 2);
 
@@ -239,6 +241,7 @@ namespace UnityEngine
             List<Collider> live = Live().ToList();
             var triggers = new HashSet<(Collider, Collider)>();
             var contacts = new HashSet<(Collider, Collider)>();
+            normals.Clear();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
                 {
@@ -249,6 +252,7 @@ namespace UnityEngine
                     else if (ba is Rigidbody ra && !ra.isKinematic || bb is Rigidbody rb && !rb.isKinematic)
                     {
                         contacts.Add((a, b));
+                        normals[(a, b)] = Penetration(a, b).normalized;
                         Separate(a, b, ba as Rigidbody, bb as Rigidbody);
                     }
                 }
@@ -270,7 +274,8 @@ namespace UnityEngine
         static Collision MakeCollision(Collider self, Collider other)
         {
             Bounds ob = other.WorldBounds();
-            Vector3 point = Vector3.Min(Vector3.Max(self.WorldBounds().center, ob.min), ob.max), n = Penetration(self, other).normalized;
+            Vector3 point = Vector3.Min(Vector3.Max(self.WorldBounds().center, ob.min), ob.max);
+            Vector3 n = normals.TryGetValue((self, other), out Vector3 v) ? v : normals.TryGetValue((other, self), out v) ? -v : Vector3.zero;
             return new Collision
             {
                 gameObject = other.gameObject, collider = other, transform = other.transform,
