@@ -30,6 +30,7 @@ public static partial class Scene
         var view = scripts.AddComponent<GameMasterView>();
         scripts.AddComponent<ItemSpriteList>().itemSprites = Enumerable.Repeat(blank, ItemCount).ToArray();
         scripts.AddComponent<CoroutineRunner>();
+        ContentServer();
         scripts.AddComponent<AudioManagerModel>();
         var music = scripts.AddComponent<AudioSource>();
         music.clip = Clip("Music", 120);
@@ -52,6 +53,7 @@ public static partial class Scene
         cam.orthographic = true;
         cam.orthographicSize = 75;
         camera.AddComponent<AudioListener>();
+        camera.AddComponent<Screenshot>();
         camera.transform.position = new Vector3(0, 100, 75);
         camera.transform.rotation = Quaternion.Euler(90, 0, 0);
         new GameObject("SunEffect") { tag = "Sun" }.AddComponent<Light>();
@@ -85,6 +87,17 @@ public static partial class Scene
         view.desertPrefab = DesertPrefab();
         view.gliderPrefab = GliderPrefab();
         HiddenItemLanding();
+    }
+
+    /// <summary>
+    /// The content server's address is a setting, GAME_CONTENT_URL (for example http://127.0.0.1:8000/
+    /// serving stubs/ContentServer); without it no server is asked.
+    /// </summary>
+    static void ContentServer()
+    {
+        string url = Environment.GetEnvironmentVariable("GAME_CONTENT_URL") ?? "";
+        JsonGetter.languageUrl = url + "initial-languages.json";
+        JsonGetter.jsonUrl = url + "initial.";
     }
 
     #region Helpers
@@ -232,6 +245,30 @@ public static partial class Scene
             relict.icon = Img("Icon", relict.transform).gameObject;
         }
         Btn("ButtonBack", collection.transform, () => menu.ButtonBack(), "MENU_BACK");
+        DonationPanel(go.transform, main);
+        var sprites = menu.continueButton.gameObject.AddComponent<ButtonSpriteChanger>();
+        sprites.normal = sprites.pressed = sprites.disabled = blank;
+    }
+
+    /// <summary>The menu's donation panel: its text scrolls while its button is held, with the info pop-up and the links.</summary>
+    static void DonationPanel(Transform menu, GameObject main)
+    {
+        var panel = UI("DonationPanel", menu);
+        var donation = panel.AddComponent<DonationFromMenuController>();
+        Btn("onOpen(MainPanel)", main.transform, () => donation.onOpen(main), "WELL_DONATE");
+        var scroll = UI("Scroll", panel.transform).AddComponent<ScrollRect>();
+        scroll.content = UI("Content", scroll.transform).GetComponent<RectTransform>();
+        Label("Text", scroll.content, "DONATION_TEXT");
+        Btn("ScrollButton", panel.transform, null).gameObject.AddComponent<ScrollButtonController>().scrollRect = scroll;
+        var info = Img("Info", panel.transform).gameObject.AddComponent<ElseClickDeactivator>();
+        info.objectToActivate = UI("InfoPopUp", panel.transform);
+        Label("Text", info.objectToActivate.transform, "DONATION_INFO");
+        info.objectToActivate.SetActive(false);
+        var website = panel.AddComponent<OpenWebsite>();
+        Btn("openUrl", panel.transform, () => website.openUrl("http://donate.example/"), "DONATION_WEBSITE");
+        Btn("openBFwebsite", panel.transform, panel.AddComponent<GameHubLink>().openBFwebsite, "DONATION_MORE_GAMES");
+        Btn("onClose", panel.transform, donation.onClose, "MENU_BACK");
+        panel.SetActive(false);
     }
 
     static void LanguageSettings(Transform panel)
@@ -353,7 +390,8 @@ public static partial class Scene
             slot.tag = "ConsumableSlot";
             var consumable = slot.AddComponent<ConsumableSlot>();
             consumable._slotOwner = owner;
-            consumable.WhiteBorder = UI("WhiteBorder", slot.transform);
+            // The border lies over the slot, not in it: a drop takes only a slot with no child.
+            consumable.WhiteBorder = UI(owner + "WhiteBorder", health.transform);
         }
         screen.fractureImages = new[] { Img("FractureFrancisco", health.transform), Img("FractureAmelia", health.transform) };
         screen.sickImages = new[] { Img("SickFrancisco", health.transform), Img("SickAmelia", health.transform) };
@@ -361,8 +399,9 @@ public static partial class Scene
         screen.injuredColor = Color.red;
         screen.immuneColor = Color.green;
         screen.allOtherPanels = new[] { UI("Header", go.transform) };
-        Btn("HideInventory", go.transform, screen.HideInventory);
-        Btn("Pause", go.transform, screen.Pause);
+        // Only the full inventory view (not the shop's, healer's or event's) can be closed or paused.
+        Btn("HideInventory", screen.allOtherPanels[0].transform, screen.HideInventory);
+        Btn("Pause", screen.allOtherPanels[0].transform, screen.Pause);
         return screen;
     }
 
@@ -384,6 +423,17 @@ public static partial class Scene
         Btn("Inventory", go.transform, hud.Inventory, "DESERT_INVENTORY");
         Btn("Pause", go.transform, hud.Pause);
         WalkFaster(go.transform);
+        Cheats(go.transform);
+    }
+
+    /// <summary>The cheats on the map's screen: their keys, and their buttons once ButtonToggleCheats shows them.</summary>
+    static void Cheats(Transform hud)
+    {
+        var cheats = UI("Cheats", hud).AddComponent<Cheats>();
+        cheats.isActive = true;
+        Btn("ButtonToggleCheats", cheats.transform, cheats.ButtonToggleCheats);
+        cheats.cheatButtons = new UnityAction[] { cheats.StartPreGlider, cheats.StartCity, cheats.AddWater, cheats.StartEndGame }
+            .Select(cheat => Btn(cheat.Method.Name, cheats.transform, cheat).gameObject).ToArray();
     }
 
     static void WalkFaster(Transform hud)
@@ -433,6 +483,13 @@ public static partial class Scene
         Label("OptionText", c.buttonTakeItems.transform);
 
         c.eventInventory = InventoryPanel("EventInventory", go.transform, Inventory.InventoryType.MAIN, 1, 4);
+        // The panel's own slots, which the screen shows only as many of as a find holds.
+        c.inventorySlots = UIs("Slot", UI("Slots", c.eventInventory.transform).transform, 4);
+        foreach (var slot in c.inventorySlots)
+        {
+            slot.tag = "FakeTag";
+            slot.AddComponent<Image>().sprite = blank;
+        }
         return c;
     }
 
@@ -560,6 +617,8 @@ public static partial class Scene
         well.MakeDonationPopUp = UI("MakeDonationPopUp", well.transform);
         var donation = Label("Text", well.MakeDonationPopUp.transform);
         donation.gameObject.AddComponent<LocalizeMinimumDonation>().myText = donation;
+        var dryWell = Label("DryWellText", well.MakeDonationPopUp.transform);
+        dryWell.gameObject.AddComponent<LocalizeDesertNumber>().myText = dryWell;
         Btn("HideDonation", well.MakeDonationPopUp.transform, well.HideDonation, "WELL_CLOSE");
         well.ActiveWellPopUp = UI("ActiveWellPopUp", well.transform);
         Label("Text", well.ActiveWellPopUp.transform, "WELL_ACTIVE");
@@ -615,6 +674,9 @@ public static partial class Scene
         endTest.gunFight = Img("GunFight", endTest.transform);
         endTest.achievementScreen = UI("AchievementScreen", endTest.transform);
         endTest.endText = UI("EndText", endTest.transform);
+        // Each achievement image has a caption that is dimmed with it.
+        foreach (var image in endTest.eventList.Concat(new[] { endTest.jerry, endTest.flashlight, endTest.plankFire, endTest.gunFight }))
+            Label("Text", image.transform);
 
         UI("IdleDetector", canvas).AddComponent<IdleDetector>().idleThreshold = 300;
     }
@@ -738,6 +800,8 @@ public static partial class Scene
         var trigger = root.AddComponent<DesertEventTrigger>();
         trigger.myGameObject = root;
         trigger.eventActivatorButtonPrefab = button;
+        // A random encounter (the last mesh) has no map button: it starts when the player walks in.
+        trigger.withButton = mesh != (int)DesertEventTrigger.EncounterType.RANDOM;
         trigger.myAudio = Clip("Event", 1);
         var fader = root.AddComponent<DistanceFader>();
         fader.myTextures = new Texture[0];
@@ -782,8 +846,9 @@ public static partial class Scene
         gliderView.vesselObjects = Enumerable.Range(1, 3).Select(i => Model("Vessel" + i, glider.transform)).ToArray();
         var amelia = Node("Amelia", root.transform);
         amelia.transform.position = player.transform.position + new Vector3(-3, 0, 2);
-        amelia.AddComponent<CharacterController>();
         amelia.AddComponent<Seeker>();
+        // An RVO agent, not a character controller: she walks up to Francisco without blocking him.
+        amelia.AddComponent<Pathfinding.RVO.RVOController>();
         var ameliaWalk = amelia.AddComponent<DesertPlayerMovement>();
         var follow = amelia.AddComponent<AmeliaTargetUpdater>();
         follow.dpm = ameliaWalk;
@@ -824,7 +889,7 @@ public static partial class Scene
         view.eventPrefabs = Enumerable.Range(0, 8).Select(i => EventPrefab(i, eventButton)).ToArray();
 
         var hidden = new GameObject("HiddenItem");
-        Box(hidden, new Vector3(4, 4, 4), true);
+        Box(hidden, new Vector3(12, 4, 12), true);
         var hiddenItem = hidden.AddComponent<HiddenItem>();
         hiddenItem.allParticles = new[] { Node("Sparkle", hidden.transform).AddComponent<ParticleSystem>() };
         hiddenItem.myAudio = Clip("Dig", 1);
@@ -842,7 +907,7 @@ public static partial class Scene
         var plantEvent = new GameObject("PlantEvent");
         var eventPlant = plantEvent.AddComponent<EventPlant>();
         var plantTrigger = Node("PlantTrigger", plantEvent.transform);
-        Box(plantTrigger, new Vector3(4, 4, 4), true);
+        Box(plantTrigger, new Vector3(12, 4, 12), true);
         var plantEventTrigger = plantTrigger.AddComponent<EventPlantTrigger>();
         plantEventTrigger.myEventPlant = eventPlant;
         plantEventTrigger.myGameObject = plantEvent;

@@ -68,6 +68,9 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            // What the host's commands destroyed between frames goes first, as Unity ends the
+            // frame in whose Update a click came.
+            DestroyDue();
             Time.BeginFrame(FrameTime);
             Input.BeginFrame();
             float frameDelta = Time.deltaTime;
@@ -92,12 +95,17 @@ namespace UnityEngine
             CallAll("LateUpdate");
             // As Unity does, the destroys that are due happen after the update loop and before
             // the end of the frame.
+            DestroyDue();
+            Coroutines.Resume(w => w is WaitForEndOfFrame);
+        }
+
+        static void DestroyDue()
+        {
             foreach (var d in destroys.Where(d => d.time <= Time.time + 1e-5f).ToList())
             {
                 destroys.Remove(d);
                 if (d.obj) d.obj.DestroyNow();
             }
-            Coroutines.Resume(w => w is WaitForEndOfFrame);
             behaviours.RemoveAll(b => b.destroyed);
         }
 
