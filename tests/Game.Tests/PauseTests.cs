@@ -46,9 +46,7 @@ public class PauseTests
     [Fact]
     public void AFlightPausesAndResumesAndItsMenuButtonTakesTheGliderAway()
     {
-        using var game = new GameSession();
-        game.StartNewGame(3);
-        GliderTests.TakeOffFromACloud(game);
+        using var game = GliderTests.TakeOffFromACloud();
 
         game.Run("click Pause", "wait 1");
         Assert.Equal(GameStates.PAUSE, game.Model.GameState);
