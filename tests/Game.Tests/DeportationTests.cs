@@ -22,7 +22,7 @@ public class DeportationTests
         // Walk at the patrol until it catches them; an encounter on the way is answered and closed.
         for (int i = 0; i < 30 && game.Model.GameState != GameMasterModel.GameStates.DEPORTATION; i++)
         {
-            if (game.Model.GameState == GameMasterModel.GameStates.EVENT) game.Run("click Option(Clone)", "wait 1", "click HideEvent", "wait 2");
+            if (game.Model.GameState == GameMasterModel.GameStates.EVENT) game.Run("click Option", "wait 1", "click HideEvent", "wait 2");
             Vector3 patrol = Object.FindObjectOfType<BorderPatrolView>().transform.position;
             game.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", patrol.x, patrol.z), "wait 4");
         }
