@@ -56,6 +56,21 @@ public class GliderTests
     }
 
     [Fact]
+    public void LandingAfterFlyingOverTheLandingSpotFindsItsHiddenItem()
+    {
+        using var game = TakeOffFromACloud();
+        var landing = GameObject.FindWithTag("HiddenItemLanding").GetComponent<LandingHiddenItemController>();
+
+        SteerInto(game, "LandingSpotHiddenItem(Clone)", () => landing.itemCollected, 30);
+        game.Run("click ButtonHide", "wait 4");
+        Assert.Equal(GameMasterModel.GameStates.EVENT, game.Model.GameState);
+        string screen = game.Run("screen");
+        Assert.Contains("SpecialEvent/Scroll/Container/Text: You found something where you landed.", screen);
+        Assert.Contains("SpecialEvent/EventInventory/Slots/Slot0/Item", screen);
+        Assert.Equal(0, EngineHost.ExceptionCount);
+    }
+
+    [Fact]
     public void ABorderZoneWarnsAndTurnsTheGliderBackIntoTheMap()
     {
         using var game = TakeOffFromACloud();
