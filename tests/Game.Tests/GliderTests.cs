@@ -9,7 +9,7 @@ public class GliderTests
     /// A new game (a seed with a cloud near the start): walks to the nearest drifting cloud, tapping where it is
     /// now, until its glider button shows; then clicks it and waits for the flight.
     /// </summary>
-    static GameSession TakeOffFromACloud()
+    internal static GameSession TakeOffFromACloud()
     {
         var game = new GameSession();
         game.StartNewGame(3);
