@@ -825,6 +825,31 @@ public static partial class Scene
         return Prefab(root);
     }
 
+    /// <summary>
+    /// Francisco's scout bird. Its scan clip flies a loop ahead of him and back; near the end it
+    /// fades the bird out (EndAnimation), and at the end it stops the particles.
+    /// </summary>
+    static void ScoutBird(Transform player)
+    {
+        var bird = Node("ScoutBird", player);
+        bird.tag = "ScoutBird";
+        bird.transform.localPosition = new Vector3(0, 10, 0);
+        bird.AddComponent<SphereCollider>().radius = 12;
+        bird.GetComponent<SphereCollider>().isTrigger = true;
+        bird.AddComponent<Rigidbody>().isKinematic = true;
+        var scan = new AnimationClip { name = "ScanTrigger", length = 8 };
+        scan.localPositions = new[] { new Vector3(0, 10, 0), new Vector3(-25, 10, 30), new Vector3(0, 10, 70), new Vector3(25, 10, 30), new Vector3(0, 10, 0) };
+        scan.events = new[]
+        {
+            new AnimationEvent { time = 7, functionName = "EndAnimation", floatParameter = 1 },
+            new AnimationEvent { time = 8, functionName = "TrueEndAnimation" }
+        };
+        bird.AddComponent<Animator>().clips = new[] { scan };
+        Model("Body", bird.transform).GetComponent<Renderer>().material.SetFloat("_Cutoff", 1);
+        Node("Feathers", bird.transform).AddComponent<ParticleSystem>();
+        bird.AddComponent<ScoutBirdView>().myMaterials = new System.Collections.Generic.List<Material>();
+    }
+
     static GameObject DesertPrefab()
     {
         var root = new GameObject("Desert") { tag = "DesertMap" };
@@ -871,6 +896,7 @@ public static partial class Scene
         francisco.ameliaTransform = amelia.transform;
         francisco.ameliaStartPos = new Vector3(-3, 0, 2);
         Model("TargetMarker", root.transform).GetComponent<Renderer>().enabled = false;
+        ScoutBird(player.transform);
         view.playerTransform = player.transform;
 
         view.desertPrefabs = new[]
@@ -951,6 +977,8 @@ public static partial class Scene
         catchZone.AddComponent<SphereCollider>().radius = 10;
         catchZone.GetComponent<SphereCollider>().isTrigger = true;
         catchZone.AddComponent<BorderPatrolCollision>();
+        // The truck is what its fader fades (and the scout bird reveals): it sits under the fader.
+        patrolView.modelTransform.SetParent(catchZone.transform, false);
         var patrolFader = catchZone.AddComponent<DistanceFader>();
         patrolFader.myTextures = new Texture[0];
         patrolFader.randomRotations = new float[0];

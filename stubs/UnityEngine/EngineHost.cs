@@ -37,6 +37,7 @@ namespace UnityEngine
             invokes.Clear();
             Coroutines.running.Clear();
             Physics.Clear();
+            Animator.playing.Clear();
             Time.Reset();
             Input.Clear();
             QuitRequested = false;
@@ -92,6 +93,7 @@ namespace UnityEngine
                 if (inv.mb) Lifecycle.Call(inv.mb, inv.method);
             }
             Coroutines.Resume(w => !(w is WaitForFixedUpdate || w is WaitForEndOfFrame));
+            foreach (Animator animator in Animator.playing.ToList()) animator.Tick(Time.deltaTime);
             CallAll("LateUpdate");
             // As Unity does, the destroys that are due happen after the update loop and before
             // the end of the frame.

@@ -1,6 +1,6 @@
 // Stand-in for the parts of the Unity engine that only draw or play: renderers, materials,
 // textures, sprites, lights, audio, animators, particles and line renderers hold their state and
-// draw nothing. Cameras project for real (the game maps between world and screen), and
+// draw nothing; an animator plays the clips that its triggers name (a path and events). Cameras project for real (the game maps between world and screen), and
 // GeometryUtility tests bounds against a camera's view.
 using System;
 using System.Collections.Generic;
@@ -88,7 +88,8 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
         public Material material;
-        public Material[] materials = new Material[0];
+        /// <summary>The renderer's materials: here its one material, which Unity's array holds first.</summary>
+        public Material[] materials => material != null ? new[] { material } : new Material[0];
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public Bounds bounds => GetComponent<Collider>()?.bounds ?? new Bounds(transform.position, Vector3.one);
     }
@@ -139,19 +140,72 @@ namespace UnityEngine
         public static float volume = 1;
     }
 
+    /// <summary>At its time in a clip, the function of that name is called on the animated object's scripts.</summary>
+    public class AnimationEvent
+    {
+        public float time, floatParameter;
+        public string functionName;
+    }
+
+    /// <summary>
+    /// A clip as the animator plays it: its length, the local positions that it moves its object
+    /// through (spread evenly over the length, in place of curves), and its events.
+    /// </summary>
+    public class AnimationClip : Object
+    {
+        public float length;
+        public Vector3[] localPositions = new Vector3[0];
+        public AnimationEvent[] events = new AnimationEvent[0];
+    }
+
     public class Animator : Behaviour
     {
+        internal static readonly List<Animator> playing = new List<Animator>();
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed = 1;
+        /// <summary>The controller's clips: a trigger of a clip's name plays it once.</summary>
+        public AnimationClip[] clips = new AnimationClip[0];
+        AnimationClip clip;
+        float clipTime;
+        bool inPlayback;
+
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetTrigger(string name) => parameters[name] = true;
+        public void SetTrigger(string name)
+        {
+            parameters[name] = true;
+            AnimationClip next = clips.FirstOrDefault(c => c.name == name);
+            if (next == null) return;
+            clip = next;
+            clipTime = 0;
+            if (!playing.Contains(this)) playing.Add(this);
+        }
         public void SetLayerWeight(int layer, float weight) => parameters["layer" + layer] = weight;
         public void Play(string stateName) => parameters["state"] = stateName;
         public void Play(string stateName, int layer) => parameters["state"] = stateName;
-        public void StartPlayback() { }
-        public void StopPlayback() { }
+        /// <summary>Holds the clip where it is until StopPlayback.</summary>
+        public void StartPlayback() => inPlayback = true;
+        public void StopPlayback() => inPlayback = false;
+
+        /// <summary>Unity's animation step after Update: moves the object along the clip and calls the events passed.</summary>
+        internal void Tick(float deltaTime)
+        {
+            if (destroyed) playing.Remove(this);
+            if (destroyed || inPlayback || !isActiveAndEnabled) return;
+            float before = clipTime;
+            clipTime = Math.Min(clip.length, clipTime + deltaTime * speed);
+            Vector3[] points = clip.localPositions;
+            if (points.Length > 1)
+            {
+                float at = clipTime / clip.length * (points.Length - 1);
+                int i = Math.Min((int)at, points.Length - 2);
+                transform.localPosition = Vector3.Lerp(points[i], points[i + 1], at - i);
+            }
+            foreach (AnimationEvent e in clip.events.Where(e => e.time > before && e.time <= clipTime))
+                foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>()) Lifecycle.Call(mb, e.functionName, e.floatParameter);
+            if (clipTime >= clip.length) playing.Remove(this);
+        }
     }
 
     public class Animation : Behaviour
