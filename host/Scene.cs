@@ -86,6 +86,7 @@ public static partial class Scene
 
         view.desertPrefab = DesertPrefab();
         view.gliderPrefab = GliderPrefab();
+        view.tutorialPrefab = TutorialPrefab();
         HiddenItemLanding();
     }
 
@@ -633,11 +634,12 @@ public static partial class Scene
         tutorial.tutorialScreens = Enumerable.Range(1, 11).Select(i =>
         {
             var panel = UI("TutorialPanel" + i, tutorial.transform);
-            Label("Text", panel.transform, "TUT_" + i);
+            // The first two tell a mouse's moves, not a finger's.
+            Label("Text", panel.transform, "TUT_" + i).GetComponent<LocalizeMe>().differentStandalone = i <= 2;
             return panel;
         }).ToArray();
-        tutorial.gatherWaterSlider = UI("GatherWater", tutorial.transform).AddComponent<Slider>();
-        tutorial.gatherWaterText = Label("GatherWaterText", tutorial.transform);
+        tutorial.gatherWaterSlider = UI("GatherWater", tutorial.tutorialScreens[3].transform).AddComponent<Slider>();
+        tutorial.gatherWaterText = Label("GatherWaterText", tutorial.tutorialScreens[3].transform);
 
         var endGame = UI("EndGameView", canvas).AddComponent<EndGameView>();
         endGame.skyBox = Node("SkyBox", endGame.transform);
@@ -813,30 +815,31 @@ public static partial class Scene
         return Prefab(root);
     }
 
-    static GameObject DesertPrefab()
+    /// <summary>A map root's camera rig: the target it moves along x, and the map's and the event's virtual cameras.</summary>
+    static void MapCamera(GameObject root, Vector3 target)
     {
-        var root = new GameObject("Desert") { tag = "DesertMap" };
-        var view = root.AddComponent<GenerateDesertView>();
         var mapCamera = root.AddComponent<DesertMapCamera>();
-        root.AddComponent<DesertGridMover>();
         mapCamera.camTarget = Node("CameraTarget", root.transform);
-        mapCamera.camTarget.transform.position = new Vector3(0, 100, 75);
+        mapCamera.camTarget.transform.localPosition = target;
         mapCamera.desertCamera = Node("DesertCamera", root.transform);
         mapCamera.desertCamera.AddComponent<CinemachineVirtualCamera>();
         mapCamera.eventCamera = Node("EventCamera", root.transform);
         mapCamera.eventCamera.AddComponent<CinemachineVirtualCamera>();
         mapCamera.eventCamera.SetActive(false);
+    }
 
-        // Francisco walks where the player taps; Amelia follows him and the glider trails behind.
-        var player = Node("Player", root.transform);
+    /// <summary>Francisco walks where the player taps; Amelia follows him and the glider trails behind.</summary>
+    static Transform Walkers(Transform root, Vector3 start)
+    {
+        var player = Node("Player", root);
         player.tag = "Player";
-        player.transform.position = ValueSettings.PLAYER_START_POSITION - new Vector3(0, 4, 0);
+        player.transform.position = start;
         player.transform.rotation = Quaternion.Euler(ValueSettings.PLAYER_START_ROTATION);
         player.AddComponent<CharacterController>();
         player.AddComponent<Seeker>();
         var francisco = player.AddComponent<DesertPlayerController>();
         francisco.myAnimation = player.AddComponent<Animator>();
-        var glider = Node("GliderV01", root.transform);
+        var glider = Node("GliderV01", root);
         francisco.gliderTransform = glider.transform;
         francisco.gliderAnimation = glider.AddComponent<Animator>();
         francisco.gliderStartPos = new Vector3(0, -2, -6);
@@ -844,7 +847,7 @@ public static partial class Scene
         gliderView.engineObjects = Enumerable.Range(1, 3).Select(i => Model("Engine" + i, glider.transform)).ToArray();
         gliderView.wingObjects = Enumerable.Range(1, 3).Select(i => Model("Wing" + i, glider.transform)).ToArray();
         gliderView.vesselObjects = Enumerable.Range(1, 3).Select(i => Model("Vessel" + i, glider.transform)).ToArray();
-        var amelia = Node("Amelia", root.transform);
+        var amelia = Node("Amelia", root);
         amelia.transform.position = player.transform.position + new Vector3(-3, 0, 2);
         amelia.AddComponent<Seeker>();
         // An RVO agent, not a character controller: she walks up to Francisco without blocking him.
@@ -858,8 +861,18 @@ public static partial class Scene
         follow.idleUpdateInterval = 3;
         francisco.ameliaTransform = amelia.transform;
         francisco.ameliaStartPos = new Vector3(-3, 0, 2);
-        Model("TargetMarker", root.transform).GetComponent<Renderer>().enabled = false;
-        view.playerTransform = player.transform;
+        Model("TargetMarker", root).GetComponent<Renderer>().enabled = false;
+        return player.transform;
+    }
+
+    static GameObject DesertPrefab()
+    {
+        var root = new GameObject("Desert") { tag = "DesertMap" };
+        var view = root.AddComponent<GenerateDesertView>();
+        MapCamera(root, new Vector3(0, 100, 75));
+        root.AddComponent<DesertGridMover>();
+
+        view.playerTransform = Walkers(root.transform, ValueSettings.PLAYER_START_POSITION - new Vector3(0, 4, 0));
 
         view.desertPrefabs = new[]
         {
@@ -1068,6 +1081,43 @@ public static partial class Scene
         landing.myAnimator = spot.AddComponent<Animator>();
         landing.cubeTransform = Model("Cube", spot.transform).transform;
         game.landingSpotPrefab = Prefab(spot).transform;
+        return Prefab(root);
+    }
+
+    #endregion
+
+    #region Tutorial
+
+    /// <summary>
+    /// The tutorial's map, placed at (0, 0, 75): ground, the walkers, the place to walk to, the cloud and
+    /// the town (each shown in its step) and the event's prefab; its root moves the camera as a desert's does.
+    /// </summary>
+    static GameObject TutorialPrefab()
+    {
+        var root = new GameObject("Tutorial") { tag = "DesertMap" };
+        MapCamera(root, new Vector3(0, 100, 0));
+        root.AddComponent<DesertGridMover>();
+        var tutorial = root.AddComponent<TutorialController>();
+        Box(Model("Ground", root.transform), new Vector3(300, 1, 150)).center = new Vector3(75, -0.5f, 0);
+        Walkers(root.transform, new Vector3(-10, 1, 0));
+
+        tutorial.movementTarget = Model("MovementTarget", root.transform);
+        tutorial.movementTarget.transform.localPosition = new Vector3(40, 0, 0);
+        Box(tutorial.movementTarget, new Vector3(10, 10, 10), true);
+        tutorial.movementTarget.AddComponent<TutorialMovement>();
+
+        tutorial.tutorialCloud = Cloud("TutorialCloud", 12);
+        tutorial.tutorialCloud.transform.SetParent(root.transform, false);
+        tutorial.tutorialCloud.transform.localPosition = new Vector3(90, 0, 30);
+
+        // Started by walking in, with no map button.
+        tutorial.tutorialEventPrototype = EventPrefab(2, null);
+        tutorial.tutorialEventPrototype.GetComponent<DesertEventTrigger>().withButton = false;
+
+        tutorial.tutorialCity = Model("TutorialCity", root.transform);
+        tutorial.tutorialCity.transform.localPosition = new Vector3(200, 0, 0);
+        Box(tutorial.tutorialCity, new Vector3(10, 10, 150), true);
+        tutorial.tutorialCity.AddComponent<CityTrigger>();
         return Prefab(root);
     }
 

@@ -129,6 +129,8 @@ public class GameMasterView : GameStatusListenerMono, IGameMasterView
 
     public void CreateTutorial()
     {
+        // The menu turns the camera back on only after this; the tutorial's player reads Camera.main when enabled.
+        ActivateMainCamera();
         tutorialInstance = Instantiate(tutorialPrefab, new Vector3(0, 0, 75), Quaternion.identity);
     }
 

@@ -61,6 +61,8 @@ public class TutorialController : TutorialObject {
         if(gmm.StatsManager != null && gmm.StatsManager.InventoryManager != null) gmm.StatsManager.InventoryManager.FranicscoInventory.InventoryChanged -= OnBackpack;
         gmm.GameStateChangedEvent -= WaitForInventory;
         gmm.GameStateChangedEvent -= WaitForEvent;
+        DesertUI.OnBirdButton -= WaitForScoutBird;
+        Item.OnItemConsumed -= OnRepair;
         gmm.GameStateChangedEvent -= ShowEvent;
         CloudHarvest.OnCloudCollision -= CheckWater;
         gmm.GameStateChangedEvent -= OnCloud;
