@@ -674,6 +674,7 @@ public static partial class Scene
         endTest.gunFight = Img("GunFight", endTest.transform);
         endTest.achievementScreen = UI("AchievementScreen", endTest.transform);
         endTest.endText = UI("EndText", endTest.transform);
+        Btn("NextButton", endTest.transform, endTest.NextButton);
         // Each achievement image has a caption that is dimmed with it.
         foreach (var image in endTest.eventList.Concat(new[] { endTest.jerry, endTest.flashlight, endTest.plankFire, endTest.gunFight }))
             Label("Text", image.transform);

@@ -436,8 +436,8 @@ public class SteamScript : MonoBehaviour {
 			SteamUserStats.SetStat("CAMPS_VISITED", m_nCampsVisited);
 			SteamUserStats.SetStat("CACTI_VISITED", m_nCactiVisited);
 			SteamUserStats.SetStat("CAVES_VISITED", m_nCavesVisited);
-			SteamUserStats.SetStat("HOUSES_VISITED", m_nShacksVisited);
-			SteamUserStats.SetStat("SHACKS_VISITED", m_nHousesVisited);
+			SteamUserStats.SetStat("HOUSES_VISITED", m_nHousesVisited);
+			SteamUserStats.SetStat("SHACKS_VISITED", m_nShacksVisited);
 			SteamUserStats.SetStat("PLANES_VISITED", m_nPlanesVisited);
 			SteamUserStats.SetStat("TRUCKS_VISITED", m_nTrucksVisited);
 			SteamUserStats.SetStat("SHARED_WITH_OTHERS", m_nSharedWithOthers);
@@ -485,8 +485,8 @@ public class SteamScript : MonoBehaviour {
 				SteamUserStats.GetStat("CAMPS_VISITED", out m_nCampsVisited);
 				SteamUserStats.GetStat("CACTI_VISITED", out m_nCactiVisited);
 				SteamUserStats.GetStat("CAVES_VISITED", out m_nCavesVisited);
-				SteamUserStats.GetStat("HOUSES_VISITED", out m_nShacksVisited);
-				SteamUserStats.GetStat("SHACKS_VISITED", out m_nHousesVisited);
+				SteamUserStats.GetStat("HOUSES_VISITED", out m_nHousesVisited);
+				SteamUserStats.GetStat("SHACKS_VISITED", out m_nShacksVisited);
 				SteamUserStats.GetStat("PLANES_VISITED", out m_nPlanesVisited);
 				SteamUserStats.GetStat("TRUCKS_VISITED", out m_nTrucksVisited);
 				SteamUserStats.GetStat("SHARED_WITH_OTHERS", out m_nSharedWithOthers);

@@ -1,6 +1,6 @@
 // Stand-in for Steamworks.NET and its SteamManager: no Steam client runs here, so this is a plain
-// local one. Steam counts as initialized; stats and achievements live in memory; the callbacks
-// that Steam would send are queued and raised from SteamManager's Update.
+// local one. Steam counts as initialized; stats and achievements live in memory (each store is
+// logged); the callbacks that Steam would send are queued and raised from SteamManager's Update.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,27 +52,30 @@ namespace Steamworks
     public sealed class Callback<T>
     {
         public delegate void DispatchDelegate(T param);
-        internal static readonly List<Callback<T>> registered = new List<Callback<T>>();
-        readonly DispatchDelegate handler;
-        Callback(DispatchDelegate handler) { this.handler = handler; }
 
         public static Callback<T> Create(DispatchDelegate handler)
         {
-            var c = new Callback<T>(handler);
-            registered.Add(c);
-            return c;
-        }
-
-        internal static void Raise(T param)
-        {
-            foreach (Callback<T> c in registered.ToList()) c.handler(param);
+            SteamAPI.handlers.Add(handler);
+            return new Callback<T>();
         }
     }
 
     public static class SteamAPI
     {
         static readonly Queue<Action> pending = new Queue<Action>();
-        internal static void Post<T>(T param) => pending.Enqueue(() => Callback<T>.Raise(param));
+        internal static readonly List<Delegate> handlers = new List<Delegate>();
+        internal static void Post<T>(T param) =>
+            pending.Enqueue(() => { foreach (var h in handlers.OfType<Callback<T>.DispatchDelegate>().ToList()) h(param); });
+
+        /// <summary>A new run of the game: nothing is kept on disk, so it starts with no stats, achievements or callbacks.</summary>
+        public static bool Init()
+        {
+            pending.Clear();
+            handlers.Clear();
+            SteamUserStats.Clear();
+            return true;
+        }
+
         public static void RunCallbacks()
         {
             for (int n = pending.Count; n > 0; n--) pending.Dequeue()();
@@ -95,6 +98,13 @@ namespace Steamworks
         static readonly Dictionary<string, float> stats = new Dictionary<string, float>();
         static readonly Dictionary<string, bool> achievements = new Dictionary<string, bool>();
         static readonly HashSet<string> unstored = new HashSet<string>();
+
+        internal static void Clear()
+        {
+            stats.Clear();
+            achievements.Clear();
+            unstored.Clear();
+        }
 
         public static bool RequestCurrentStats()
         {
@@ -140,6 +150,9 @@ namespace Steamworks
             foreach (string name in unstored)
                 SteamAPI.Post(new UserAchievementStored_t { m_nGameID = SteamUtils.AppId, m_rgchAchievementName = name });
             unstored.Clear();
+            Debug.Log("Steam stores stats: " + string.Join(", ", stats.Where(s => s.Value != 0)
+                .Select(s => s.Key + "=" + s.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)))
+                + "; achievements: " + string.Join(", ", achievements.Where(a => a.Value).Select(a => a.Key)));
             SteamAPI.Post(new UserStatsStored_t { m_nGameID = SteamUtils.AppId, m_eResult = EResult.k_EResultOK });
             return true;
         }
@@ -150,6 +163,8 @@ namespace Steamworks
 public class SteamManager : MonoBehaviour
 {
     public static bool Initialized => true;
+
+    void Awake() => Steamworks.SteamAPI.Init();
 
     void Update() => Steamworks.SteamAPI.RunCallbacks();
 }
