@@ -103,6 +103,9 @@ public class GenerationManager : GameStatusListener {
 			GenerateSeed();			
 		}			
 		GenerateXXHash(GameSeed);
+		// The harvesters and patrols take their places from this counter's hashes, so a new game
+		// starts it anew and the same seed places them alike.
+		GenerateDesertModel.randomHashNr = 0;
 	}	
 	
 	public override void Reset ()

@@ -38,6 +38,7 @@ namespace UnityEngine
             Coroutines.running.Clear();
             Physics.Clear();
             Animator.playing.Clear();
+            Random.Reset();
             Time.Reset();
             Input.Clear();
             QuitRequested = false;

@@ -189,6 +189,8 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(1);
+        /// <summary>A scene loaded afresh draws the same numbers, as a game started anew.</summary>
+        internal static void Reset() => rng = new System.Random(1);
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
     }

@@ -46,6 +46,20 @@ public class ScoutBirdTests
     }
 
     [Fact]
+    public void TheSameSeedPlacesTheMapHarvesterAlike()
+    {
+        Vector3 Placed()
+        {
+            using var game = new GameSession();
+            game.Run("wait 3");
+            game.Model.GeneratManager.GameSeed = 4242;
+            game.Run("click ButtonRequestStart", "wait 1", "click NextButton", "click NextButton", "click NextButton", "wait 1");
+            return Object.FindObjectOfType<MapHarverserDrone>().transform.position;
+        }
+        Assert.Equal(Placed(), Placed());
+    }
+
+    [Fact]
     public void AMapHarvesterOccupiesTheNearestFreeCloudEmptiesItAndMovesItAway()
     {
         using var game = new GameSession();
