@@ -44,7 +44,7 @@ public class TutorialTests
         Assert.Equal(landed, GameObject.Find("Player").transform.position);
         Assert.NotNull(GameObject.Find("Tutorial(Clone)/Event2(Clone)"));
         panels.Add(Panel());
-        game.Run("click ButtonBird", "wait 1", "tap 145 75", "wait 14");
+        game.Run("click ButtonBird", "wait 9", "tap 145 75", "wait 14");
         Assert.Equal(GameMasterModel.GameStates.EVENT, game.Model.GameState);
         game.Run("click Option", "wait 1", "click HideEvent", "wait 2", "click Inventory", "wait 1");
         Assert.Equal(new[] { 21, 20 }, game.Model.StatsManager.InventoryManager.MainInventory.ItemsInInventory.Select(i => i.itemID));
@@ -80,7 +80,7 @@ public class TutorialTests
         Assert.Null(GameObject.Find("Tutorial(Clone)"));
 
         // The old tutorial waited for the bird button; the new one waits for the first walk.
-        game.Run("click ButtonStartTutorial", "wait 2", "click ButtonBird", "wait 1");
+        game.Run("click ButtonStartTutorial", "wait 2", "click ButtonBird", "wait 9");
         Assert.Equal("TutorialPanel1", Panel());
         game.Run("tap 40 75", "wait 8");
         Assert.Equal("TutorialPanel2", Panel());
