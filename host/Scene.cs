@@ -297,11 +297,14 @@ public static partial class Scene
 
     static void DifficultySettings(Transform panel)
     {
-        var difficulty = UI("Difficulty", panel).AddComponent<DifficultyManager>();
-        Label("Title", difficulty.transform, "SETTINGS_DIFFICULTY");
+        // The manager sits on the canvas, not in the menu that the splash screen hides at once, so
+        // that its Start sets the first start's level before any run.
+        var difficulty = UI("DifficultyManager", panel.parent.parent).AddComponent<DifficultyManager>();
+        var group = UI("Difficulty", panel).transform;
+        Label("Title", group, "SETTINGS_DIFFICULTY");
         Button Level(string level)
         {
-            var button = Btn("startChangingDifficultyLevel(" + level + ")", difficulty.transform,
+            var button = Btn("startChangingDifficultyLevel(" + level + ")", group,
                 () => difficulty.startChangingDifficultyLevel(level), "DIFFICULTY_" + level);
             button.gameObject.AddComponent<DifficultyButtonPointerEventHandler>().myTooltip =
                 new[] { Label("Tip", button.transform, "DIFFICULTY_" + level + "_TIP").gameObject };
@@ -310,7 +313,7 @@ public static partial class Scene
         difficulty.difficultyEasyButton = Level("EASY");
         difficulty.difficultyMediumButton = Level("MEDIUM");
         difficulty.difficultyHardButton = Level("HARD");
-        difficulty.changeWarning = UI("ChangeWarning", difficulty.transform);
+        difficulty.changeWarning = UI("ChangeWarning", group);
         Label("Text", difficulty.changeWarning.transform, "SETTINGS_DIFFICULTY_WARNING");
         difficulty.confirmChangeButton = Btn("confirmChangeDifficulty", difficulty.changeWarning.transform,
             difficulty.confirmChangeDifficulty, "MENU_YES");

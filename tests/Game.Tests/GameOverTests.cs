@@ -14,7 +14,7 @@ public class GameOverTests
         game.StartNewGame();
         game.Model.StatsManager.WaterManager.CurrentWater = 3;
 
-        string over = game.Run("tap 40 60", "wait 6", "screen");
+        string over = game.Run("tap 40 60", "wait 10", "screen");
         Assert.Equal(GameStates.GAMEOVER, game.Model.GameState);
         Assert.Equal(GameOverReason.WATER, game.Model.GameOverCause);
         Assert.Contains("text " + Canvas + "GameOverScreen/TextPanel/Text: Your water ran out. The desert was too long.", over);

@@ -16,7 +16,7 @@ public class NewGameTests
         Assert.Contains("New GameState: MAP", log);
         string state = game.Run("state");
         Assert.Contains("state: MAP", state);
-        Assert.Contains("water: 99.7/100", state);
+        Assert.Contains("water: 99.8/100", state);
         Assert.Contains("desert: 1 SANDDESERT", state);
         Assert.Contains("inventory GLIDER_BODY: 59", state);
         Assert.Contains("inventory GLIDER_NET: 61", state);

@@ -11,8 +11,8 @@ public class SmallJobsTests
         Assert.DoesNotContain("Cheats/AddWater", game.Run("screen"));
         Assert.Contains("button UIs/UITabletDesktop/DesertUI/Cheats/AddWater", game.Run("click ButtonToggleCheats", "screen"));
 
-        game.Run("tap 40 60", "wait 25");
         WaterManagerModel water = game.Model.StatsManager.WaterManager;
+        water.CurrentWater = 80;
         float before = water.CurrentWater;
         game.Run("key W 0.1", "click AddWater");
         Assert.InRange(water.CurrentWater, before + 9.5f, before + 10);
