@@ -103,9 +103,10 @@ public class GenerationManager : GameStatusListener {
 			GenerateSeed();			
 		}			
 		GenerateXXHash(GameSeed);
-		// The harvesters and patrols take their places from this counter's hashes, so a new game
-		// starts it anew and the same seed places them alike.
+		// The harvesters and patrols take their places, and the patrols their routes, from these
+		// counters' hashes, so a new game starts them anew and the same seed gives them alike.
 		GenerateDesertModel.randomHashNr = 0;
+		BorderPatrolModel.hashNumber = 0;
 	}	
 	
 	public override void Reset ()
