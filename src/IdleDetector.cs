@@ -16,7 +16,9 @@ public class IdleDetector : Interface {
                 gameMasterModel.StartMainMenu
             });
             
-            FadeAndChangeState(false);
+            // A fade back: where the model refuses the menu (on the map, say) the game goes on, and
+            // no state change is left waiting that would lock every later switch.
+            FadeAndChangeState(true);
 
             // Reset after the switch so the fade is not started again on every frame.
             currentIdleTime = 0;

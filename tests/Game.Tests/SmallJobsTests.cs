@@ -29,6 +29,9 @@ public class SmallJobsTests
         game.StartNewGame();
         // The scene's five minutes, made short.
         GameObject.Find("IdleDetector").GetComponent<IdleDetector>().idleThreshold = 10;
+        // On the map the model refuses the menu: the game goes on and still switches screens.
+        game.Run("wait 11");
+        Assert.Equal(GameMasterModel.GameStates.MAP, game.Model.GameState);
         game.Run("click Pause", "wait 8", "key Space 0.1", "wait 8");
         Assert.Equal(GameMasterModel.GameStates.PAUSE, game.Model.GameState);
 
