@@ -40,12 +40,8 @@ public class HiddenItemTests
         game.StartNewGame(1007);
         HiddenItem[] hidden = Desert.GetComponentsInChildren<HiddenItem>();
         int[] first = hidden[0].items, second = hidden[1].items;
-        // The scout bird's reveal, which the player needs before a find.
-        var bird = new GameObject("ScoutBird") { tag = "ScoutBird" }.AddComponent<SphereCollider>();
-        foreach (HiddenItem item in hidden) item.OnTriggerEnter(bird);
-        Object.DestroyImmediate(bird.gameObject);
-
-        string screen = game.Run("tap 58 81.6", "wait 14", "state", "screen");
+        // The scout bird, sent out at the start, finds the first; the second lies beyond its loop.
+        string screen = game.Run("click ButtonBird", "wait 10", "tap 58 81.6", "wait 14", "state", "screen");
         Assert.Contains("state: EVENT", screen);
         Assert.Contains(Special + "Scroll/Container/Text: The bird found something hidden in the sand.", screen);
         Assert.Contains(Special + "EventInventory/Slots/Slot0/Item" + first[0], screen);
@@ -54,7 +50,7 @@ public class HiddenItemTests
         Inventory main = game.Model.StatsManager.InventoryManager.MainInventory;
         while (main.HasFreeSpace()) main.addItemToInventory(1);
         string full = Main(game.Run("state"));
-        screen = game.Run("tap 86.2 103.6", "wait 8", "state", "screen");
+        screen = game.Run("tap 70 100", "wait 10", "click ButtonBird", "wait 10", "tap 86.2 103.6", "wait 8", "state", "screen");
         Assert.Contains("state: EVENT", screen);
         Assert.Contains(Special + "EventInventory/Slots/Slot" + (second.Length - 1) + "/Item" + second[second.Length - 1], screen);
         Assert.DoesNotContain("ButtonTakeItems", screen);
