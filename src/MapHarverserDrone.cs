@@ -117,7 +117,9 @@ public class MapHarverserDrone : ScoutDrone {
 
     public override void FinishHarvesting()
     {
-        targetCloud.gameObject.GetComponentInParent<CloudMovement>().HarvesterTeleport();
+        // A cloud removed during the harvest (the desert's reset after a deportation) is not teleported.
+        if (targetCloud != null)
+            targetCloud.gameObject.GetComponentInParent<CloudMovement>().HarvesterTeleport();
         myAnimator.SetBool("isSucking", false);
         harvestParticles.SetActive(false);
         base.FinishHarvesting();

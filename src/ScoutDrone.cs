@@ -111,8 +111,8 @@ public class ScoutDrone : DroneAStar
   
         if(particleIndexes.Count > 0)
         {
-            // Walking backwards from the sorted end removes the nearest particles first; the index
-            // check guards against the list shrinking during the waits.
+            // Walking backwards from the sorted end removes the nearest particles first; the checks
+            // guard against the list shrinking and the cloud being removed during the waits.
             for (int i = particleIndexes.Count - 1; i >= 0; i--)
             {
                 while (!canAct)
@@ -120,7 +120,7 @@ public class ScoutDrone : DroneAStar
                     yield return new WaitForEndOfFrame();
                 }
 
-                if (i < particleIndexes.Count)
+                if (i < particleIndexes.Count && targetCloud != null)
                 {
                     harvestManager.RemoveParticle(particleIndexes[i]);
                     // Removes one particle every 0.1 s; for example, 200 particles take about 20
@@ -132,7 +132,8 @@ public class ScoutDrone : DroneAStar
 
 
 
-        CheckFinishedCloud(targetCloud);
+        if (targetCloud != null)
+            CheckFinishedCloud(targetCloud);
 
         if(particleEffect != null)
         {

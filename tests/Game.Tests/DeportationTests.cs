@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,22 +13,20 @@ public class DeportationTests
         game.StartNewGame(4242);
         // In the first city the bandage is bought, so the trader keeps seven items.
         game.Run("key C 0.1", "wait 2", "click ButtonShowShop", "drag ShopInventory/Slots/Slot7/Item24 ShopExchangeInventory/Slots/Slot0",
-            "click ButtonExchangeGoods", "click ButtonHideShop", "click ButtonCityExits", "click ButtonDesert(0)", "wait 3", "click walkFaster(true)");
+            "click ButtonExchangeGoods", "click ButtonHideShop", "click ButtonCityExits", "click ButtonDesert(0)", "wait 3");
         Assert.Equal(2, game.Model.GeneratManager.CurrentDesertNumber);
         GenerationManager.DesertType type = game.Model.GeneratManager.CurrentDesertType;
         GameObject[] clouds = GameObject.FindGameObjectsWithTag("Cloud");
+        MapHarverserDrone[] harvesters = (MapHarverserDrone[])Object.FindObjectsOfType(typeof(MapHarverserDrone));
 
-        // Walk at the patrol until it catches them; an encounter on the way is answered and closed.
-        for (int i = 0; i < 30 && game.Model.GameState != GameMasterModel.GameStates.DEPORTATION; i++)
-        {
-            if (game.Model.GameState == GameMasterModel.GameStates.EVENT) game.Run("click Option", "wait 1", "click HideEvent", "wait 2");
-            Vector3 patrol = Object.FindObjectOfType<BorderPatrolView>().transform.position;
-            game.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", patrol.x, patrol.z), "wait 4");
-        }
+        // The patrol steps onto the travellers just as a map harvester begins to drain a cloud.
+        for (int i = 0; i < 300 && !harvesters.Any(h => h.myState == ScoutDrone.HarvestDroneState.HARVESTING); i++) game.Run("wait 0.1");
+        MapHarverserDrone drainer = harvesters.First(h => h.myState == ScoutDrone.HarvestDroneState.HARVESTING);
+        Object.FindObjectOfType<BorderPatrolView>().transform.position = GameObject.FindWithTag("Player").transform.position;
+        game.Run("wait 1");
         Assert.Equal(GameMasterModel.GameStates.DEPORTATION, game.Model.GameState);
-        // Every contact on the map counts, also one in the half second before this screen, so a chase
-        // that leaves the patrol and meets it again then counts twice; the next test counts exactly.
-        Assert.True(PlayerPrefs.GetInt("CurrentDeportationsNumber") >= 1);
+        Assert.Equal(ScoutDrone.HarvestDroneState.HARVESTING, drainer.myState);
+        Assert.Equal(1, PlayerPrefs.GetInt("CurrentDeportationsNumber"));
         Assert.Contains("DeportationScreen/ButtonDeportation", game.Run("screen"));
         Assert.True(GameObject.Find("DeportationScreen/Background" + (int)type) != null);
 
@@ -53,6 +50,12 @@ public class DeportationTests
         Vector3 player = GameObject.FindWithTag("Player").transform.position;
         Assert.Equal(ValueSettings.PLAYER_START_POSITION.x, player.x, 1);
         Assert.Equal(ValueSettings.PLAYER_START_POSITION.z, player.z, 1);
+        // The harvester whose cloud is gone goes on to drain a new one.
+        for (int i = 0; i < 30 && drainer.myState != ScoutDrone.HarvestDroneState.HARVESTING; i++) game.Run("wait 1");
+        Assert.Equal(ScoutDrone.HarvestDroneState.HARVESTING, drainer.myState);
+        Assert.DoesNotContain(drainer.targetCloud.transform.parent.gameObject, clouds);
+        Assert.True(drainer.targetCloud.GetComponentInParent<CloudMovement>().OccupiedByHarvester);
+        game.Run("wait 5");
         Assert.Equal(0, EngineHost.ExceptionCount);
     }
 
