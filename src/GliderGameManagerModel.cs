@@ -33,11 +33,12 @@ public class GliderGameManagerModel : GameStatusListener
                 // Setup runs only on the first switch into glider mode; returning to glider mode
                 // later does not rebuild obstacles or the landing point.
                 _view.Setup((int)gameMasterModel.GeneratManager.CurrentDesertType, gameMasterModel.IsTutorial);
-                _view.StartSpawning();
                 _view.SetRandomObstacles(gameMasterModel.IsTutorial);
                 _view.SetLandingPoint(gameMasterModel.IsTutorial);
                 setupDone = true;
             }
+            // Each switch into glider mode, also back from a pause, starts spawning again.
+            _view.StartSpawning();
         }
         else
         {

@@ -48,11 +48,15 @@ public class PauseTests
     {
         using var game = GliderTests.TakeOffFromACloud();
 
-        game.Run("click Pause", "wait 1");
+        game.Run("click Pause", "wait 5");
         Assert.Equal(GameStates.PAUSE, game.Model.GameState);
         string flying = game.Run("click HidePause", "wait 1", "screen");
         Assert.Equal(GameStates.GLIDER, game.Model.GameState);
         Assert.Contains("button " + Canvas + "GliderUIScreen/ButtonHide", flying);
+        // Circling on, the harvester still comes about 20 s of flight after the take-off, the paused time not counted.
+        float resumed = Time.time;
+        for (int i = 0; i < 50 && GameObject.Find("Harvester(Clone)") == null; i++) game.Run("key Left 0.5");
+        Assert.InRange(Time.time - resumed, 15, 20);
 
         game.Run("click Pause", "wait 1", "click GoToMainMenu", "wait 2");
         Assert.Equal(GameStates.MAINMENU, game.Model.GameState);
