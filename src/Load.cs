@@ -192,7 +192,8 @@ public static class JsonGetter {
         WWW www = new WWW(myUrl);
         yield return www;
         Debug.LogWarning("Got response from server: CheckServerLanguages");
-        if (!string.IsNullOrEmpty(www.text))
+        // An error status comes with the server's error page as text, which is no language list.
+        if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
         {
             JsonLanguageContainer data = JsonConvert.DeserializeObject<JsonLanguageContainer>(www.text);
             List<JsonLanguage> jlc = new List<JsonLanguage>();
@@ -258,14 +259,15 @@ public static class JsonGetter {
         WWW www = new WWW(myUrl);
         yield return www;
 
-        if (!string.IsNullOrEmpty(www.text))
+        // An error status comes with the server's error page as text, which must not replace the file.
+        if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
         {
             String receiveText = www.text;
 
             if (!string.IsNullOrEmpty(receiveText))
             {
-                // The download overwrites any earlier local file for this language; an empty
-                // response leaves the existing file alone.
+                // The download overwrites any earlier local file for this language; an empty or
+                // failed response leaves the existing file alone.
                 File.WriteAllText(path, receiveText);
                 Debug.Log("Saved JSON to persistentDataPath");
                 if (loadAfter)
@@ -326,6 +328,11 @@ public static class JsonGetter {
             // the running routine itself would step it a second time, past its download.
             yield return CoroutineRunner.current.StartCoroutine(CheckVersion(0, jl.key, false));
             Debug.LogWarning("-----> Downloaded '" + jl.key + "' from the server");
+            // A language the game has no entry for is offered under the server's name.
+            if (!languages.Any(l => l.key == jl.key))
+            {
+                languages = languages.Append(new LanguageContainer(SystemLanguage.Unknown, jl.key, jl.name)).ToArray();
+            }
         }
         SetLocalLanguages();
     }

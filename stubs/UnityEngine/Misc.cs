@@ -9,21 +9,23 @@ namespace UnityEngine
     public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-        readonly Task<string> request;
+        readonly Task<(string status, string body)> request;
 
+        /// <summary>As in Unity, an error status gives the status line as error and the server's page as text.</summary>
         public WWW(string url)
         {
             request = Task.Run(async () =>
             {
                 using HttpResponseMessage response = await client.GetAsync(url);
-                response.EnsureSuccessStatusCode();
-                return await response.Content.ReadAsStringAsync();
+                string status = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
+                return (status, await response.Content.ReadAsStringAsync());
             });
         }
 
         public bool isDone => request.IsCompleted;
-        public string text => request.IsCompletedSuccessfully ? request.Result : "";
-        public string error => request.IsFaulted ? request.Exception.GetBaseException().Message : null;
+        public string text => request.IsCompletedSuccessfully ? request.Result.body : "";
+        public string error => request.IsFaulted ? request.Exception.GetBaseException().Message
+            : request.IsCompletedSuccessfully ? request.Result.status : null;
     }
 
     public class TextEditor

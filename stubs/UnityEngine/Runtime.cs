@@ -86,7 +86,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { LinuxPlayer }
-    public enum SystemLanguage { Chinese, English, French, German, Portuguese, Spanish }
+    public enum SystemLanguage { Chinese, English, French, German, Portuguese, Spanish, Unknown }
 
     public static class Application
     {

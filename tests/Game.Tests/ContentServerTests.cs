@@ -13,10 +13,13 @@ public sealed class ContentServerTests : IDisposable
 {
     readonly HttpListener listener = new HttpListener();
     readonly List<string> requests = new List<string>();
+    /// <summary>What a test serves beside the stand-in's files, by path.</summary>
+    readonly Dictionary<string, string> served = new Dictionary<string, string>();
+    readonly string folder;
 
     public ContentServerTests()
     {
-        string folder = AppContext.BaseDirectory;
+        folder = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(folder, "Game.sln"))) folder = Path.GetDirectoryName(folder);
         folder = Path.Combine(folder, "stubs", "ContentServer");
         var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -33,8 +36,11 @@ public sealed class ContentServerTests : IDisposable
                 try { context = listener.GetContext(); } catch (HttpListenerException) { return; }
                 lock (requests) requests.Add(context.Request.Url.PathAndQuery);
                 string file = Path.Combine(folder, context.Request.Url.AbsolutePath.TrimStart('/'));
-                context.Response.StatusCode = File.Exists(file) ? 200 : 404;
-                if (File.Exists(file)) context.Response.OutputStream.Write(File.ReadAllBytes(file));
+                served.TryGetValue(context.Request.Url.AbsolutePath, out string body);
+                body ??= File.Exists(file) ? File.ReadAllText(file) : null;
+                // As a web server does, a missing file is answered with an error page.
+                context.Response.StatusCode = body != null ? 200 : 404;
+                context.Response.OutputStream.Write(System.Text.Encoding.UTF8.GetBytes(body ?? "<html><body>404 Not Found</body></html>"));
                 context.Response.Close();
             }
         });
@@ -60,15 +66,23 @@ public sealed class ContentServerTests : IDisposable
     [Fact]
     public void AViableNewLanguageIsDownloadedAndOfferedAndOthersAreNot()
     {
+        // The server also has a language that the game knows no entry for (its texts here are the English ones).
+        string list = File.ReadAllText(Path.Combine(folder, "initial-languages.json"));
+        served["/initial-languages.json"] = list.Replace("\"languages\":[", "\"languages\":[\n{\"key\":\"it\",\"name\":\"Italiano\",\"strings\":1.0,\"quests\":135,\"version\":1},");
+        served["/initial.it.json"] = File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "JSON", "localize_en.json"));
         using var game = new GameSession();
         string french = Path.Combine(game.DataDir, "localize_fr.json");
-        WaitFor(game, () => File.Exists(french) && JsonGetter.CurrentLanguageContainer.Count == 3);
+        WaitFor(game, () => File.Exists(french) && JsonGetter.CurrentLanguageContainer.Count == 4);
         Assert.False(File.Exists(Path.Combine(game.DataDir, "localize_es.json")));
         Assert.DoesNotContain("/initial.de.json?v=0", requests);
+        // No new English content: the server's error page is no language file.
+        Assert.Contains("/initial.en.json?v=1", requests);
+        Assert.False(File.Exists(Path.Combine(game.DataDir, "localize_en.json")));
 
         string offered = game.Run("wait 3", "click ButtonSettings", "click Language/ButtonToggleDropdown", "screen");
         Assert.Contains("ButtonChoseLanguage(Clone)/Text: FRANÇAIS", offered);
         Assert.Contains("ButtonChoseLanguage(Clone)/Text: DEUTSCH", offered);
+        Assert.Contains("ButtonChoseLanguage(Clone)/Text: ITALIANO", offered);
         Assert.DoesNotContain("ESPAÑOL", offered);
 
         string menu = game.Run("click FRANÇAIS", "click ButtonBack(true)", "screen");
