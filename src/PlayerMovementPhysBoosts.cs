@@ -341,8 +341,9 @@ public class PlayerMovementPhysBoosts : PlayerMovement
 		}
 	}
 	
-	public void LateUpdate()
+	public override void LateUpdate()
 	{
+		base.LateUpdate();
 		storedVelocity = rigidBodyCache.velocity;
 	}
 	

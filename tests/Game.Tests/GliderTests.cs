@@ -45,6 +45,7 @@ public class GliderTests
         game.Run("key Up 3");
         float after = game.Model.StatsManager.WaterManager.CurrentWater;
         Assert.True(after > before + 1, before + " -> " + after);
+        Assert.NotEqual(Vector3.zero, GameObject.FindWithTag("Player").GetComponent<PlayerMovement>().ReturnMovement());
 
         string log = game.Run("key Space 0.1", "wait 4");
         Assert.Contains("New GameState: MAP", log);
