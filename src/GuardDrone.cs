@@ -153,8 +153,10 @@ public class GuardDrone : DroneAStar
 
             instance.transform.SetParent(transform.parent);
         }
-        // Returning to armed lets CheckForPlayer start the next shot.
-        myState = DroneState.ARMED;
+        // The aim line goes out with the shot. Returning to armed lets CheckForPlayer start the
+        // next shot, unless an alarm path came in meanwhile and the drone is on its way.
+        lineRenderer.enabled = false;
+        if (myState == DroneState.SHOOTING) myState = DroneState.ARMED;
     }
 
     public virtual void ShootAnim()

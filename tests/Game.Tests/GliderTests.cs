@@ -95,9 +95,11 @@ public class GliderTests
         HealthManagerModel health = game.Model.StatsManager.HealthGlider;
         Transform glider = GameObject.FindWithTag("Player").transform;
 
-        // Straight on toward the turret, which faces the start: its shots hit before the glider gets there.
+        // Straight on toward the turret, which faces the start: its shots hit before the glider gets
+        // there, and its aim line goes out with each shot.
         game.Run("wait 4.5");
         Assert.True(health.CurrentHealth < 20 && glider.position.z < 118, health.CurrentHealth + " at " + glider.position);
+        Assert.False(UnityEngine.Object.FindObjectOfType<GuardTurret>().GetComponent<LineRenderer>().enabled);
 
         // Pressed against the turret, the glider is bumped and shot until it breaks.
         string log = game.Run("wait 7");
