@@ -193,8 +193,8 @@ public class CityView : Interface
         for (int i = 0; i < 4; i++)
         {
             uint hash = gameMasterModel.GeneratManager.ReturnHash(155 + 4 * (desertNumber - 1) + i);
-            // Maps hash%1000 onto item ids 1..Count-1, which skips id 0. Example: with 21 items
-            // and hash%1000 = 500, round(20/1000*500)+1 = 11.
+            // Maps hash%1000 onto item ids 1..Count, as the ids run densely from 1. Example: with 21
+            // items and hash%1000 = 500, round(20/1000*500)+1 = 11.
             var newItem = Mathf.RoundToInt((gameMasterModel.ItemDataBase.ItemList.Count - 1) / 1000f * (hash % 1000)) + 1;
             shopItems.Add(newItem);
             shopInventory.addItemToInventory(newItem);

@@ -64,7 +64,7 @@ public class DesertEventDataBase : GameStatusListener
         var candidates = new List<DesertEventView>();
         PickCandidates(candidates, eventType);
         // After refilling, candidates can still be empty when no event of this type exists or
-        // meets its conditions; then Random.Range(0,0) returns 0 and the indexing throws.
+        // meets its conditions; then there is no event to give, and null is returned.
         if (candidates.Count == 0)
         {
             // move all used events back into unused
@@ -76,6 +76,7 @@ public class DesertEventDataBase : GameStatusListener
             _usedEvents.Clear();
             PickCandidates(candidates, eventType);
             Debug.Log("No events in candidate list! Unused: " + unusedEvents.Count + " Used: " + _usedEvents.Count + " Baselist: " + _eventList.Count);
+            if (candidates.Count == 0) return null;
         }
         
         

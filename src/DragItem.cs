@@ -178,8 +178,13 @@ public class DragItem : MonoBehaviour, IDragHandler, IPointerDownHandler, IEndDr
                 Item myItem = rectTransform.GetComponent<ItemOnObject>().item;
                 Inventory oldInv = oldSlot.GetComponentInParent<Inventory>();
                 ConsumableSlot cSlot = targetSlot.GetComponent<ConsumableSlot>();
+                // Items never leave a shop, so a shop item is neither used nor binned.
+                if (oldInv.inventoryType == Inventory.InventoryType.SHOP)
+                {
+                    ResetToOldSlot();
+                }
                 // A bin slot deletes whatever item is dropped on it.
-                if (cSlot.SlotOwner == ConsumableSlot.ConsumabelSlotOwner.DELETE)
+                else if (cSlot.SlotOwner == ConsumableSlot.ConsumabelSlotOwner.DELETE)
                 {
                     //destroy item and reset slot
                     Destroy(this.gameObject);

@@ -32,7 +32,7 @@ public class DroneEnemy : Enemy
     {
         // Uses distanceVector from the Enemy base; only its horizontal part, scaled to
         // bumpDistance, gives the offset.
-        Vector3 targetPos = graphicParent.InverseTransformPoint(graphicParent.position - distanceVector.normalized * bumpDistance);
+        Vector3 targetPos = graphicParent.parent.InverseTransformPoint(graphicParent.position - distanceVector.normalized * bumpDistance);
         Vector3 tempPos = graphicParent.localPosition;
         Vector3 distance = new Vector3(distanceVector.x, 0, distanceVector.z).normalized * bumpDistance;
 

@@ -7,7 +7,7 @@ public class MainMenuWithMobileOption : MainMenu {
     public override void ButtonSettings()
     {
         Debug.Log("showing panel from child class");
-        ShowPanel(settingsPanel);
+        ShowPanel(settingsPanelMobile);
     }
 
     /// <summary>

@@ -7,8 +7,7 @@ using UnityEngine.UI;
 public class Questlog : GameStatusListener {
 	public List<StorySave> QuestList{ get; set;}
 	/// <summary>
-	/// Text is appended to and never cleared between calls, so calling WriteStory again repeats the
-	/// whole story; only Reset empties it.
+	/// Written afresh by each WriteStory call; Reset empties it.
 	/// </summary>
 	private string questLogText;
 
@@ -66,6 +65,7 @@ public class Questlog : GameStatusListener {
 	}
 
 	public string WriteStory(){
+		questLogText = string.Empty;
 		foreach (StorySave save in QuestList) {
 			Quest current = gameMasterModel.QuestDatabase.QuestByID (save.QuestID);
 			if(save.SaveQuest){

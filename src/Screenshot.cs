@@ -71,7 +71,8 @@ public class Screenshot : MonoBehaviour
             shotTexture = new Texture2D(customCaptureWidth, (int)height, TextureFormat.RGB24, false);
         }
 
-        RenderTexture renderTexture = RenderTexture.GetTemporary(customCaptureWidth, (int)height);
+        // A 24-bit depth buffer, so 3D geometry is drawn with depth testing.
+        RenderTexture renderTexture = RenderTexture.GetTemporary(customCaptureWidth, (int)height, 24);
         // ReadPixels copies from the active render texture, so it must be set before the read and
         // cleared and released afterwards.
         RenderTexture.active = renderTexture;

@@ -71,6 +71,7 @@ public class TutorialScreen : Interface
 		CityTrigger.OnEndTutorial -= EndTutorial;
 		TutorialObject.TutorialEvent -= ShowNextPanel;
 		TutorialController.OnTutorialEvent -= ShowNextPanel;
+		TutorialController.OnWaterGathered -= OnWaterGathered;
 	}
 
 	

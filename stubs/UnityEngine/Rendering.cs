@@ -73,7 +73,7 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         public static RenderTexture active;
-        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture { width = width, height = height };
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0) => new RenderTexture { width = width, height = height };
         public static void ReleaseTemporary(RenderTexture texture) { }
     }
 
