@@ -32,7 +32,7 @@ public class BorderPatrolView : AStarController
     private float amplitude = 0.75f;
     public Transform modelTransform;
     //Animationsvarible, an Framearray orientiert.
-    private int framestart;
+    private float framestart;
     //Bool checking if AI is moving. Otherwise we will Stopmoving.
     private bool isMoving;
 
@@ -98,9 +98,9 @@ public class BorderPatrolView : AStarController
                 leftright = false;
             }
             
-            // The frame count is the phase origin of the bob sine, so the wobble always starts at
+            // The physics time is the phase origin of the bob sine, so the wobble always starts at
             // the standard offset.
-            framestart = Time.frameCount;
+            framestart = Time.fixedTime;
 
             zweiPunkt = true;
             turnmode = true;
@@ -150,7 +150,7 @@ public class BorderPatrolView : AStarController
             {
                 // Example: amplitude 0.75 with a 0.02 s timestep gives a period of about 67 fixed
                 // frames, swinging the offset between 0 and 4.
-                float AnimOffset = standardOffset + (maxminOffset * Mathf.Sin((Time.frameCount - framestart)
+                float AnimOffset = standardOffset + (maxminOffset * Mathf.Sin((Time.fixedTime - framestart) / Time.fixedDeltaTime
                     * 2 * Mathf.PI * (amplitude * Time.fixedDeltaTime)));
                 modelTransform.localPosition = new Vector3(modelTransform.localPosition.x
                     , modelTransform.localPosition.y, AnimOffset);
@@ -195,7 +195,7 @@ public class BorderPatrolView : AStarController
             if (zweiPunkt)
             {
                 //Hüpfanimation
-                float AnimOffset = standardOffset + (maxminOffset * Mathf.Sin((Time.frameCount - framestart) * 2
+                float AnimOffset = standardOffset + (maxminOffset * Mathf.Sin((Time.fixedTime - framestart) / Time.fixedDeltaTime * 2
                     * Mathf.PI * (amplitude * Time.fixedDeltaTime)));
                 modelTransform.localPosition = new Vector3(modelTransform.localPosition.x
                     , modelTransform.localPosition.y, AnimOffset);

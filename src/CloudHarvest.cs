@@ -42,7 +42,8 @@ public class CloudHarvest : MonoBehaviour
     {
         if (other.transform.tag == "GliderNet")
         {
-            for (int i = 0; i < _cloudParticles.Count; i++)
+            // Backwards, so removing a particle shifts none that are still to be checked.
+            for (int i = _cloudParticles.Count - 1; i >= 0; i--)
             {
                 // Both points have y set to 0, so only horizontal distance counts and cloud height
                 // does not matter.

@@ -278,9 +278,9 @@ public class DistanceFader : GameStatusListenerMono
 
         if (randomRotations.Length > 0 )
         {
-            transform.rotation = Quaternion.Euler(transform.rotation.x, 
+            transform.rotation = Quaternion.Euler(transform.eulerAngles.x, 
                 randomRotations[Random.Range(0, randomRotations.Length)],
-                transform.rotation.z);
+                transform.eulerAngles.z);
         }
     }
 

@@ -111,7 +111,8 @@ public class EndScreen : Interface
             scrollVerticalLayout.enabled = false;
 
             scrollLayoutElement.minWidth = width;
-            RectTransform s = scrollLayoutElement.gameObject.GetComponentInChildren<RectTransform>();
+            // The child's, not the scroll area's own, which already has this width.
+            RectTransform s = (RectTransform)scrollLayoutElement.transform.GetChild(0);
             s.sizeDelta = new Vector2(width, s.sizeDelta.y);
 
             scrollLayoutElement.minHeight = parentRectTransform.rect.height * 0.8f;

@@ -144,7 +144,8 @@ public class GenerateDesertModel
             int questID = questDatabase.StoredSequels[i];
             pos = CalculateEventPos(0, haltonSequence);
             Quest q = questDatabase.QuestByID(questID);
-            PlaceSequel(q);
+            // A stored sequel takes the next point of this desert's sequence.
+            view.PlaceSequel(pos, q.sequelID);
             questDatabase.UnstoreSequel(q);
         }
 

@@ -51,6 +51,10 @@ public class HealthManagerView : GameStatusListenerMono {
 
 	#region Sick
 	public void StartSickness(){		
+		// A counter still waiting from an earlier sickness stops, so only one drains health.
+		if (sickCoroutine != null) {
+			this.StopCoroutine(sickCoroutine);
+		}
 		sickCoroutine = SicknessCounter ();
 		this.StartCoroutine (sickCoroutine);
 	}

@@ -16,7 +16,8 @@ public class LandingCollision : MonoBehaviour {
             Vector2 dir = new Vector2(touchedDir.x, touchedDir.z);
             dir = dir.normalized;
             Vector2 referenceVector = new Vector2(0, 1);
-            float signedAngle = Vector2.SignedAngle(referenceVector, dir);
+            // Measured from dir to the reference, as Unity's Y rotation turns clockwise seen from above.
+            float signedAngle = Vector2.SignedAngle(dir, referenceVector);
             cubeTransform.eulerAngles = new Vector3(0, signedAngle, 0);
             myAnimator.Play("hiddenItemAnimation");
 
