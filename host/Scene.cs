@@ -1110,6 +1110,7 @@ public static partial class Scene
         flight.windPitch = Clip("Wind", 10);
         flight.groundCrashAudio = Clip("GroundCrash", 1);
         flight.groundCrashEffect = Prefab(new GameObject("GroundCrashEffect"));
+        flight.gliderBrokenEffect = Prefab(new GameObject("GliderBrokenEffect"));
         flight.landingEffect = Node("LandingEffect", player.transform).AddComponent<ParticleSystem>();
         var bump = player.AddComponent<BumpingWithEnemy>();
         bump.bounceForce = 2;

@@ -24,8 +24,8 @@ public class ButtonSpriteChanger : MonoBehaviour, IPointerDownHandler, IPointerU
 	
 	public void OnPointerDown(PointerEventData data)
 	{
-		// Without a pressed sprite the current sprite stays.
-		if (pressed == null) {
+		// Without a pressed sprite, or on a disabled button, the current sprite stays.
+		if (pressed == null || !myButton.IsInteractable()) {
 			return;
 		}
 		myButton.image.sprite = pressed;
@@ -33,7 +33,7 @@ public class ButtonSpriteChanger : MonoBehaviour, IPointerDownHandler, IPointerU
 	
 	public void OnPointerUp(PointerEventData data)
 	{
-        if (myButton.image.sprite != normal) {
+        if (myButton.IsInteractable() && myButton.image.sprite != normal) {
             myButton.image.sprite = normal;
         }
 	}

@@ -166,6 +166,14 @@ public class DesertEventTrigger : MonoBehaviour, IDesertFader
         Destroy(myGameObject);
     }
 
+    /// <summary>
+    /// The button lies under the shared UI panel, not under the event, so it goes with the event.
+    /// </summary>
+    public void OnDestroy()
+    {
+        if (withButton) Destroy(activatorButton);
+    }
+
     public enum EncounterType
     {
         CAVE,

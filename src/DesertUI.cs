@@ -23,16 +23,20 @@ public class DesertUI : Interface
     public GameObject collectionNewItemIndicator;
 
     public static event Action OnBirdButton;
+
+    private bool handlersAdded;
      
     #region Methods
 
     /// <summary>
     /// These static events are subscribed for the lifetime of the object and removed only in
-    /// OnDestroy. A re-enable without a destroy would add them twice.
+    /// OnDestroy. The HUD is enabled again on every return to the map, so they are added once.
     /// </summary>
     public override void OnEnable()
     {
         base.OnEnable();
+        if (handlersAdded) return;
+        handlersAdded = true;
         Quest.OnQuest += ShowEvent;
         HiddenItem.OnHiddenItem += ShowEvent;
         EventPlant.OnEventPlant += ShowEvent;

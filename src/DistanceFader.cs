@@ -239,10 +239,13 @@ public class DistanceFader : GameStatusListenerMono
         Renderer[] children = GetComponentsInChildren<Renderer>();
         for (int i = 0; i < children.Length; ++i)
         {
-            for (int j = 0; j < children[i].materials.Length; ++j)
+            // The array is a copy, so the new materials are handed back to the renderer.
+            Material[] materials = children[i].materials;
+            for (int j = 0; j < materials.Length; ++j)
             {
-                children[i].materials[j] = new Material(children[i].materials[j]);
+                materials[j] = new Material(materials[j]);
             }
+            children[i].materials = materials;
             fadingMaterials.AddRange(children[i].materials);
         }
 

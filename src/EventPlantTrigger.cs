@@ -107,4 +107,12 @@ public class EventPlantTrigger : MonoBehaviour
         Destroy(myGameObject);
     }
 
+    /// <summary>
+    /// The button lies under the shared UI panel, not under the plant, so it goes with the plant.
+    /// </summary>
+    public void OnDestroy()
+    {
+        if (withButton) Destroy(activatorButton);
+    }
+
 }

@@ -56,16 +56,19 @@ public class EventScreen : Interface {
     //inventory
 
     private bool isInventory = false;
+    private bool handlersAdded = false;
 
     public void Awake() {
 	}
 	
 	/// <summary>
-	/// Subscribes to the static event sources each time the screen is enabled, but unsubscribes
-	/// only in OnDestroy.
+	/// Subscribes to the static event sources the first time the screen is enabled (it is enabled
+	/// again on every show), and unsubscribes in OnDestroy.
 	/// </summary>
 	public override void OnEnable() {
         base.OnEnable();
+        if (handlersAdded) return;
+        handlersAdded = true;
         Quest.OnQuest += HandleDesertEvent;//eventhandler for quest
         HiddenItem.OnHiddenItem += PrepareHiddenItem;
         EventPlant.OnEventPlant += PreparePlantEvent;
@@ -585,7 +588,7 @@ public class EventScreen : Interface {
             float tempX = scrollRectTransform.sizeDelta.x;
             scrollVerticalLayout.enabled = false;
             scrollLayoutElement.minWidth = tempX;
-            RectTransform viewportTranform = scrollLayoutElement.gameObject.GetComponentInChildren<RectTransform>();
+            RectTransform viewportTranform = (RectTransform)scrollLayoutElement.transform.GetChild(0);
             viewportTranform.sizeDelta = new Vector2(tempX, viewportTranform.sizeDelta.y);
 
                 if (eventInventory.gameObject.activeSelf) {

@@ -78,4 +78,11 @@ public class Footstep : MonoBehaviour
         }
 
     }
+
+    // The material copies made in Start are not freed with the footprint.
+    void OnDestroy()
+    {
+        if (twoDmode) Destroy(quadRenderer.material);
+        if (threeDmode) Destroy(sphererenderer.material);
+    }
 }

@@ -99,8 +99,9 @@ public class HarvesterDrone : DroneAStar
             CloudParticle particle1 = p1.CloudHarvester.GetCloud.ParticleAt(p1.ParticleInfo.Key);
             CloudParticle particle2 = p2.CloudHarvester.GetCloud.ParticleAt(p2.ParticleInfo.Key);
 
-            float distance1 = GetDistance(transform.position, transform.TransformPoint(particle1.position));
-            float distance2 = GetDistance(transform.position, transform.TransformPoint(particle2.position));
+            // Particle positions are local to their cloud.
+            float distance1 = GetDistance(transform.position, p1.CloudHarvester.transform.TransformPoint(particle1.position));
+            float distance2 = GetDistance(transform.position, p2.CloudHarvester.transform.TransformPoint(particle2.position));
             return distance1.CompareTo(distance2);
         });
 

@@ -34,7 +34,7 @@ public class InputManager : GameStatusListenerMono {
 	/// Returns false while no camera is found so Update keeps retrying each frame.
 	/// </summary>
 	private bool SetupInputManager(){
-		Camera myCamera = GameObject.Find ("Main Camera").GetComponent<Camera> ();
+		Camera myCamera = GameObject.Find ("Main Camera")?.GetComponent<Camera> ();
 		if(myCamera == null){
 			return false;		
 		}

@@ -33,14 +33,15 @@ public class InventoryScreen : Interface
         {
             Debug.Log("Showing Inventory: ");
             ShowInventory();
-            // Subscribed on every inventory state; a second show without a hide in between adds
-            // SetInjuries twice.
+            // Set up on every inventory state; a show without a hide in between is set up anew.
             SetUpSliders();
         }
     }
 
     void SetUpSliders()
     {
+        // A setup left from a show without a hide goes first, so no listener is added twice.
+        TeardownSliders();
         sliderFrancisco.SetupListener(gameMasterModel.StatsManager.HealthFrancisco);
         sliderAmelia.SetupListener(gameMasterModel.StatsManager.HealthAmelia);
         sliderGlider.SetupListener(gameMasterModel.StatsManager.HealthGlider);

@@ -84,7 +84,7 @@ public class PlayerMovement : GameStatusListenerMono
     /// </summary>
     void CrashLand()
     {
-        GameObject effect = Instantiate(groundCrashEffect, transform.position, Quaternion.identity);
+        GameObject effect = Instantiate(gliderBrokenEffect, transform.position, Quaternion.identity);
         effect.SetActive(true);
         effect.transform.SetParent(transform);
         Debug.Log("Instantiated Glider broken effect");

@@ -706,7 +706,7 @@ public class SteamScript : MonoBehaviour {
 	}
 
 	public void onWaterCollected(float waterCollected) {
-		m_fMaxWaterCollected = waterCollected;
+		m_fMaxWaterCollected = Mathf.Max(m_fMaxWaterCollected, waterCollected);
 
 		possibleAchievement = true;
 	}

@@ -94,8 +94,8 @@ public class WellController  : GameStatusListenerMono
     public void setWaterTaken(bool ifTaken)
     {
         this.waterTaken = ifTaken;
-        // This destroys only the trigger component, not its GameObject. Passing false afterwards
-        // does not bring it back.
+        // This destroys only the trigger component, with its map button, not its GameObject.
+        // Passing false afterwards does not bring it back.
         if (waterTaken)
         {
             Destroy(myTrigger);

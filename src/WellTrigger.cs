@@ -101,6 +101,14 @@ public class WellTrigger : MonoBehaviour
         Destroy(myGameObject);
     }
 
+    /// <summary>
+    /// The button lies under the map panel, not under the well, so it goes with this trigger.
+    /// </summary>
+    public void OnDestroy()
+    {
+        Destroy(activationButton);
+    }
+
     public GameObject ActivationButton()
     {
         return activationButton;

@@ -89,7 +89,11 @@ namespace UnityEngine
         [SerializeField] bool m_Enabled = true;
         public Material material;
         /// <summary>The renderer's materials: here its one material, which Unity's array holds first.</summary>
-        public Material[] materials => material != null ? new[] { material } : new Material[0];
+        public Material[] materials
+        {
+            get => material != null ? new[] { material } : new Material[0];
+            set => material = value.Length > 0 ? value[0] : null;
+        }
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public Bounds bounds => GetComponent<Collider>()?.bounds ?? new Bounds(transform.position, Vector3.one);
     }
