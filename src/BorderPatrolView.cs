@@ -150,8 +150,8 @@ public class BorderPatrolView : AStarController
             {
                 // Example: amplitude 0.75 with a 0.02 s timestep gives a period of about 67 fixed
                 // frames, swinging the offset between 0 and 4.
-                float AnimOffset = standardOffset + (maxminOffset * Mathf.Sin((Time.fixedTime - framestart) / Time.fixedDeltaTime
-                    * 2 * Mathf.PI * (amplitude * Time.fixedDeltaTime)));
+                float AnimOffset = standardOffset + (maxminOffset * Mathf.Sin((Time.fixedTime - framestart)
+                    * 2 * Mathf.PI * amplitude));
                 modelTransform.localPosition = new Vector3(modelTransform.localPosition.x
                     , modelTransform.localPosition.y, AnimOffset);
                 // The wobble stops once the sine comes back within 0.05 of the standard offset and
@@ -195,8 +195,8 @@ public class BorderPatrolView : AStarController
             if (zweiPunkt)
             {
                 //Hüpfanimation
-                float AnimOffset = standardOffset + (maxminOffset * Mathf.Sin((Time.fixedTime - framestart) / Time.fixedDeltaTime * 2
-                    * Mathf.PI * (amplitude * Time.fixedDeltaTime)));
+                float AnimOffset = standardOffset + (maxminOffset * Mathf.Sin((Time.fixedTime - framestart) * 2
+                    * Mathf.PI * amplitude));
                 modelTransform.localPosition = new Vector3(modelTransform.localPosition.x
                     , modelTransform.localPosition.y, AnimOffset);
             }

@@ -246,7 +246,7 @@ public class DistanceFader : GameStatusListenerMono
                 materials[j] = new Material(materials[j]);
             }
             children[i].materials = materials;
-            fadingMaterials.AddRange(children[i].materials);
+            fadingMaterials.AddRange(materials);
         }
 
         Color shadowColor = new Color(1,1,1,0);
